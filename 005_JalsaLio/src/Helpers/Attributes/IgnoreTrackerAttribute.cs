@@ -1,0 +1,9 @@
+using System;
+
+namespace JalsaLio.Helpers.Attributes
+{
+    [AttributeUsage(AttributeTargets.Property)]
+    public class IgnoreTrackerAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace JalsaLio.Services.Customer.Entities
+{
+    public class CheckPinResponse
+    {
+        public bool Value { get; set; }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Globalization;
+using JalsaLio.Services.Payment.Entities;
+using Galdadex.Views.Payment;
+using Xamarin.Forms;
+
+namespace Galdadex.Converters {
+    /// <summary>
+    /// True when the bound flag is true and the Item is unpaid.
+    /// </summary>
+    public class PaymentItemInPaymentConverter : BindableObject, IValueConverter {
+        public static readonly BindableProperty ItemProperty = BindableProperty.Create(
+            propertyName: nameof(Item),
+            returnType: typeof(Item),
+            declaringType: typeof(PaymentItemInPaymentConverter),
+            defaultValue: null);
+
+        public Item Item {
+            get => (Item) GetValue(ItemProperty);
+            set {
+                if (Equals(Item, value)) {
+                    return;
+                }
+                SetValue(ItemProperty, value);
+                OnPropertyChanged(nameof(Item));
+            }
+        }
+        
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
+            // A null or non-bool value gives false before Item is read.
+            var inPayment = value as bool?; 
+            // Item is dereferenced without a null check once the flag is true, so it must be bound
+            // before then.
+            return inPayment.HasValue && inPayment.Value && Item.ItemStatus == Item.ItemStatusEnum.NotPaid;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using JalsaLio.Services.Conventions.Entities;
+using Xamarin.Forms;
+using ConventionParameters = JalsaLio.Services.Conventions.Entities.ConventionParameters;
+
+namespace Galdadex.Mvvm.Account
+{
+    /// <summary>
+    /// Uses the shared convention screen unchanged, under this app's namespace.
+    /// </summary>
+    public class ConventionViewModel : JalsaLio.Mvvm.ConventionViewModel
+    {
+    }
+}

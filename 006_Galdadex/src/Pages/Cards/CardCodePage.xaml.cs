@@ -1,0 +1,16 @@
+using Galdadex.Utils;
+namespace Galdadex.Pages.Cards
+{
+    public partial class CardCodePage : BasePage
+    {
+        /// <summary>
+        /// Partial class; InitializeComponent builds the screen from its XAML layout.
+        /// </summary>
+        public CardCodePage()
+        {
+            // Must run before any access to layout elements, else they are null.
+            InitializeComponent();
+        }
+
+    }
+}

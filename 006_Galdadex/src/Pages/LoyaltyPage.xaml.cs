@@ -1,0 +1,18 @@
+using Galdadex.Mvvm;
+using Xamarin.Forms.Xaml;
+
+namespace Galdadex.Pages
+{
+	[XamlFilePath("Pages/LoyaltyPage.xaml")]
+	public partial class LoyaltyPage : BasePage
+    {
+		/// <summary>
+		/// Page only builds the XAML; title and PDF stream come from the bound view model.
+		/// </summary>
+		public LoyaltyPage()
+        {
+			// Required to load the XAML, which sets the bindings and PDF viewer.
+			InitializeComponent();
+		}
+    }
+}

@@ -1,0 +1,27 @@
+using JalsaLio;
+using JalsaLio.Logging;
+using JalsaLio.Mvvm.Payments;
+using Syncfusion.XForms.Buttons;
+using Galdadex.Components;
+using Galdadex.Converters;
+using Galdadex.Extensions;
+using Galdadex.Mvvm.Payments;
+using Galdadex.Resx;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Galdadex.Pages.Payments
+{
+	public partial class PayTransactionPage : BasePage
+	{
+		/// <summary>
+		/// Layout, bindings and view model wiring (AutoWireViewModel) come from the XAML; this
+		/// class only loads it.
+		/// </summary>
+		public PayTransactionPage ()
+		{
+			// Must run before anything touches named elements, since it builds them from the XAML.
+			InitializeComponent ();
+		}
+	}
+}

@@ -1,0 +1,62 @@
+using JalsaLio;
+using JalsaLio.Extensions;
+using JalsaLio.Managers;
+using JalsaLio.Models;
+using JalsaLio.Services.Delivery;
+using JalsaLio.Services.Payment.Dto;
+using JalsaLio.Services.Payment.Entities;
+using JalsaLio.Services.StoreServices.Dto;
+using Syncfusion.SfRotator.XForms;
+using Galdadex.Components;
+using Galdadex.Extensions;
+using Galdadex.Helper;
+using Galdadex.Models;
+using Galdadex.Mvvm.Payments;
+using Galdadex.Resx;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Galdadex.Pages.Payments
+{
+    public partial class PaymentPage : BasePage
+    {
+        /// <summary>
+        /// A new DataTemplate is built on every read of this property; each created label looks up
+        /// its style when the template is applied, so a style added to resources later is still
+        /// found.
+        /// </summary>
+        private DataTemplate ItemDetailTemplate => new DataTemplate(() =>
+        {
+            var label = new Label
+            {
+                Style = FindStyle("LabelStyle"),
+                LineBreakMode = LineBreakMode.TailTruncation,
+                FontSize = 13,
+                TextColor = Color.LightGray
+            };
+            // Each option row binds to its ItemDetail's Description, so the binding context must
+            // be an ItemDetail.
+            label.SetBinding(Label.TextProperty, nameof(ItemDetail.Description));
+            return label;
+        });
+
+        /// <summary>
+        /// Page resources win over application resources; returns null when the key is missing or
+        /// the value is not a Style, leaving the label's default style.
+        /// </summary>
+        private Style FindStyle(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var pageValue))
+            {
+                return pageValue as Style;
+            }
+
+            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out var appValue))
+            {
+                return appValue as Style;
+            }
+
+            return null;
+        }
+    }
+}

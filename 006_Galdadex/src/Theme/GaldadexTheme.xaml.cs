@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Galdadex.Theme
+{
+    [XamlFilePath("Theme/GaldadexTheme.xaml")]
+    public partial class GaldadexTheme : ResourceDictionary
+    {
+        /// <summary>
+        /// Resources exist only after InitializeComponent loads the paired XAML.
+        /// </summary>
+        public GaldadexTheme()
+        {
+            this.InitializeComponent();
+        }
+    }
+}
