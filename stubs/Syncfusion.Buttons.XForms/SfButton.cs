@@ -7,7 +7,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.Buttons
 {
-    public enum Alignment { Start, Top, End, Bottom, Left, Right }
+    public enum Alignment { Start, Top, Right }
 
     public class SfButton : ContentView, IButtonController
     {
@@ -174,9 +174,8 @@ namespace Syncfusion.XForms.Buttons
         {
             _image.Source = ImageSource;
             _image.IsVisible = ShowIcon && ImageSource != null;
-            var after = ImageAlignment == Alignment.End || ImageAlignment == Alignment.Right || ImageAlignment == Alignment.Bottom;
-            _face.Orientation = ImageAlignment == Alignment.Top || ImageAlignment == Alignment.Bottom
-                ? StackOrientation.Vertical : StackOrientation.Horizontal;
+            var after = ImageAlignment == Alignment.Right;
+            _face.Orientation = ImageAlignment == Alignment.Top ? StackOrientation.Vertical : StackOrientation.Horizontal;
             _face.Children.Clear();
             _face.Children.Add(after ? (View)_label : _image);
             _face.Children.Add(after ? (View)_image : _label);

@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.Buttons
 {
-    public enum VisualType { Default, Cupertino, Material, Fluent, Custom }
+    public enum VisualType { Default, Custom }
 
     public class SfSwitch : Switch
     {

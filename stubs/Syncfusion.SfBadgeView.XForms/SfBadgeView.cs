@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.BadgeView
 {
-    public enum BadgeType { Dark, Error, Info, Light, None, Primary, Secondary, Success, Warning }
+    public enum BadgeType { Primary, None }
 
     [ContentProperty(nameof(Content))]
     public class SfBadgeView : Grid

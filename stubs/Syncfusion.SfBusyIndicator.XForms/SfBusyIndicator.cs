@@ -5,9 +5,9 @@ using Xamarin.Forms;
 
 namespace Syncfusion.SfBusyIndicator.XForms
 {
-    public enum AnimationTypes { Ball, Battery, DoubleCircle, ECG, Globe, HorizontalPulsingBox, MovieTimer, Print, Rectangle, RollingBall, SingleCircle, SlicedCircle, ZoomingTarget, Gear, Box }
+    public enum AnimationTypes { Ball, Gear, Box }
 
-    public enum TitlePlacement { Top, Bottom, None }
+    public enum TitlePlacement { Bottom, None }
 
     public class SfBusyIndicator : ActivityIndicator
     {

@@ -1,16 +1,16 @@
 // Stand-in for Syncfusion's SfCalendar (Syncfusion.SfCalendar.XForms): a ContentView holding the
-// selected date and showing it; Select(date) is a tap on a day: days before MinDate can't be
-// chosen, any other becomes SelectedDate and runs SelectionChangedCommand. The month view's look
-// (MonthViewSettings) is kept.
+// selected date and showing it; Select(date) is a tap on a day: a disabled calendar or a day
+// before MinDate can't be chosen, any other becomes SelectedDate and runs SelectionChangedCommand.
+// The month view's look (MonthViewSettings) is kept.
 using System;
 using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace Syncfusion.SfCalendar.XForms
 {
-    public enum ViewMode { MonthView, YearView }
+    public enum ViewMode { MonthView }
 
-    public enum SelectionShape { Circle, Fill }
+    public enum SelectionShape { Fill, Circle }
 
     public class SfCalendar : ContentView
     {
@@ -56,7 +56,7 @@ namespace Syncfusion.SfCalendar.XForms
         /// <summary>A tap on the day <paramref name="date"/>; false when the day can't be chosen.</summary>
         public bool Select(DateTime date)
         {
-            if (date.Date < MinDate.Date)
+            if (!IsEnabled || date.Date < MinDate.Date)
                 return false;
             SelectedDate = date.Date;
             if (SelectionChangedCommand?.CanExecute(null) == true)

@@ -13,11 +13,11 @@ using Xamarin.Forms;
 
 namespace Syncfusion.ListView.XForms
 {
-    public enum SelectionMode { None, Single, SingleDeselect, Multiple }
+    public enum SelectionMode { None, Single, Multiple }
 
-    public enum LoadMoreOption { None, Manual, Auto, AutoOnScroll }
+    public enum LoadMoreOption { None, Manual, Auto }
 
-    public enum AutoFitMode { None, Height, DynamicHeight }
+    public enum AutoFitMode { None, DynamicHeight }
 
     public enum ItemsSourceChangeCachingStrategy { RecycleItems, RecreateItems }
 
@@ -184,9 +184,11 @@ namespace Syncfusion.ListView.XForms
         /// <summary>The view made from the template for each item, in the order of ItemsSource.</summary>
         public IReadOnlyList<View> ItemViews => _itemViews;
 
-        /// <summary>A tap on item <paramref name="index"/>.</summary>
+        /// <summary>A tap on item <paramref name="index"/>; a disabled list takes no taps.</summary>
         public void TapItem(int index)
         {
+            if (!IsEnabled)
+                return;
             var item = _data[index];
             var args = new ItemTappedEventArgs(item);
             ItemTapped?.Invoke(this, args);
@@ -203,14 +205,10 @@ namespace Syncfusion.ListView.XForms
                     SelectedItem = SelectedItems.Count > 0 ? SelectedItems[SelectedItems.Count - 1] : null;
                     break;
                 default:
+                    // Tapping the selected item again changes nothing.
                     if (Equals(SelectedItem, item))
-                    {
-                        if (SelectionMode != SelectionMode.SingleDeselect)
-                            return;
-                        SelectedItem = null;
-                    }
-                    else
-                        SelectedItem = item;
+                        return;
+                    SelectedItem = item;
                     break;
             }
             ShowSelection();

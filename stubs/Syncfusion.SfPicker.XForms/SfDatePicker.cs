@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.Pickers
 {
-    public enum PickerMode { Default, Dialog, RelativeDialog }
+    public enum PickerMode { Default, Dialog }
 
     public class SfDatePicker : DatePicker
     {

@@ -68,8 +68,12 @@ namespace Syncfusion.SfPicker.XForms
         /// <summary>The label shown for each item, in the order of ItemsSource.</summary>
         public IReadOnlyList<View> ItemViews => _itemViews;
 
-        /// <summary>A tap on item <paramref name="index"/>: it becomes the selected item.</summary>
-        public void TapItem(int index) => SelectedItem = _data[index];
+        /// <summary>A tap on item <paramref name="index"/>: it becomes the selected item, unless the picker is disabled.</summary>
+        public void TapItem(int index)
+        {
+            if (IsEnabled)
+                SelectedItem = _data[index];
+        }
 
         protected override void OnPropertyChanged(string propertyName = null)
         {

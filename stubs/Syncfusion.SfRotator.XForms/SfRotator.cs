@@ -117,9 +117,11 @@ namespace Syncfusion.SfRotator.XForms
         /// <summary>The slide made from the template for each item, in the order of ItemsSource.</summary>
         public IReadOnlyList<View> ItemViews => _itemViews;
 
-        /// <summary>A tap on slide <paramref name="index"/> (shown first, as only the current slide can be tapped).</summary>
+        /// <summary>A tap on slide <paramref name="index"/> (shown first, as only the current slide can be tapped); a disabled rotator takes no taps.</summary>
         public void TapItem(int index)
         {
+            if (!IsEnabled)
+                return;
             SelectedIndex = index;
             if (Command?.CanExecute(_data[index]) == true)
                 Command.Execute(_data[index]);
