@@ -1,0 +1,70 @@
+// The phone as a console: starts the app (stubs/Galdadex.Host stands in for the phone, see Host.cs), prints
+// the visible page after each command and reads commands from stdin, one a line.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xamarin.Forms;
+
+namespace Galdadex.Host
+{
+    public sealed partial class Host
+    {
+        public const string Commands = "tap N|text, type N text, back, tab name, answer ok|cancel|N, scan text, wait seconds, screen, quit";
+
+        static int Main(string[] args)
+        {
+            // the app to start: "Type, Assembly" (default Galdadex.App, which issue 8 part 1 brings)
+            var name = args.FirstOrDefault() ?? "Galdadex.App, Galdadex";
+            var type = System.Type.GetType(name);
+            if (type == null) { Console.Error.WriteLine($"No application type '{name}'."); return 2; }
+            using var host = Start(() => (Application)Activator.CreateInstance(type));
+            host.Quiet = TimeSpan.FromMilliseconds(300);
+            host.Repl(Console.In, Console.Out, Console.IsInputRedirected);
+            return 0;
+        }
+
+        /// <summary>Shows the screen, then runs commands read from <paramref name="input"/> until quit or its end.</summary>
+        public void Repl(TextReader input, TextWriter output, bool echo = false)
+        {
+            var lines = new BlockingCollection<string>();
+            new Thread(() => { string l; while ((l = input.ReadLine()) != null) { lines.Add(l); Loop.Post(_ => { }, null); } lines.CompleteAdding(); Loop.Post(_ => { }, null); }) { IsBackground = true }.Start();
+            output.WriteLine(Screen());
+            while (true)
+            {
+                string line = null;
+                try { while (!Loop.RunUntil(() => lines.TryTake(out line) || lines.IsCompleted, TimeSpan.FromMinutes(1))) { } }
+                catch (Exception e) { output.WriteLine("! the app failed: " + e); continue; }
+                if (line == null || line.Trim() == "quit") return;
+                if (line.Trim().Length == 0) continue;
+                if (echo) output.WriteLine("> " + line);
+                try { Command(line.Trim()); }
+                catch (Exception e) when (e is ArgumentException or InvalidOperationException) { output.WriteLine("! " + e.Message); }
+                catch (Exception e) { output.WriteLine("! the app failed: " + e); }
+                output.WriteLine(Screen());
+            }
+        }
+
+        /// <summary>Runs one command line.</summary>
+        public void Command(string line)
+        {
+            var parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            var rest = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0].ToLowerInvariant())
+            {
+                case "tap": Tap(rest); break;
+                case "type":
+                    var target = rest.Split(' ', 2);
+                    Type(target[0], target.Length > 1 ? target[1] : ""); break;
+                case "back": Back(); break;
+                case "tab": Tab(rest); break;
+                case "answer": Answer(rest); break;
+                case "scan": Scan(rest); break;
+                case "wait": Wait(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+                case "screen": Settle(); break;
+                default: throw new ArgumentException("Commands: " + Commands);
+            }
+        }
+    }
+}
