@@ -143,10 +143,14 @@ namespace Galdadex.Host
 
         bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.Any(o => o().Any());
 
-        /// <summary>Runs the loop until the app is done with the last input (or waits on the user); false when time ran out.</summary>
-        public bool Settle()
+        /// <summary>Runs the loop until the app is done (no async void method running, or it waits on the user); false when time ran out.</summary>
+        public bool Settle() => Settle(0);
+
+        // An input is done when the async void methods it started are: a polling loop started before it
+        // (running = baseline) does not hold it up.
+        bool Settle(int baseline)
         {
-            var settled = Loop.RunUntil(() => Loop.QueueEmpty && (Loop.PendingAsyncVoid == 0 || WaitingForUser), SettleTimeout);
+            var settled = Loop.RunUntil(() => Loop.QueueEmpty && (Loop.PendingAsyncVoid <= baseline || WaitingForUser), SettleTimeout);
             if (Quiet > TimeSpan.Zero)
             {
                 var quietSince = DateTime.UtcNow;
@@ -157,6 +161,14 @@ namespace Galdadex.Host
             }
             Track();
             return settled;
+        }
+
+        // runs an input, then lets the app settle; an answered dialog releases the method that waited on it
+        void Act(Action input, int answered = 0)
+        {
+            var baseline = Math.Max(0, Loop.PendingAsyncVoid - answered);
+            input();
+            Settle(baseline);
         }
 
         /// <summary>Runs the loop until the condition holds; throws with the screen when it doesn't within the time.</summary>
@@ -232,26 +244,24 @@ namespace Galdadex.Host
             {
                 case AlertArguments a:
                     if (!Is(word, "ok") && !Is(word, "cancel") && !Is(word, a.Accept) && !Is(word, a.Cancel)) throw new ArgumentException($"Answer ok or cancel, not '{answer}'.");
-                    _dialogs.Remove(dialog);
-                    a.SetResult(a.Accept != null && (Is(word, "ok") || Is(word, a.Accept)));
+                    Close(dialog, () => a.SetResult(a.Accept != null && (Is(word, "ok") || Is(word, a.Accept))));
                     break;
                 case ActionSheetArguments s:
                     var options = SheetOptions(s);
                     var chosen = Is(word, "cancel") ? s.Cancel
                         : int.TryParse(word, out var n) && n >= 1 && n <= options.Count ? options[n - 1]
                         : options.FirstOrDefault(o => Is(word, o)) ?? throw new ArgumentException($"No option '{answer}'.");
-                    _dialogs.Remove(dialog);
-                    s.SetResult(chosen);
+                    Close(dialog, () => s.SetResult(chosen));
                     break;
                 case PromptArguments p:
                     var cancel = Is(word, "cancel");
                     var text = word.StartsWith("ok", StringComparison.OrdinalIgnoreCase) ? word.Substring(2).Trim() : word;
-                    _dialogs.Remove(dialog);
-                    p.SetResult(cancel ? null : text.Length == 0 && Is(word, "ok") ? p.InitialValue ?? "" : text);
+                    Close(dialog, () => p.SetResult(cancel ? null : text.Length == 0 && Is(word, "ok") ? p.InitialValue ?? "" : text));
                     break;
             }
-            Settle();
         }
+
+        void Close(Dialog dialog, Action answer) => Act(() => { _dialogs.Remove(dialog); answer(); }, answered: 1);
 
         ScreenItem Find(string what)
         {
@@ -259,6 +269,7 @@ namespace Galdadex.Host
                 return Items.FirstOrDefault(i => i.Number == n) ?? throw new ArgumentException($"No view {n} on the screen.");
             var items = Shown().Items;
             bool Text(ScreenItem i, Func<string, bool> test) => test(i.Text.Substring(i.Text.IndexOf(':') + 1).Trim());
+            items = items.OrderBy(i => i.Text.StartsWith("label:")).ToList(); // a text on a button before the same text on a label
             return items.FirstOrDefault(i => Text(i, t => string.Equals(t, what, StringComparison.OrdinalIgnoreCase)))
                 ?? items.FirstOrDefault(i => Text(i, t => t.Contains(what, StringComparison.OrdinalIgnoreCase)))
                 ?? throw new ArgumentException($"No view shows '{what}'. Screen:\n{_screen}");
@@ -270,9 +281,9 @@ namespace Galdadex.Host
         public void Tap(string what)
         {
             var element = Find(what).Element;
-            for (var e = element; e != null; e = e.Parent)
-                if (TapOne(e)) { Settle(); return; }
-            throw new InvalidOperationException($"Nothing takes a tap at '{what}'.");
+            var taken = false;
+            Act(() => { for (var e = element; e != null && !taken; e = e.Parent) taken = TapOne(e); });
+            if (!taken) throw new InvalidOperationException($"Nothing takes a tap at '{what}'.");
         }
 
         bool TapOne(Element e)
@@ -307,6 +318,11 @@ namespace Galdadex.Host
         public void Type(string what, string text)
         {
             var element = Find(what).Element;
+            Act(() => TypeInto(element, what, text));
+        }
+
+        static void TypeInto(Element element, string what, string text)
+        {
             if (!Hooks.Type.Any(h => h(element, text)))
             {
                 if (element is Picker picker)
@@ -329,7 +345,6 @@ namespace Galdadex.Host
                     input.SetValue(VisualElement.IsFocusedPropertyKey, false);
                 }
             }
-            Settle();
         }
 
         static IEnumerable<Element> Descendants(Element element) =>
@@ -339,16 +354,16 @@ namespace Galdadex.Host
         public void Back()
         {
             if (_dialogs.Count > 0) { Answer("cancel"); return; }
-            if (!Hooks.Back.Any(h => h()))
+            Act(() =>
             {
+                if (Hooks.Back.Any(h => h())) return;
                 var root = App.NavigationProxy.ModalStack.LastOrDefault() ?? App.MainPage;
                 if (root != null && !root.SendBackButtonPressed())
                 {
                     if (App.NavigationProxy.ModalStack.Count > 0) _ = App.NavigationProxy.PopModalAsync().ContinueWith(t => Loop.Post(_ => t.GetAwaiter().GetResult(), null), TaskContinuationOptions.OnlyOnFaulted);
                     else Note("back: the app went to the background");
                 }
-            }
-            Settle();
+            });
         }
 
         /// <summary>Switches the visible tabbed page to the tab with this title (or number).</summary>
@@ -360,16 +375,16 @@ namespace Galdadex.Host
                 : pages.FirstOrDefault(p => string.Equals(p.Title, name, StringComparison.OrdinalIgnoreCase))
                 ?? pages.FirstOrDefault(p => p.Title?.Contains(name, StringComparison.OrdinalIgnoreCase) == true)
                 ?? throw new ArgumentException($"No tab '{name}'.");
-            tabs.CurrentPage = tab;
-            Settle();
+            Act(() => tabs.CurrentPage = tab);
         }
 
         /// <summary>Shows the text to the scanner on the screen (barcode, QR code).</summary>
         public void Scan(string text)
         {
-            Screen();
-            if (!_screen.Visited.Any(e => Hooks.Scan.Any(h => h(e, text)))) throw new InvalidOperationException("No scanner on the screen.");
-            Settle();
+            var visited = Shown().Visited;
+            var taken = false;
+            Act(() => taken = visited.Any(e => Hooks.Scan.Any(h => h(e, text))));
+            if (!taken) throw new InvalidOperationException("No scanner on the screen.");
         }
 
         public void Dispose()

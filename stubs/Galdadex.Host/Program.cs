@@ -62,7 +62,7 @@ namespace Galdadex.Host
                 case "answer": Answer(rest); break;
                 case "scan": Scan(rest); break;
                 case "wait": Wait(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
-                case "screen": Settle(); break;
+                case "screen": Act(() => { }); break;
                 default: throw new ArgumentException("Commands: " + Commands);
             }
         }
