@@ -54,6 +54,7 @@ namespace Galdadex.Host
             Ticker.SetDefault(null);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.RegisterSingleton<IDeserializer>(new MemoryDeserializer());
+            RegisterDevices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
@@ -100,6 +101,7 @@ namespace Galdadex.Host
             {
                 view.IsPlatformEnabled = true;
                 view.FocusChangeRequested += (s, e) => { view.SetValue(VisualElement.IsFocusedPropertyKey, e.Focus); e.Result = true; };
+                if (view is InputView) view.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(VisualElement.IsFocused)) Keyboard.Up = view.IsFocused; };
             }
             if (element is Page page)
                 page.PropertyChanged += (s, e) => { if (e.PropertyName is "CurrentPage" or "Detail" or "IsPresented" or "CurrentItem") Dirty(); };
@@ -197,6 +199,7 @@ namespace Galdadex.Host
                 screen.Walk(overlay, 1);
             }
             foreach (var dialog in _dialogs) DescribeDialog(screen, dialog.Arguments);
+            if (Keyboard.Up) screen.Line("(keyboard up)");
             foreach (var uri in Platform.OpenedUris) _notes.Add("opened: " + uri);
             Platform.OpenedUris.Clear();
             foreach (var note in _notes) screen.Line("** " + note);

@@ -1,0 +1,20 @@
+// The phone's platform implementations of the app's device interfaces (what the Android project registers),
+// each a stand-in in this folder, registered where the app resolves them (DependencyService).
+using Galdadex.NativeServices;
+using SelviRel;
+using Xamarin.Forms;
+
+namespace Galdadex.Host
+{
+    public sealed partial class Host
+    {
+        public HotspotSdk Hotspot { get; private set; }
+        public Keyboard Keyboard { get; private set; }
+
+        void RegisterDevices()
+        {
+            DependencyService.RegisterSingleton<ISelviRel>(Hotspot = new HotspotSdk());
+            DependencyService.RegisterSingleton<IKeyboardService>(Keyboard = new Keyboard());
+        }
+    }
+}
