@@ -20,6 +20,7 @@ namespace Galdadex.Host
         readonly AutoResetEvent _signal = new AutoResetEvent(false);
         readonly Stopwatch _clock = Stopwatch.StartNew();
         int _asyncVoidOps;
+        long _lastPostRun;
 
         public Dispatcher() { Thread = Thread.CurrentThread; }
 
@@ -28,6 +29,8 @@ namespace Galdadex.Host
         public bool QueueEmpty { get { lock (_lock) return _queue.Count == 0; } }
         /// <summary>Nothing queued and no async void method still running.</summary>
         public bool Idle => QueueEmpty && PendingAsyncVoid == 0;
+        /// <summary>Time since the loop last ran posted work (not a timer).</summary>
+        public TimeSpan SinceLastPost => TimeSpan.FromMilliseconds(_clock.ElapsedMilliseconds - Volatile.Read(ref _lastPostRun));
         /// <summary>Runs after each piece of work (the host redraws what changed).</summary>
         public Action AfterWork { get; set; }
 
@@ -77,7 +80,7 @@ namespace Galdadex.Host
             SetSynchronizationContext(this);
             try
             {
-                if (work != null) work(state);
+                if (work != null) { work(state); Volatile.Write(ref _lastPostRun, _clock.ElapsedMilliseconds); }
                 else if (timer.Callback())
                     lock (_lock) { timer.Due = _clock.ElapsedMilliseconds + (long)timer.Interval.TotalMilliseconds; _timers.Add(timer); }
                 AfterWork?.Invoke();

@@ -34,7 +34,7 @@ namespace Galdadex.Host
         public Application App { get; private set; }
         /// <summary>How long a command waits for the app to settle.</summary>
         public TimeSpan SettleTimeout { get; set; } = TimeSpan.FromSeconds(10);
-        /// <summary>After settling, keep running until nothing happened for this long (for work nobody awaits).</summary>
+        /// <summary>After settling, keep running until no work was posted for this long (for work nobody awaits; timers don't count).</summary>
         public TimeSpan Quiet { get; set; } = TimeSpan.Zero;
         public IReadOnlyList<Dialog> Dialogs => _dialogs;
         public IReadOnlyList<Page> VisiblePages { get { Track(); return _visible; } }
@@ -153,14 +153,7 @@ namespace Galdadex.Host
         bool Settle(int baseline)
         {
             var settled = Loop.RunUntil(() => Loop.QueueEmpty && (Loop.PendingAsyncVoid <= baseline || WaitingForUser), SettleTimeout);
-            if (Quiet > TimeSpan.Zero)
-            {
-                var quietSince = DateTime.UtcNow;
-                var before = Loop.AfterWork;
-                Loop.AfterWork = () => { before(); quietSince = DateTime.UtcNow; };
-                try { Loop.RunUntil(() => DateTime.UtcNow - quietSince >= Quiet, SettleTimeout); }
-                finally { Loop.AfterWork = before; }
-            }
+            if (Quiet > TimeSpan.Zero) Loop.RunUntil(() => Loop.QueueEmpty && Loop.SinceLastPost >= Quiet, SettleTimeout);
             Track();
             return settled;
         }
@@ -192,7 +185,7 @@ namespace Galdadex.Host
         {
             Track();
             var screen = new ScreenWriter();
-            if (_visible.Count > 0) screen.Page(_visible);
+            if (_visible.Count > 0) screen.Page(_visible); else screen.Line("(no page)");
             foreach (var overlay in Hooks.Overlays.SelectMany(o => o()).ToList())
             {
                 screen.Line("-- over the page --");
