@@ -3,6 +3,7 @@
 using Galdadex.NativeServices;
 using SelviRel;
 using Xamarin.Forms;
+using XPaySDK.Forms;
 
 namespace Galdadex.Host
 {
@@ -10,11 +11,13 @@ namespace Galdadex.Host
     {
         public HotspotSdk Hotspot { get; private set; }
         public Keyboard Keyboard { get; private set; }
+        public CardSdk CardSdk { get; private set; }
 
         void RegisterDevices()
         {
             DependencyService.RegisterSingleton<ISelviRel>(Hotspot = new HotspotSdk());
             DependencyService.RegisterSingleton<IKeyboardService>(Keyboard = new Keyboard());
+            DependencyService.RegisterSingleton<IZenrozoService>(CardSdk = new CardSdk());
         }
     }
 }
