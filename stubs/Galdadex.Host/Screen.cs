@@ -40,14 +40,15 @@ namespace Galdadex.Host
             foreach (var child in Children(page)) Walk(child, 0);
         }
 
-        public void Walk(Element element, int depth)
+        public void Walk(Element element, int depth, string shown = null)
         {
             if (!_seen.Add(element) || element is VisualElement { IsVisible: false }) return;
             Visited.Add(element);
             var line = Hooks.Describe.Select(h => h(element)).FirstOrDefault(l => l != null) ?? Describe(element);
-            if (!string.IsNullOrEmpty(line)) Add(element, line, depth++);
+            // a label inside a control that already shows its text (a button's caption) is no line of its own
+            if (!string.IsNullOrEmpty(line) && !(element is Label && shown != null && line.EndsWith(": " + shown))) { Add(element, line, depth++); shown = line.Substring(line.IndexOf(':') + 1).Trim(); }
             if (element is ListView list) Rows_(list, depth);
-            foreach (var child in Children(element)) Walk(child, depth);
+            foreach (var child in Children(element)) Walk(child, depth, shown);
         }
 
         void Add(Element element, string text, int depth)
@@ -98,8 +99,8 @@ namespace Galdadex.Host
                     return v is Image i ? "tap: image " + Source(i.Source) : "tap:";
             }
             // a control no renderer here knows: show its Text if it has one
-            return element is View && element.GetType().GetProperty("Text")?.GetValue(element) is string s2 && s2.Length > 0
-                ? $"{element.GetType().Name}: {s2}" : null;
+            if (!(element is View view && element.GetType().GetProperty("Text")?.GetValue(element) is string s2 && s2.Length > 0)) return null;
+            return view is IButtonController ? "button: " + s2 + Off(view) : $"{element.GetType().Name}: {s2}";
         }
 
         static string Shown(string text, string placeholder, bool password) =>
