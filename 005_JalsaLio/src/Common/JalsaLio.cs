@@ -41,7 +41,7 @@ namespace JalsaLio.Common
             return paginationResponse;
         }
 
-        protected async Task<T> Get<T>(string entity, object value)
+        protected async Task<T> Get<T>(string entity, object value = null)
         {
             return await Get<T>(entity, value, new RequestOptions().IncludeChild(true), null);
         }
@@ -90,7 +90,7 @@ namespace JalsaLio.Common
             return result;
         }
 
-        protected async Task<System.IO.Stream> GetStream(string entity, object value, System.Threading.CancellationToken cancellationToken)
+        protected async Task<System.IO.Stream> GetStream(string entity, object value, System.Threading.CancellationToken cancellationToken = default)
         {
             var httpClient = await GetHttpClient();
 
@@ -102,7 +102,7 @@ namespace JalsaLio.Common
             return await response.Content.ReadAsStreamAsync();
         }
 
-        protected async Task<T> Post<T>(string entity, object value, object data)
+        protected async Task<T> Post<T>(string entity, object value = null, object data = null)
         {
             var httpClient = await GetHttpClient();
 
@@ -121,7 +121,7 @@ namespace JalsaLio.Common
             return result;
         }
 
-        protected async Task Post(string entity, object value, object data)
+        protected async Task Post(string entity, object value = null, object data = null)
         {
             var httpClient = await GetHttpClient();
 
@@ -151,7 +151,7 @@ namespace JalsaLio.Common
             return result;
         }
 
-        protected async Task Put(string entity, object value, object data)
+        protected async Task Put(string entity, object value = null, object data = null)
         {
             var httpClient = await GetHttpClient();
 
@@ -284,7 +284,7 @@ namespace JalsaLio.Common
 
             foreach (var queryItem in sortItems)
             {
-                query += ((int)queryItem.Value == (int)RequestOptions.SortEnum.Asc) ? "+" : "-";
+                query += ((int)queryItem.Value == (int)RequestOptions.SortEnum.Ascending) ? "+" : "-";
                      
                 var key = System.Web.HttpUtility.UrlEncode(queryItem.Key);
 

@@ -5,7 +5,7 @@ namespace JalsaLio.Common
 {
     public class ServiceException : Exception
     {
-        internal ServiceException(string message, string content, int code, HttpResponseMessage httpResponseMessage)
+        internal ServiceException(string message, string content = null, int code = 0, HttpResponseMessage httpResponseMessage = null)
             : base(message)
         {
             HttpContent = content;

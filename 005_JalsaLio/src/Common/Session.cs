@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Akavache;
+using System.Reactive.Linq;
 using JalsaLio.Helpers;
 using JalsaLio.NativeServices;
 using JalsaLio.Services.Authentication;

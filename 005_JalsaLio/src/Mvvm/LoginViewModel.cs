@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Akavache;
-using JalsaLio.Common.Code;
+using System.Reactive.Linq;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Authentication.Entities;

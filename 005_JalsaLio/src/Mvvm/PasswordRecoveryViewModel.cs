@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using JalsaLio.Common.Code;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Services.Customer;
 using Xamarin.Forms;

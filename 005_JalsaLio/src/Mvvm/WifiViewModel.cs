@@ -34,10 +34,10 @@ namespace JalsaLio.Mvvm
             }
         }
 
-        public bool IsChecking { get => Status == ConnectivityStatus.CHECKING; }
-        public bool IsConnected { get => Status == ConnectivityStatus.OK; }
+        public bool IsChecking { get => Status == ConnectivityStatus.Checking; }
+        public bool IsConnected { get => Status == ConnectivityStatus.Online; }
         /// <summary>
-        /// Any status other than CHECKING or OK counts as an error.
+        /// Any status other than Checking or Online counts as an error.
         /// </summary>
         public bool IsError { get => !IsChecking && !IsConnected; }
         #endregion
@@ -50,7 +50,7 @@ namespace JalsaLio.Mvvm
             // The flag is set before polling starts; disposing clears it, which ends the loop
             // after its current delay.
             _isStatusUpdateRunning = true;
-            Status = ConnectivityStatus.CHECKING;
+            Status = ConnectivityStatus.Checking;
 
             Disposables.Add(() =>
             {

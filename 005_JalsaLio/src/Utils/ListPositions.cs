@@ -10,7 +10,7 @@ namespace JalsaLio.Utils
     /// </summary>
     public static class ListPositions
     {
-        public static void HandleListPositions<T>(IEnumerable<T> items)
+        public static void HandleListPositions<T>(this IEnumerable<T> items)
         {
             if (typeof(IListPosition).IsAssignableFrom(typeof(T)))
             {

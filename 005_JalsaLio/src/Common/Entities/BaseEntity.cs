@@ -1,5 +1,8 @@
+using System;
 using System.ComponentModel;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using JalsaLio.Common.Forms;
 using Newtonsoft.Json;
 
 namespace JalsaLio.Common.Entities
@@ -50,6 +53,14 @@ namespace JalsaLio.Common.Entities
 			return null;
 		}
 
+		/// <summary>
+		/// The validation error of one form field; the field is the property of the same name.
+		/// </summary>
+		public string GetValidationError(FormField field)
+		{
+			return GetError(field.ToString());
+		}
+
 		#endregion
 
 		#region Public methods
@@ -70,7 +81,7 @@ namespace JalsaLio.Common.Entities
 
 		#endregion Public methods
 
-		protected void OnPropertyChanged(string propertyName)
+		protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
 		{
 			// The handler is copied to a local so that an unsubscribe between the check and the
 			// call cannot leave it null.
@@ -80,12 +91,30 @@ namespace JalsaLio.Common.Entities
 				propertyChangedHandler(this, new PropertyChangedEventArgs(propertyName));
 		}
 		
-		public virtual void OnPropertyChanging(string propertyName)
+		public virtual void OnPropertyChanging([CallerMemberName] string propertyName = null)
 		{
 			var propertyChangingHandler = PropertyChanging;
 
 			if (propertyChangingHandler != null)
 				propertyChangingHandler(this, new PropertyChangingEventArgs(propertyName));
+		}
+
+		protected void NotifyPropertyChanged(string propertyName)
+		{
+			OnPropertyChanged(propertyName);
+		}
+
+		/// <summary>
+		/// The enum member's name is the property's name.
+		/// </summary>
+		protected void NotifyPropertyChanged(Enum property)
+		{
+			OnPropertyChanged(property.ToString());
+		}
+
+		protected void FieldChanged(string fieldName)
+		{
+			OnPropertyChanged(fieldName);
 		}
 	}
 }

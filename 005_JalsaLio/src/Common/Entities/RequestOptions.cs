@@ -24,7 +24,7 @@ namespace JalsaLio.Common.Entities
         public bool IncludeChildValue { get; set; }
         public bool ReloadEntityValue { get; set; }
 
-        public RequestOptions IncludeChild(bool value)
+        public RequestOptions IncludeChild(bool value = true)
         {
             IncludeChildValue = value;
             return this;

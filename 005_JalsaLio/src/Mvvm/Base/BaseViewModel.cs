@@ -2,9 +2,11 @@ using JalsaLio.Common;
 using JalsaLio.Helpers;
 using JalsaLio.Services;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Net;
 using System.Net.Http;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms;
@@ -76,9 +78,22 @@ namespace JalsaLio.Mvvm.Base
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected void RaisePropertyChanged(string propertyName)
+        protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// Sets the field and raises PropertyChanged for the calling property when the value
+        /// changes.
+        /// </summary>
+        protected void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return;
+
+            field = value;
+            RaisePropertyChanged(propertyName);
         }
 
         /// <summary>

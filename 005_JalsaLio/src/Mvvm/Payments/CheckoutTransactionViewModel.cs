@@ -205,7 +205,7 @@ namespace JalsaLio.Mvvm.Payments
         }
 
         /// <summary>
-        /// The guest's open transaction, in Init or Pending; null once it is Paid or when none
+        /// The guest's open transaction, in NotPaid or Pending; null once it is Paid or when none
         /// exists.
         /// </summary>
         public CustomerTransaction CustomerTransaction
@@ -215,7 +215,7 @@ namespace JalsaLio.Mvvm.Payments
                 return PaymentSession?.Transaction?.CustomerTransactions
                     ?.FirstOrDefault(
                         t => t.CustomerId == AuthenticationService.CustomerId
-                             && (t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.Init
+                             && (t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.NotPaid
                                  || t.CustomerTransactionStatus
                                  == CustomerTransaction.CustomerTransactionStatusEnum.Pending));
             }

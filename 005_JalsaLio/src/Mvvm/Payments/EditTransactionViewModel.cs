@@ -82,12 +82,12 @@ namespace JalsaLio.Mvvm.Payments
 			.Sum(t => t.Price) ?? 0;
 		public bool HaveSplitPayment => Session.HaveTableSplit;
 		/// <summary>
-		/// The current customer's open share of the bill, Created or Pending only; null once it is
+		/// The current customer's open share of the bill, NotPaid or Pending only; null once it is
 		/// paid or not yet made.
 		/// </summary>
 		public CustomerTransaction CustomerTransaction => PaymentSession?.Transaction?.CustomerTransactions?
 			.FirstOrDefault(t => t.CustomerId == AuthenticationService.CustomerId &&
-								 (t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.Created ||
+								 (t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.NotPaid ||
 								  t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.Pending));
 
 		protected virtual Task OnRefreshed() => Task.FromResult(true);

@@ -145,7 +145,7 @@ namespace JalsaLio.Mvvm.Payments
 			var message = Session.GetLabel("JOIN_TRANSACTION_FORCE");
 
 			await AlertService.Show(Services.AlertType.Question, message,
-				onContinueButtonsTapped: async () =>
+				showTwoButtons: true, accept: async () =>
 				{
 					Force = true;
 					await DoJoin();

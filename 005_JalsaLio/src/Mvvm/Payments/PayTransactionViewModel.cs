@@ -63,7 +63,7 @@ namespace JalsaLio.Mvvm.Payments
         private CustomerTransaction _customerTransaction;
 
         /// <summary>
-        /// Cached on the first non-null match: this customer's transaction that is still New or
+        /// Cached on the first non-null match: this customer's transaction that is still NotPaid or
         /// Pending.
         /// </summary>
         public CustomerTransaction CustomerTransaction
@@ -74,7 +74,7 @@ namespace JalsaLio.Mvvm.Payments
                     return _customerTransaction;
 
                 _customerTransaction = PaymentSession?.Transaction?.CustomerTransactions?.FirstOrDefault(t => t.CustomerId == AuthenticationService.CustomerId && 
-                    (t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.New ||
+                    (t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.NotPaid ||
                      t.CustomerTransactionStatus == CustomerTransaction.CustomerTransactionStatusEnum.Pending));
 
                 return _customerTransaction;

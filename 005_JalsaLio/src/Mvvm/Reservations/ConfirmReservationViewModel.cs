@@ -114,7 +114,7 @@ namespace JalsaLio.Mvvm.Reservations
                 IsLoading = false;
                 // OnSaved runs once Show completes; OnConfirmPopupClose runs only when the alert
                 // is confirmed.
-                await AlertService.Show(AlertType.Info, Session.GetLabel("RESERVATION_CONFIRM_MESSAGE"), onConfirm: async () => { await OnConfirmPopupClose(Item); });
+                await AlertService.Show(AlertType.Info, Session.GetLabel("RESERVATION_CONFIRM_MESSAGE"), accept: async () => { await OnConfirmPopupClose(Item); }, showAcceptButton: true);
                 await OnSaved(Item);
 
             }

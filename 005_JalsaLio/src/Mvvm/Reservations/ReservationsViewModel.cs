@@ -29,7 +29,7 @@ namespace JalsaLio.Mvvm.Reservations
         {
             // Sorting by reservation date descending puts the latest bookings at the top on every
             // page request.
-            requestOptions.Sort(nameof(Item.ReservationDate), RequestOptions.SortEnum.Descending);
+            requestOptions.Sort(nameof(Services.Reservation.Entities.Reservation.ReservationDate), RequestOptions.SortEnum.Descending);
 
             return await ReservationService.GetAllForCustomer(requestOptions.IncludeChild());
         }

@@ -10,6 +10,7 @@ using IdentityModel.Client;
 using JalsaLio.Common;
 using JalsaLio.Services.Authentication.Entities;
 using Akavache;
+using System.Reactive.Linq;
 using JalsaLio.Services.Customer;
 using Microsoft.AppCenter.Crashes;
 using JalsaLio.NativeServices;

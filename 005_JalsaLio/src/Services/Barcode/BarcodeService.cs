@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Akavache;
+using System.Reactive.Linq;
 using JalsaLio.Common;
 using JalsaLio.Services.Barcode.Entities;
 

@@ -122,7 +122,7 @@ namespace JalsaLio.Services.Customer
             await Put($"customer/changeEmail/{options.BrandId}?clientId={clientId}&pin={uriPin}&newEmail={uriNewEmail}");
         }
 
-        public async Task<Entities.Customer> CheckServices(string password)
+        public async Task<Entities.Customer> CheckServices(string password = null)
         {
             var options = DependencyService.Resolve<Common.Options>();
             if (password == null)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using JalsaLio.Common;
 using JalsaLio.Common.Entities;
-using JalsaLio.Globals;
 using JalsaLio.Services.Reservation.Entities;
 
 namespace JalsaLio.Services.Reservation

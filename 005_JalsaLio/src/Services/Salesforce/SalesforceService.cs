@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Akavache;
+using System.Reactive.Linq;
 using JalsaLio.Common;
 using JalsaLio.NativeServices;
 using JalsaLio.Services.Account;

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using JalsaLio.Common;
-using JalsaLio.Common.Controllers;
 using JalsaLio.Common.Entities;
 using JalsaLio.Services.Store.Entities;
 using JalsaLio.Services.StoreServices.Entities;
@@ -15,7 +14,7 @@ namespace JalsaLio.Services.Store
     /// </summary>
     public class StoreService : CrudService<Entities.Store>
     {
-        protected override string Endpoint => Common.Controllers.Endpoints.CoreService;
+        protected override string Endpoint => Endpoints.CoreService;
 
         protected override string Entity => "store";
 

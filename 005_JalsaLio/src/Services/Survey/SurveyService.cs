@@ -9,7 +9,7 @@ namespace JalsaLio.Services.Survey
     /// </summary>
     public class SurveyService: CrudService<Entities.Survey>
     {
-        protected override string Endpoint => Common.Controllers.Endpoints.CoreService;
+        protected override string Endpoint => Endpoints.CoreService;
 
         protected override bool FilterBrand => false;
 

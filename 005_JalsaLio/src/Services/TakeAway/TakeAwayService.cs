@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using JalsaLio.Common;
-using JalsaLio.Common.Controllers;
 using JalsaLio.Helpers;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Payment.Entities;
@@ -19,7 +18,7 @@ namespace JalsaLio.Services.TakeAway
     /// </summary>
     public class TakeAwayService : CrudService<PaymentTransaction>
     {
-        protected override string Endpoint => Common.Controllers.Endpoints.PaymentService;
+        protected override string Endpoint => Endpoints.PaymentService;
 
         protected override string Entity => "transaction";
 
@@ -52,7 +51,7 @@ namespace JalsaLio.Services.TakeAway
         {
             return await this.Post<PaymentTransaction>(
                 $"transaction/takeAway/checkout",
-                model: takeAwayCheckout);
+                data: takeAwayCheckout);
         }
 
         /// <summary>
@@ -60,7 +59,7 @@ namespace JalsaLio.Services.TakeAway
         /// </summary>
         public async Task AddItem(TakeAwayItem item, int quantity)
         {
-            await this.Post($"transaction/takeAway/addItem?quantity={quantity}", model: item);
+            await this.Post($"transaction/takeAway/addItem?quantity={quantity}", data: item);
         }
 
         /// <summary>
@@ -68,12 +67,12 @@ namespace JalsaLio.Services.TakeAway
         /// </summary>
         public async Task AddItems(TakeAwayItems items)
         {
-            await this.Post($"transaction/takeAway/addItems", model: items);
+            await this.Post($"transaction/takeAway/addItems", data: items);
         }
 
         public async Task RemoveItem(TakeAwayItem item)
         {
-            await this.Post("transaction/takeAway/removeItem", model: item);
+            await this.Post("transaction/takeAway/removeItem", data: item);
         }
 
         /// <summary>
@@ -100,7 +99,7 @@ namespace JalsaLio.Services.TakeAway
         public async Task RegisterPayment(Guid transactionId, Guid cardTransactionId, PaymentResult paymentResult)
         {
             await this.Post($"transaction/takeAway/registerPayment/{transactionId}/{cardTransactionId}",
-                model: paymentResult);
+                data: paymentResult);
         }
 
         public async Task SendReceipt(Guid transactionId)

@@ -1,7 +1,6 @@
 using System.Net.Http;
 using System.Threading.Tasks;
 using JalsaLio.Common;
-using JalsaLio.Common.Controllers;
 using JalsaLio.Services.Translation.Entities;
 
 namespace JalsaLio.Services.Translation
@@ -11,7 +10,7 @@ namespace JalsaLio.Services.Translation
     /// </summary>
     public class TranslationService : CrudService<Entities.Translation>
     {
-        protected override string Endpoint => Common.Controllers.Endpoints.ConfigService;
+        protected override string Endpoint => Endpoints.ConfigService;
 
         protected override bool FilterBrand => false;
 

@@ -1,5 +1,4 @@
 using System;
-using Chef.Common.Entities;
 using JalsaLio.Common.Entities;
 
 namespace JalsaLio.Services.Barcode.Entities
@@ -59,5 +58,15 @@ namespace JalsaLio.Services.Barcode.Entities
             OnPropertyChanged(Prop.EanCode);
             }
          }
+      }
+
+      /// <summary>
+      /// Names of the properties Barcode raises PropertyChanged for.
+      /// </summary>
+      public static class Prop
+      {
+         public const string BarcodeId = nameof(Barcode.BarcodeId);
+         public const string EanCode = nameof(Barcode.EanCode);
+         public const string PromotionId = nameof(Barcode.PromotionId);
       }
    }

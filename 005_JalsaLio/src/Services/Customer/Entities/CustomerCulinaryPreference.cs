@@ -12,7 +12,7 @@ namespace JalsaLio.Services.Customer.Entities
     {
         private Guid _customerId;
         private Guid _culinaryPreferenceId;
-        private CulinaryPreference _culinaryPreference;
+        private CulinaryPreference.Entities.CulinaryPreference _culinaryPreference;
 
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace JalsaLio.Services.Customer.Entities
             }
         }
 
-        public CulinaryPreference CulinaryPreference
+        public CulinaryPreference.Entities.CulinaryPreference CulinaryPreference
         {
             get => _culinaryPreference;
             set

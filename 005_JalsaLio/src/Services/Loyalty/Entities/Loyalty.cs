@@ -151,5 +151,22 @@ namespace JalsaLio.Services.Loyalty.Entities
                 OnPropertyChanged(PropertyChangedArgs.ScoreCredit);
             }
         }
+
+        /// <summary>
+        /// Names of the properties Loyalty raises PropertyChanged for.
+        /// </summary>
+        public static class PropertyChangedArgs
+        {
+            public const string BrandId = nameof(Loyalty.BrandId);
+            public const string CardCode = nameof(Loyalty.CardCode);
+            public const string CryptedPassword = nameof(Loyalty.CryptedPassword);
+            public const string CustomerId = nameof(Loyalty.CustomerId);
+            public const string Login = nameof(Loyalty.Login);
+            public const string LoyaltyCustomerId = nameof(Loyalty.LoyaltyCustomerId);
+            public const string Profile = nameof(Loyalty.Profile);
+            public const string Score = nameof(Loyalty.Score);
+            public const string ScoreCredit = nameof(Loyalty.ScoreCredit);
+            public const string Wallet = nameof(Loyalty.Wallet);
+        }
     }
 }

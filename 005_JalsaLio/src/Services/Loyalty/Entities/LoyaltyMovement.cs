@@ -99,5 +99,18 @@ namespace JalsaLio.Services.Loyalty.Entities
                     PointsQuantity < 0 ? string.Format("- {0}", Math.Abs(PointsQuantity)) : "0";
             }
         }
+
+        /// <summary>
+        /// Names of the properties LoyaltyMovement raises PropertyChanged for.
+        /// </summary>
+        public static class PropertyChangedArgs
+        {
+            public const string Date = nameof(LoyaltyMovement.Date);
+            public const string Expiration = nameof(LoyaltyMovement.Expiration);
+            public const string Id = nameof(LoyaltyMovement.Id);
+            public const string MovementType = nameof(LoyaltyMovement.MovementType);
+            public const string PointsQuantity = nameof(LoyaltyMovement.PointsQuantity);
+            public const string PointsQuantityText = nameof(LoyaltyMovement.PointsQuantityText);
+        }
     }
 }

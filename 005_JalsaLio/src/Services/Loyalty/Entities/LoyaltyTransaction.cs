@@ -99,5 +99,19 @@ namespace JalsaLio.Services.Loyalty.Entities
                 return Amount / AmountTotal * 100;
             }
         }
+
+        /// <summary>
+        /// Names of the properties LoyaltyTransaction raises PropertyChanged for.
+        /// </summary>
+        public static class PropertyChangedArgs
+        {
+            public const string Amount = nameof(LoyaltyTransaction.Amount);
+            public const string AmountPercentage = nameof(LoyaltyTransaction.AmountPercentage);
+            public const string AmountToNextLevel = nameof(LoyaltyTransaction.AmountToNextLevel);
+            public const string AmountTotal = nameof(LoyaltyTransaction.AmountTotal);
+            public const string NextProfile = nameof(LoyaltyTransaction.NextProfile);
+            public const string Transactions = nameof(LoyaltyTransaction.Transactions);
+            public const string TransactionsToNextLevel = nameof(LoyaltyTransaction.TransactionsToNextLevel);
+        }
     }
 }

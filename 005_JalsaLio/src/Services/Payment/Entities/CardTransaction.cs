@@ -24,5 +24,13 @@ namespace JalsaLio.Services.Payment.Entities
 				NotifyPropertyChanged(PropertyEnum.CardTransactionId);
 			}
 		}
+
+		/// <summary>
+		/// Names of the properties CardTransaction raises PropertyChanged for.
+		/// </summary>
+		public enum PropertyEnum
+		{
+			CardTransactionId,
+		}
 	}
 }

@@ -254,5 +254,27 @@ namespace JalsaLio.Services.Payment.Entities
 				NotifyPropertyChanged(PropertyEnum.Transaction);
 			}
 		}
+
+		/// <summary>
+		/// Names of the properties CustomerTransaction raises PropertyChanged for.
+		/// </summary>
+		public enum PropertyEnum
+		{
+			BrandId,
+			Completed,
+			CustomerId,
+			CustomerTransactionId,
+			CustomerTransactionStatus,
+			DiscountLoyalty,
+			Email,
+			ExternalId,
+			FullName,
+			GrandTotal,
+			Invoice,
+			InvoiceUrl,
+			Total,
+			Transaction,
+			TransactionId,
+		}
 	}
 }

@@ -203,5 +203,23 @@ namespace JalsaLio.Services.PaymentCard.Entities
 
             return null;
         }
+
+        /// <summary>
+        /// Names of the properties CustomerCard raises PropertyChanged for.
+        /// </summary>
+        public static class Fields
+        {
+            public const string BrandId = nameof(CustomerCard.BrandId);
+            public const string CardNumber = nameof(CustomerCard.CardNumber);
+            public const string CardType = nameof(CustomerCard.CardType);
+            public const string ContractId = nameof(CustomerCard.ContractId);
+            public const string CustomerCardId = nameof(CustomerCard.CustomerCardId);
+            public const string CustomerId = nameof(CustomerCard.CustomerId);
+            public const string Description = nameof(CustomerCard.Description);
+            public const string HolderName = nameof(CustomerCard.HolderName);
+            public const string IsDefault = nameof(CustomerCard.IsDefault);
+            public const string IsSelected = nameof(CustomerCard.IsSelected);
+            public const string LastFourDigits = nameof(CustomerCard.LastFourDigits);
+        }
     }
 }

@@ -248,5 +248,29 @@ namespace JalsaLio.Services.Reservation.Entities
             NotArrived,
             CancelledByCustomer,
         }
+
+        /// <summary>
+        /// Names of the properties Reservation raises PropertyChanged for.
+        /// </summary>
+        public static class Fields
+        {
+            public const string Customer = nameof(Reservation.Customer);
+            public const string CustomerCity = nameof(Reservation.CustomerCity);
+            public const string CustomerEmail = nameof(Reservation.CustomerEmail);
+            public const string CustomerId = nameof(Reservation.CustomerId);
+            public const string CustomerName = nameof(Reservation.CustomerName);
+            public const string CustomerPhone = nameof(Reservation.CustomerPhone);
+            public const string HaveNotes = nameof(Reservation.HaveNotes);
+            public const string Note = nameof(Reservation.Note);
+            public const string ReservationDate = nameof(Reservation.ReservationDate);
+            public const string ReservationId = nameof(Reservation.ReservationId);
+            public const string RoomId = nameof(Reservation.RoomId);
+            public const string SeatsNumber = nameof(Reservation.SeatsNumber);
+            public const string Status = nameof(Reservation.Status);
+            public const string Store = nameof(Reservation.Store);
+            public const string StoreId = nameof(Reservation.StoreId);
+            public const string StoreServiceId = nameof(Reservation.StoreServiceId);
+            public const string TableNumber = nameof(Reservation.TableNumber);
+        }
     }
 }

@@ -1,4 +1,3 @@
-using JalsaLio.Utility;
 using JalsaLio.Services.Document.Entities;
 using System;
 using System.Linq;

@@ -1,6 +1,5 @@
 using JalsaLio.Common.Entities;
 using JalsaLio.Services.Document.Entities;
-using JalsaLio.Utility;
 using System;
 
 namespace JalsaLio.Services.Store.Entities

@@ -1,5 +1,4 @@
 using JalsaLio.Common.Entities;
-using JalsaLio.Utility;
 using System;
 
 namespace JalsaLio.Services.Store.Entities

@@ -1,8 +1,7 @@
 using JalsaLio.Common.Entities;
-using JalsaLio.Utility;
 using System;
 
-namespace JalsaLio.Services.Store.Entities
+namespace JalsaLio.Services.StoreServices.Entities
 {
     /// <summary>
     /// Store service with an optional customer limit.

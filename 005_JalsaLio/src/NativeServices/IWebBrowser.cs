@@ -1,0 +1,10 @@
+namespace JalsaLio.NativeServices
+{
+    /// <summary>
+    /// The device's browser.
+    /// </summary>
+    public interface IWebBrowser
+    {
+        void Open(string url);
+    }
+}

@@ -1,0 +1,10 @@
+namespace JalsaLio.Services.Payment.Entities
+{
+    /// <summary>
+    /// What an item detail is.
+    /// </summary>
+    public enum ItemDetailTypeEnum
+    {
+        Article
+    }
+}
