@@ -118,7 +118,7 @@ namespace JalsaLio.Common.Entities
             return this;
         }
 
-        public RequestOptions OrEmpty(string field, bool value)
+        public RequestOptions OrEmpty(string field, bool value = true)
         {
             FilterItems[field + "OrEmpty"] = value.ToString();
             return this;
