@@ -56,6 +56,9 @@ namespace Akavache
             public JToken Value { get; set; }
         }
 
+        // Its own settings, so the app's JsonConvert.DefaultSettings do not change what is stored.
+        static readonly JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings());
+
         readonly object gate = new object();
 
         public JsonBlobCache(string folder)
@@ -75,12 +78,12 @@ namespace Akavache
                 var entry = new Entry
                 {
                     Expiration = expiration.HasValue ? DateTimeOffset.UtcNow + expiration.Value : (DateTimeOffset?)null,
-                    Value = value == null ? JValue.CreateNull() : JToken.FromObject(value)
+                    Value = value == null ? JValue.CreateNull() : JToken.FromObject(value, serializer)
                 };
                 lock (gate)
                 {
                     Directory.CreateDirectory(Folder);
-                    File.WriteAllText(PathOf(key), JsonConvert.SerializeObject(entry), Encoding.UTF8);
+                    File.WriteAllText(PathOf(key), JObject.FromObject(entry, serializer).ToString(Formatting.None), Encoding.UTF8);
                 }
                 return Observable.Return(Unit.Default);
             }
@@ -101,7 +104,9 @@ namespace Akavache
                     var path = PathOf(key);
                     if (File.Exists(path))
                     {
-                        entry = JsonConvert.DeserializeObject<Entry>(File.ReadAllText(path, Encoding.UTF8));
+                        // Dates stay text until read as the caller's type.
+                        using (var reader = new JsonTextReader(new StringReader(File.ReadAllText(path, Encoding.UTF8))) { DateParseHandling = DateParseHandling.None })
+                            entry = JObject.Load(reader).ToObject<Entry>(serializer);
                         if (entry.Expiration.HasValue && entry.Expiration.Value <= DateTimeOffset.UtcNow)
                         {
                             File.Delete(path);
@@ -111,7 +116,7 @@ namespace Akavache
                 }
                 if (entry == null)
                     return Observable.Throw<T>(new KeyNotFoundException($"The given key '{key}' was not present in the cache."));
-                return Observable.Return(entry.Value.ToObject<T>());
+                return Observable.Return(entry.Value.ToObject<T>(serializer));
             }
             catch (Exception e)
             {
