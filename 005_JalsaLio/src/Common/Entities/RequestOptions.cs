@@ -24,7 +24,7 @@ namespace JalsaLio.Common.Entities
         public bool IncludeChildValue { get; set; }
         public bool ReloadEntityValue { get; set; }
 
-        public RequestOptions IncludeChild(bool value)
+        public RequestOptions IncludeChild(bool value = true)
         {
             IncludeChildValue = value;
             return this;
@@ -118,7 +118,7 @@ namespace JalsaLio.Common.Entities
             return this;
         }
 
-        public RequestOptions OrEmpty(string field, bool value)
+        public RequestOptions OrEmpty(string field, bool value = true)
         {
             FilterItems[field + "OrEmpty"] = value.ToString();
             return this;
