@@ -102,13 +102,13 @@ namespace JalsaLio.Common
             return await response.Content.ReadAsStreamAsync();
         }
 
-        protected async Task<T> Post<T>(string entity, object value = null, object data = null)
+        protected async Task<T> Post<T>(string entity, object value = null, object model = null)
         {
             var httpClient = await GetHttpClient();
 
             var uri = BuildUrl(entity, value);
 
-            var response = await httpClient.PostAsync(uri, GetContent(data));
+            var response = await httpClient.PostAsync(uri, GetContent(model));
             var content = await response.Content.ReadAsStringAsync();
             CheckResponseStatus(response, content, uri);
 
@@ -121,13 +121,13 @@ namespace JalsaLio.Common
             return result;
         }
 
-        protected async Task Post(string entity, object value = null, object data = null)
+        protected async Task Post(string entity, object value = null, object model = null)
         {
             var httpClient = await GetHttpClient();
 
             var uri = BuildUrl(entity, value);
 
-            var response = await httpClient.PostAsync(uri, GetContent(data));
+            var response = await httpClient.PostAsync(uri, GetContent(model));
             var content = await response.Content.ReadAsStringAsync();
             CheckResponseStatus(response, content, uri);
         }

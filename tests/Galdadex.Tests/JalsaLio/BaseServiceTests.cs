@@ -13,6 +13,8 @@ using JalsaLio.NativeServices;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Authentication.Entities;
 using JalsaLio.Services.Content;
+using JalsaLio.Services.TakeAway;
+using JalsaLio.Services.TakeAway.Entities;
 using Xamarin.Forms.Internals;
 using Xunit;
 
@@ -33,7 +35,7 @@ namespace Galdadex.Tests
 
         public BaseServiceTests()
         {
-            var endpoints = new Endpoints { CoreService = "http://127.0.0.1:9/core", AuthenticationService = "http://127.0.0.1:9/auth" };
+            var endpoints = new Endpoints { CoreService = "http://127.0.0.1:9/core", PaymentService = "http://127.0.0.1:9/payment", AuthenticationService = "http://127.0.0.1:9/auth" };
             var authentication = new AuthenticationService(endpoints, _options);
             // A stored, unexpired token, so no login request is made.
             typeof(AuthenticationService).GetProperty("Token", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -71,6 +73,20 @@ namespace Galdadex.Tests
             Assert.Equal("a", response.Data.Single().Title);
             Assert.True(response.Pagination.HasNext);
             Assert.Equal(2, response.Pagination.TotalPages);
+        }
+
+        [Fact]
+        public async Task A_post_model_goes_in_the_body_and_the_url_keeps_its_query()
+        {
+            _handler.Respond(HttpStatusCode.OK, "");
+            var item = new TakeAwayItem { ItemId = "A1", TransactionId = Guid.NewGuid(), Description = "Pizza" };
+
+            await new TakeAwayService().AddItem(item, 3);
+
+            var request = _handler.Requests.Single();
+            Assert.Equal(HttpMethod.Post, request.Method);
+            Assert.Equal("http://127.0.0.1:9/payment/api/v1/transaction/takeAway/addItem?quantity=3", request.RequestUri.ToString());
+            Assert.Equal($"{{\"ItemId\":\"A1\",\"TransactionId\":\"{item.TransactionId}\",\"ItemDetails\":null,\"Description\":\"Pizza\"}}", _handler.Bodies.Single());
         }
 
         [Fact]
@@ -127,6 +143,8 @@ namespace Galdadex.Tests
 
             public List<HttpRequestMessage> Requests { get; } = new List<HttpRequestMessage>();
 
+            public List<string> Bodies { get; } = new List<string>();
+
             public void Respond(HttpStatusCode status, string body, params (string, string)[] headers)
             {
                 _status = status;
@@ -134,13 +152,15 @@ namespace Galdadex.Tests
                 _headers = headers;
             }
 
-            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 Requests.Add(request);
+                if (request.Content != null)
+                    Bodies.Add(await request.Content.ReadAsStringAsync());
                 var response = new HttpResponseMessage(_status) { Content = new StringContent(_body, Encoding.UTF8, "application/json"), RequestMessage = request };
                 foreach (var (name, value) in _headers)
                     response.Headers.TryAddWithoutValidation(name, value);
-                return Task.FromResult(response);
+                return response;
             }
         }
     }

@@ -51,7 +51,7 @@ namespace JalsaLio.Services.TakeAway
         {
             return await this.Post<PaymentTransaction>(
                 $"transaction/takeAway/checkout",
-                data: takeAwayCheckout);
+                model: takeAwayCheckout);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace JalsaLio.Services.TakeAway
         /// </summary>
         public async Task AddItem(TakeAwayItem item, int quantity)
         {
-            await this.Post($"transaction/takeAway/addItem?quantity={quantity}", data: item);
+            await this.Post($"transaction/takeAway/addItem?quantity={quantity}", model: item);
         }
 
         /// <summary>
@@ -67,12 +67,12 @@ namespace JalsaLio.Services.TakeAway
         /// </summary>
         public async Task AddItems(TakeAwayItems items)
         {
-            await this.Post($"transaction/takeAway/addItems", data: items);
+            await this.Post($"transaction/takeAway/addItems", model: items);
         }
 
         public async Task RemoveItem(TakeAwayItem item)
         {
-            await this.Post("transaction/takeAway/removeItem", data: item);
+            await this.Post("transaction/takeAway/removeItem", model: item);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace JalsaLio.Services.TakeAway
         public async Task RegisterPayment(Guid transactionId, Guid cardTransactionId, PaymentResult paymentResult)
         {
             await this.Post($"transaction/takeAway/registerPayment/{transactionId}/{cardTransactionId}",
-                data: paymentResult);
+                model: paymentResult);
         }
 
         public async Task SendReceipt(Guid transactionId)
