@@ -60,7 +60,8 @@ namespace Galdadex.Backend
         public static JsonNode Parse(string json) => string.IsNullOrWhiteSpace(json) ? null : JsonNode.Parse(json, Ci);
 
         public static string Str(JsonNode node) => node == null ? null
-            : node.GetValueKind() == JsonValueKind.String ? node.GetValue<string>()
+            : node.GetValueKind() == JsonValueKind.String
+                ? (node is JsonValue v && v.TryGetValue<string>(out var text) ? text : JsonSerializer.Deserialize<string>(node.ToJsonString()))
             : node.GetValueKind() == JsonValueKind.True ? "True"
             : node.GetValueKind() == JsonValueKind.False ? "False"
             : node.ToJsonString();
