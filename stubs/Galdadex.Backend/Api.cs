@@ -5,8 +5,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.SignalR;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Galdadex.Backend
 {
@@ -26,6 +29,21 @@ namespace Galdadex.Backend
         public string Required(string name) => string.IsNullOrWhiteSpace(Q(name)) ? throw new ApiException(400, $"{name} is required") : Q(name);
         public List<JsonObject> List(IEnumerable<JsonObject> source, params string[] skip) => Store.List(source, Query, Context.Response, skip);
         public string BaseUrl => $"{Context.Request.Scheme}://{Context.Request.Host}{Context.Request.PathBase}";
+
+        readonly List<(string Group, string Json)> _notifications = new();
+
+        /// <summary>Queues a hub notification to the transaction's group, sent once the call is done: a JSON string, MessageType by name.</summary>
+        public void Notify(JsonObject transaction, string type, JsonObject message)
+        {
+            var group = Store.Str(transaction["TransactionId"]);
+            _notifications.Add((group, new JsonObject { ["GroupId"] = group, ["MessageType"] = type, ["Message"] = message }.ToJsonString()));
+        }
+
+        public async Task SendNotifications()
+        {
+            var hub = Context.RequestServices.GetRequiredService<IHubContext<NotificationHub>>();
+            foreach (var (group, json) in _notifications) await hub.Clients.Group(group).SendAsync("ReceiveNotification", json);
+        }
     }
 
     public static partial class Api
@@ -39,6 +57,7 @@ namespace Galdadex.Backend
                 var call = new Call { Context = context, Server = server, Body = Store.Parse(text), Query = Store.Query(context.Request) };
                 object result;
                 lock (server.Store.Lock) result = handler(call);
+                await call.SendNotifications();
                 switch (result)
                 {
                     case IResult r: await r.ExecuteAsync(context); break;
@@ -75,6 +94,7 @@ namespace Galdadex.Backend
             void Get(string service, string pattern, Func<Call, object> h) => On(app, server, "GET", service, pattern, h);
             void Post(string service, string pattern, Func<Call, object> h) => On(app, server, "POST", service, pattern, h);
             void Put(string service, string pattern, Func<Call, object> h) => On(app, server, "PUT", service, pattern, h);
+            void Delete(string service, string pattern, Func<Call, object> h) => On(app, server, "DELETE", service, pattern, h);
 
             // config
             Get("config", "configuration/byapplicationid/{id}", c =>
@@ -193,6 +213,7 @@ namespace Galdadex.Backend
             });
 
             MapCore(app, server, Get, Post, Put);
+            MapPayment(app, server, Get, Post, Put, Delete);
         }
 
         static JsonObject Application(Call c) => NotFound(c.Store.Find("Applications", "ApplicationId", c.Route("id")), "Application");

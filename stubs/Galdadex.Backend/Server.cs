@@ -1,5 +1,5 @@
-// Stand-in for the chain's servers: auth, config, core, document, loyalty and couponing (and
-// payment and notification where present), one ASP.NET Core app on 127.0.0.1 with one path prefix
+// Stand-in for the chain's servers: auth, config, core, document, loyalty, couponing, payment and
+// notification, one ASP.NET Core app on 127.0.0.1 with one path prefix
 // per service, doing their work on an in-memory store loaded from seed.json. Mail the real servers
 // send is written to the log (and kept in Outbox) with its link; a GET on the link confirms.
 using System;
@@ -51,8 +51,10 @@ namespace Galdadex.Backend
             builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
             var server = new Server(seedPath);
             builder.Services.AddSingleton(server);
+            builder.Services.AddSignalR();
             var app = builder.Build();
             server.Log = app.Logger;
+            app.UseWebSockets();
             app.Use(server.Guard);
             server.Auth.Map(app);
             Api.Map(app, server);
