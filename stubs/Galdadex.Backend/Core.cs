@@ -39,8 +39,7 @@ namespace Galdadex.Backend
             {
                 var customer = c.Customer;
                 var body = c.Body as JsonObject ?? throw new ApiException(400, "Customer is required");
-                foreach (var field in ProfileFields.Concat(Consents).Where(f => body.ContainsKey(f)))
-                    customer[field] = body[field]?.DeepClone();
+                Profile(customer, body);
                 var link = CustomerBrand(c, customer, c.Route("brandId"));
                 foreach (var field in Consents.Where(f => body.ContainsKey(f)))
                     link[field] = Store.Bool(body[field]);
@@ -95,8 +94,7 @@ namespace Galdadex.Backend
                     ["CustomerBrands"] = new JsonArray(), ["CustomerAllergens"] = new JsonArray(), ["CustomerCulinaryPreferences"] = new JsonArray(),
                     ["_PasswordHash"] = Auth.Hash(Store.Str(body["Password"]), customerId),
                 };
-                foreach (var field in ProfileFields.Concat(Consents).Where(f => body.ContainsKey(f)))
-                    customer[field] = body[field]?.DeepClone();
+                Profile(customer, body);
                 var link = CustomerBrand(c, customer, c.Route("brandId"));
                 foreach (var field in Consents) link[field] = Store.Bool(body[field]);
                 c.Store["Customers"].Add(customer);
@@ -152,6 +150,8 @@ namespace Galdadex.Backend
                 var customer = c.Customer;
                 CustomerBrand(c, customer, c.Route("brandId"));
                 Loyalty(c, c.Route("brandId"));
+                customer["CouponingCustomerId"] ??= "CPN-" + Store.Str(customer["CustomerId"])[..8];
+                customer["HaveWond"] = true;
                 return customer;
             });
             Post("core", "customer/askSupport", c =>
@@ -329,6 +329,14 @@ namespace Galdadex.Backend
                 ["Kind"] = kind, ["Email"] = email, ["Token"] = token, ["Pin"] = pin, ["Confirmed"] = false, ["Expires"] = Store.Date(c.Now.AddSeconds(PinSeconds)),
             });
             c.Server.Mail(email, $"{subject} (PIN {pin})", $"{c.BaseUrl}/core/confirm/{token}");
+        }
+
+        /// <summary>Copies the profile fields sent; a birth date keeps its wall-clock day (the app sends local time with a Z).</summary>
+        static void Profile(JsonObject customer, JsonObject body)
+        {
+            foreach (var field in ProfileFields.Concat(Consents).Where(f => body.ContainsKey(f)))
+                customer[field] = body[field]?.DeepClone();
+            if (body["BornDate"] != null) customer["BornDate"] = Store.Date(Store.ParseDate(Store.Str(body["BornDate"])));
         }
 
         static void SetPassword(JsonObject customer, string password)

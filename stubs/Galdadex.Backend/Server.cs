@@ -48,6 +48,8 @@ namespace Galdadex.Backend
             {
                 builder.WebHost.UseUrls(DefaultUrl);
             }
+            // the log (mail included) goes to stderr, so a host in the same process keeps stdout for itself
+            builder.Logging.ClearProviders().AddConsole(o => o.LogToStandardErrorThreshold = LogLevel.Trace).AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
             builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
             var server = new Server(seedPath);
             builder.Services.AddSingleton(server);
