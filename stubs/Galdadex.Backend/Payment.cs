@@ -326,8 +326,8 @@ namespace Galdadex.Backend
                     throw new ApiException(400, "The card has no number or contract");
                 }
                 var brand = Store.Str(body["Brand"]) ?? "";
-                var types = new[] { "", "visa", "mastercard", "amex", "diners", "discover", "jcb" };
-                var type = Array.FindIndex(types, t => t.Length > 0 && brand.Replace(" ", "").Contains(t, StringComparison.OrdinalIgnoreCase));
+                var types = new[] { "", "visa", "master", "amex|americanexpress", "diners", "discover", "jcb" };
+                var type = Array.FindIndex(types, t => t.Length > 0 && t.Split('|').Any(n => brand.Replace(" ", "").Contains(n, StringComparison.OrdinalIgnoreCase)));
                 var cards = c.Store["CustomerCards"];
                 var card = new JsonObject(Store.Ci)
                 {
