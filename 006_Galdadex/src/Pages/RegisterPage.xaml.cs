@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Galdadex.Prism;
 using Xamarin.Essentials;
-using Galdadex.Controls;
 using ZXing.Net.Mobile.Forms;
 
 namespace Galdadex.Pages

@@ -3,7 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace Galdadex.Theme
 {
-    [XamlFilePath("Theme/GaldadexTheme.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GaldadexTheme : ResourceDictionary
     {
         /// <summary>

@@ -1,6 +1,9 @@
 using Galdadex.Utils;
+using Xamarin.Forms.Xaml;
+
 namespace Galdadex.Pages.Cards
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CardCodePage : BasePage
     {
         /// <summary>

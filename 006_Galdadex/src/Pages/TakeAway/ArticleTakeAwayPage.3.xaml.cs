@@ -162,18 +162,5 @@ namespace Galdadex.Pages.TakeAway
                 page.SearchBar.Text = null;
             }
         }
-
-        private object LoadDataTemplate()
-        {
-            var image = new FFImageLoading.Forms.CachedImage
-            {
-                Aspect = Aspect.AspectFit
-            };
-            image.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty,
-                new Binding(nameof(ArticleAttribute.FileId),
-                    converter: new Converters.DocumentImageHeightConverter(),
-                    converterParameter: "25"));
-            return image;
-        }
     }
 }
