@@ -41,7 +41,7 @@ namespace JalsaLio.Common
             return paginationResponse;
         }
 
-        protected async Task<T> Get<T>(string entity, object value)
+        protected async Task<T> Get<T>(string entity, object value = null)
         {
             return await Get<T>(entity, value, new RequestOptions().IncludeChild(true), null);
         }
@@ -90,7 +90,7 @@ namespace JalsaLio.Common
             return result;
         }
 
-        protected async Task<System.IO.Stream> GetStream(string entity, object value, System.Threading.CancellationToken cancellationToken)
+        protected async Task<System.IO.Stream> GetStream(string entity, object value, System.Threading.CancellationToken cancellationToken = default)
         {
             var httpClient = await GetHttpClient();
 
@@ -102,13 +102,13 @@ namespace JalsaLio.Common
             return await response.Content.ReadAsStreamAsync();
         }
 
-        protected async Task<T> Post<T>(string entity, object value, object data)
+        protected async Task<T> Post<T>(string entity, object value = null, object model = null)
         {
             var httpClient = await GetHttpClient();
 
             var uri = BuildUrl(entity, value);
 
-            var response = await httpClient.PostAsync(uri, GetContent(data));
+            var response = await httpClient.PostAsync(uri, GetContent(model));
             var content = await response.Content.ReadAsStringAsync();
             CheckResponseStatus(response, content, uri);
 
@@ -121,13 +121,13 @@ namespace JalsaLio.Common
             return result;
         }
 
-        protected async Task Post(string entity, object value, object data)
+        protected async Task Post(string entity, object value = null, object model = null)
         {
             var httpClient = await GetHttpClient();
 
             var uri = BuildUrl(entity, value);
 
-            var response = await httpClient.PostAsync(uri, GetContent(data));
+            var response = await httpClient.PostAsync(uri, GetContent(model));
             var content = await response.Content.ReadAsStringAsync();
             CheckResponseStatus(response, content, uri);
         }
@@ -151,7 +151,7 @@ namespace JalsaLio.Common
             return result;
         }
 
-        protected async Task Put(string entity, object value, object data)
+        protected async Task Put(string entity, object value = null, object data = null)
         {
             var httpClient = await GetHttpClient();
 
@@ -284,7 +284,7 @@ namespace JalsaLio.Common
 
             foreach (var queryItem in sortItems)
             {
-                query += ((int)queryItem.Value == (int)RequestOptions.SortEnum.Asc) ? "+" : "-";
+                query += ((int)queryItem.Value == (int)RequestOptions.SortEnum.Ascending) ? "+" : "-";
                      
                 var key = System.Web.HttpUtility.UrlEncode(queryItem.Key);
 

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using JalsaLio.Common;
-using JalsaLio.Common.Controllers;
 using JalsaLio.Helpers;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Payment.Entities;
@@ -19,7 +18,7 @@ namespace JalsaLio.Services.TakeAway
     /// </summary>
     public class TakeAwayService : CrudService<PaymentTransaction>
     {
-        protected override string Endpoint => Common.Controllers.Endpoints.PaymentService;
+        protected override string Endpoint => Endpoints.PaymentService;
 
         protected override string Entity => "transaction";
 
