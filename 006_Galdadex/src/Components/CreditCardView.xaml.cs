@@ -50,7 +50,7 @@ namespace Galdadex.Components
 
         public string CardBackground
         {
-            get { return Card?.CardType == CustomerCard.CardTypeEnum.MasterCard ? "creditcard3.png" : "creditcard5.png"; }
+            get { return Card?.CardType == CustomerCard.CardTypeEnum.Mastercard ? "creditcard3.png" : "creditcard5.png"; }
         }
     }
 }

@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace Galdadex.Components
 {
-    [XamlFilePath("Components/CustomExpander.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustomExpander : ContentView
     {
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Input;
@@ -28,6 +29,8 @@ namespace Galdadex.Components
                 returnType: typeof(ICommand),
                 declaringType: typeof(CustomStoresMap),
                 defaultValue: null);
+
+        private readonly List<Pin> _storePins = new List<Pin>();
 
         public CustomStoresMap(MapSpan region)
         {
@@ -68,10 +71,11 @@ namespace Galdadex.Components
         private void ShowStores()
         {
             // Only store pins are replaced; the pin CustomMap sets for Position stays.
-            foreach (var oldPin in Pins.Where(p => p.BindingContext is Store).ToList())
+            foreach (var oldPin in _storePins)
             {
                 Pins.Remove(oldPin);
             }
+            _storePins.Clear();
 
             if (Stores == null)
             {
@@ -85,8 +89,7 @@ namespace Galdadex.Components
                 {
                     Label = store.Name,
                     Type = PinType.Place,
-                    Position = new Position((double)store.Latitude.Value, (double)store.Longitude.Value),
-                    BindingContext = store
+                    Position = new Position((double)store.Latitude.Value, (double)store.Longitude.Value)
                 };
                 pin.MarkerClicked += (sender, e) =>
                 {
@@ -95,6 +98,7 @@ namespace Galdadex.Components
                         StoreTapCommand.Execute(store);
                     }
                 };
+                _storePins.Add(pin);
                 Pins.Add(pin);
             }
         }

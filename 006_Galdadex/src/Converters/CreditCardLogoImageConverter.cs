@@ -27,12 +27,12 @@ namespace Galdadex.Converters
             switch (cardType)
             {
                 // Default and any unlisted card type show no logo rather than a placeholder.
-                case CustomerCard.CardTypeEnum.Default:
+                case CustomerCard.CardTypeEnum.Others:
                     return null;
                 case CustomerCard.CardTypeEnum.Visa:
                     // Image file names must exist in each platform's image resources.
                     return "visa.png";
-                case CustomerCard.CardTypeEnum.MasterCard:
+                case CustomerCard.CardTypeEnum.Mastercard:
                     return "mastercard.png";
                 case CustomerCard.CardTypeEnum.AmericanExpress:
                     return "american_express.png";

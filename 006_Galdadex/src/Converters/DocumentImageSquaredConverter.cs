@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using JalsaLio.Common;
 using JalsaLio.Services.Notification.Entities;
-using Galdadex.Views.Document;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -3,7 +3,6 @@ using System.Globalization;
 using JalsaLio.Common;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Payment.Entities;
-using Galdadex.Views.Payment;
 using Xamarin.Forms;
 
 namespace Galdadex.Converters {
@@ -40,7 +39,7 @@ namespace Galdadex.Converters {
             var itemCustomerId = value as Guid?;
             var authenticationService = DependencyService.Resolve<AuthenticationService>();
             // A null Item fails the status test, so the line turns grey.
-            return itemCustomerId == authenticationService.CustomerId && Item?.ItemStatus == Item.ItemStatusEnum.NotPaid ? Color.Transparent : Color.FromHex("#323232");
+            return itemCustomerId == authenticationService.CustomerId && Item?.ItemStatus == Item.ItemStatusEnum.NotPayed ? Color.Transparent : Color.FromHex("#323232");
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {

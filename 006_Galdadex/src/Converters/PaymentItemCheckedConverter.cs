@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Payment.Entities;
-using Galdadex.Views.Payment;
 using Xamarin.Forms;
 
 namespace Galdadex.Converters {
@@ -33,7 +32,7 @@ namespace Galdadex.Converters {
             var itemCustomerId = value as Guid?;
             var authenticationService = DependencyService.Resolve<AuthenticationService>();
             // With no Item bound the status test fails and this returns false.
-            return itemCustomerId == authenticationService.CustomerId && Item?.ItemStatus == Item.ItemStatusEnum.NotPaid;
+            return itemCustomerId == authenticationService.CustomerId && Item?.ItemStatus == Item.ItemStatusEnum.NotPayed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {

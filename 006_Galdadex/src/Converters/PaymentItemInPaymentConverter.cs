@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using JalsaLio.Services.Payment.Entities;
-using Galdadex.Views.Payment;
 using Xamarin.Forms;
 
 namespace Galdadex.Converters {
@@ -31,7 +30,7 @@ namespace Galdadex.Converters {
             var inPayment = value as bool?; 
             // Item is dereferenced without a null check once the flag is true, so it must be bound
             // before then.
-            return inPayment.HasValue && inPayment.Value && Item.ItemStatus == Item.ItemStatusEnum.NotPaid;
+            return inPayment.HasValue && inPayment.Value && Item.ItemStatus == Item.ItemStatusEnum.NotPayed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {

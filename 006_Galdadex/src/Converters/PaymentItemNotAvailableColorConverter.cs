@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using JalsaLio.Services.Payment.Entities;
-using Galdadex.Views.Payment;
 using Xamarin.Forms;
 
 namespace Galdadex.Converters {

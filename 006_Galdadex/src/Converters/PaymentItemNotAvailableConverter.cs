@@ -3,7 +3,6 @@ using System.Globalization;
 using JalsaLio.Common;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Payment.Entities;
-using Galdadex.Views.Payment;
 using Xamarin.Forms;
 
 namespace Galdadex.Converters {
@@ -40,7 +39,7 @@ namespace Galdadex.Converters {
             var itemCustomerId = value as Guid?;
             var authenticationService = DependencyService.Resolve<AuthenticationService>();
             // A null Item or a foreign or missing customer id makes the line unavailable.
-            return !(itemCustomerId == authenticationService.CustomerId && Item?.ItemStatus == Item.ItemStatusEnum.NotPaid);
+            return !(itemCustomerId == authenticationService.CustomerId && Item?.ItemStatus == Item.ItemStatusEnum.NotPayed);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Payment.Entities;
-using Galdadex.Views.Payment;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

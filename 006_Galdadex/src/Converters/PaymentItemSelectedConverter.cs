@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Payment.Entities;
-using Galdadex.Views.Payment;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

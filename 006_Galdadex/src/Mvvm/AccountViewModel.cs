@@ -267,7 +267,7 @@ namespace Galdadex.Mvvm
                     IsLoading = false;
                     await OnShowError (ex);
                 }
-            }, btn_ok: btn_ok, btn_cancel: btn_cancel);
+            }, acceptTitle: btn_ok, declineTitle: btn_cancel);
         }
 
         /// <summary>

@@ -59,9 +59,9 @@ namespace Galdadex.Mvvm
                     string appstorelink = "";
                     // Other platforms keep an empty link, so no store page is opened.
                     if(Device.RuntimePlatform == "iOS")
-                        appstorelink = Session.GetConfigString("APPSTORE_LINK",ignoreCase:true);
+                        appstorelink = Session.GetConfigString("APPSTORE_LINK");
                     else if(Device.RuntimePlatform == "Android")
-                        appstorelink = Session.GetConfigString("GOOGLE_PLAY_LINK",ignoreCase:true);
+                        appstorelink = Session.GetConfigString("GOOGLE_PLAY_LINK");
 
                     if(!string.IsNullOrEmpty(appstorelink)){
                         Launcher.OpenAsync(appstorelink);

@@ -92,11 +92,11 @@ namespace Galdadex.Mvvm
         /// </summary>
         protected override async Task OnPasswordExpired()
         {
-            await AlertService.Show(AlertType.Warning, Session.GetLabel("PASSWORD_EXPIRED_MESSAGE"), ok_callback: async () =>
+            await AlertService.Show(AlertType.Warning, Session.GetLabel("PASSWORD_EXPIRED_MESSAGE"), accept: async () =>
             {
                 await CustomerService.AddTemporaryResetPasswordEmail(Item.Username);
                 OpenPasswordRecoveryPage();
-            }, btn_ok: Session.GetLabel("OPEN_RECOVER_PASSWORD_BUTTON"), cancelConfirmation: true, tapBackgroundToClose: false);
+            }, acceptTitle: Session.GetLabel("OPEN_RECOVER_PASSWORD_BUTTON"), showTwoButtons: true);
         }
 
         /// <summary>
@@ -104,11 +104,11 @@ namespace Galdadex.Mvvm
         /// </summary>
         protected override async Task OnWrongPasswordExceeded()
         {
-            await AlertService.Show(AlertType.Warning, Session.GetLabel("WRONG_PASSWORD_EXCEEDED_MESSAGE"), ok_callback: async () =>
+            await AlertService.Show(AlertType.Warning, Session.GetLabel("WRONG_PASSWORD_EXCEEDED_MESSAGE"), accept: async () =>
             {
                 await CustomerService.AddTemporaryResetPasswordEmail(Item.Username);
                 OpenPasswordRecoveryPage();
-            }, btn_ok: Session.GetLabel("OPEN_RECOVER_PASSWORD_BUTTON"), cancelConfirmation: true, tapBackgroundToClose: false);
+            }, acceptTitle: Session.GetLabel("OPEN_RECOVER_PASSWORD_BUTTON"), showTwoButtons: true);
         }
     }
 }

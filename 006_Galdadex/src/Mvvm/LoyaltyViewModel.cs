@@ -12,7 +12,7 @@ namespace Galdadex.Mvvm
         {
             await base.PrepareAsync(navigationData);
             // Guid.Parse throws if the configured value is missing or not a valid GUID.
-            ItemId = System.Guid.Parse(Session.GetConfigString("REGULATION_FILE_ID", ignoreCase: true));
+            ItemId = System.Guid.Parse(Session.GetConfigString("REGULATION_FILE_ID"));
             Title = Session.GetLabel("TAB_LOYALTY");
         }
     }

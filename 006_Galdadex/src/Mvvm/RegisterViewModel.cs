@@ -5,7 +5,6 @@ using JalsaLio.Mvvm.Entities;
 using JalsaLio.Services.Customer.Entities;
 using Galdadex.Mvvm.Entities;
 using Galdadex.NativeServices;
-using Galdadex.Views;
 using Xamarin.Forms;
 
 namespace Galdadex.Mvvm

@@ -6,7 +6,6 @@ using JalsaLio;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Services.Loyalty;
 using Galdadex.Mvvm.Entities;
-using Galdadex.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using ZXing;

@@ -3,9 +3,8 @@ using JalsaLio;
 using JalsaLio.Common.Entities;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Services.Customer;
-using Galdadex.Components.TutorialDataTemplateSelector;
+using static Galdadex.Components.TutorialDataTemplateSelector;
 using Galdadex.Mvvm.Entities;
-using Galdadex.Views;
 using Xamarin.Forms;
 using Authentication_AuthenticationService = JalsaLio.Services.Authentication.AuthenticationService;
 

@@ -3,7 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace Galdadex.Pages
 {
-	[XamlFilePath("Pages/LoyaltyPage.xaml")]
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class LoyaltyPage : BasePage
     {
 		/// <summary>

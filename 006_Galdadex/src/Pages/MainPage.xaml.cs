@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
 using JalsaLio.Common;
-using JalsaLio.Data;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Services;
 using JalsaLio.Services.Authentication;

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using JalsaLio.Common;
 using JalsaLio.Common.Entities;
-using JalsaLio.Common.Exceptions;
 using JalsaLio.Services;
 using JalsaLio.Services.Payment.Entities;
 using JalsaLio.Services.PaymentCard;
@@ -16,7 +15,6 @@ using Newtonsoft.Json;
 using XPaySDK.Forms;
 using Xamarin.Forms;
 using System.Collections.Generic;
-using JalsaLio.Services.WalletCard;
 
 namespace Galdadex.Services
 {

@@ -1,6 +1,4 @@
-using JalsaLio.Services.Conventions.Entities;
 using Xamarin.Forms;
-using ConventionParameters = JalsaLio.Services.Conventions.Entities.ConventionParameters;
 
 namespace Galdadex.Mvvm.Account
 {

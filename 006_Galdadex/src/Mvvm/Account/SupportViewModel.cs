@@ -4,12 +4,9 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using JalsaLio.Mvvm.Base.Entities;
 using JalsaLio.Services;
-using JalsaLio.Services.AftersalesRequests.Entities;
-using JalsaLio.Services.Alert;
 using JalsaLio.Services.Customer.Entities;
 using JalsaLio.Services.InvoiceData.Entities;
 using Xamarin.Forms;
-using AftersalesRequestEntity = JalsaLio.Services.AftersalesRequests.Entities.AftersalesRequest;
 
 namespace Galdadex.Mvvm.Account
 {

@@ -103,12 +103,12 @@ namespace Galdadex.Mvvm.Contents
                 // Types other than Url and File are ignored silently.
                 switch (item.ContentItemType)
                 {
-                    case ContentItem.ContentItemTypeEnum.Url:
+                    case ContentItem.ContentItemTypeEnum.Link:
                         await Browser.OpenAsync(item.Parameters.Url);
 
                         return;
 
-                    case ContentItem.ContentItemTypeEnum.File:
+                    case ContentItem.ContentItemTypeEnum.Document:
                         // A file entry without a file id does nothing instead of opening an empty
                         // document.
                         if (item.Parameters.FileId != null)

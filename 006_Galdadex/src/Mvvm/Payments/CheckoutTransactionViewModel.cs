@@ -57,13 +57,13 @@ namespace Galdadex.Mvvm.Payments
                 string yes = Session.GetLabel("CHECKOUT_TRANSACTION_CHANGES_YES");
                 string no = Session.GetLabel("CHECKOUT_TRANSACTION_CHANGES_NO");
 
-                await AlertService.Show(AlertType.Confirm, message, isCancelable: true,
-                    positiveAction: async () =>
+                await AlertService.Show(AlertType.Confirm, message, showTwoButtons: true,
+                    accept: async () =>
                     {
                         await NavigationService.NavigateBackAsync();
                     },
-                    positiveText: yes,
-                    negativeText: no);
+                    acceptTitle: yes,
+                    declineTitle: no);
             }
         }
     }

@@ -117,7 +117,7 @@ namespace Galdadex.Mvvm.Payments
 		private async void DoPayAll()
 		{
 			var ownTotal = PaymentSession?.Transaction?.Items?.Where(IsOwnOrUnassigned).Sum(i => i.Price) ?? 0;
-			var unpayedTotal = PaymentSession?.Transaction?.Items?.Where(i => i.ItemStatus == Item.ItemStatusEnum.Empty && !i.Locked).Sum(i => i.Price) ?? 0;
+			var unpayedTotal = PaymentSession?.Transaction?.Items?.Where(i => i.ItemStatus == Item.ItemStatusEnum.NotPayed && !i.Locked).Sum(i => i.Price) ?? 0;
 			if (unpayedTotal == ownTotal)
 			{
 				await DoSelectAllItems(true);
@@ -165,7 +165,7 @@ namespace Galdadex.Mvvm.Payments
 			// Without a split payment, paying all is always offered.
 			if (!HaveSplitPayment) return true;
 
-			return PaymentSession?.Transaction?.Items?.Any(i => i.ItemStatus == Item.ItemStatusEnum.Empty && !i.Locked) ?? false;
+			return PaymentSession?.Transaction?.Items?.Any(i => i.ItemStatus == Item.ItemStatusEnum.NotPayed && !i.Locked) ?? false;
 		}
 
 		private bool IsOwnOrUnassigned(Item item)

@@ -1,6 +1,6 @@
 using JalsaLio.Common;
+using JalsaLio.Common.Entities;
 using JalsaLio.Mvvm.Base.Entities;
-using JalsaLio.Mvvm.Joins;
 using JalsaLio.Mvvm.Payments.Entities;
 using JalsaLio.NativeServices;
 using JalsaLio.Services.Payment;
@@ -61,7 +61,7 @@ namespace Galdadex.Mvvm.Payments
                 }
                 // The survey is opened only from the alert's accept action, so dismissing the
                 // alert another way may skip it.
-                await this.AlertService.Show(JalsaLio.Services.AlertType.Success, this.Session.GetLabel("PAYMENT_PAY_SUCCESS"), onAccept: () =>
+                await this.AlertService.Show(JalsaLio.Services.AlertType.Success, this.Session.GetLabel("PAYMENT_PAY_SUCCESS"), showAcceptButton: true, accept: () =>
                 {
                     ShowSurvey();
                 });
@@ -297,7 +297,7 @@ namespace Galdadex.Mvvm.Payments
             try
             {
                 var store = await storeService.GetById(this.PaymentSession.Transaction.StoreId);
-                await surveyManagedService.Show(store.StoreId, JalsaLio.Services.Survey.Entities.Survey.MomentEnum.AfterPayment, store.Name);
+                await surveyManagedService.Show(store.StoreId, JalsaLio.Services.Survey.Entities.Survey.MomentEnum.Table, store.Name);
             }
             catch { }
         }

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Mvvm.Base.Entities;
 using JalsaLio.Mvvm.Reservations.Entities;
-using JalsaLio.Resources;
 using JalsaLio.Services.Reservation.Entities;
 using JalsaLio.Services.Store.Entities;
 using Galdadex.Mvvm.Entities;

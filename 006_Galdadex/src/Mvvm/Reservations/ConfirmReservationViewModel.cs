@@ -26,7 +26,7 @@ namespace Galdadex.Mvvm.Reservations
         protected override async Task OnConfirmPopupClose(Reservation reservation)
         {
             var service = DependencyService.Resolve<SurveyManagedService>();
-            await service.Show(reservation.StoreId, Survey.MomentEnum.AfterReservation, reservation.Store.Name);
+            await service.Show(reservation.StoreId, Survey.MomentEnum.Booking, reservation.Store.Name);
         }
     }
 }

@@ -69,8 +69,8 @@ namespace Galdadex.Mvvm.Reservations
 
             // Only the positive button invokes resultAction; dismissing leaves it uncalled rather
             // than passing false.
-            await AlertService.Show(AlertType.Confirm, message, isCancelable: true,
-                positiveAction: () => resultAction(true));
+            await AlertService.Show(AlertType.Confirm, message, showTwoButtons: true,
+                accept: () => resultAction(true));
         }
 
         private async Task DoOpenMap()

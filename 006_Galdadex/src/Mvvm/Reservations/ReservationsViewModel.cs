@@ -95,10 +95,10 @@ namespace Galdadex.Mvvm.Reservations
         {
             var reservations = await base.GetItems(requestOptions);
 
-            // Completed and canceled bookings are dropped here, so the returned Data can be
+            // Arrived and cancelled bookings are dropped here, so the returned Data can be
             // shorter than the server page.
             reservations.Data = reservations.Data
-                .Where(r => r.Status != Reservation.StatusEnum.Completed && r.Status != Reservation.StatusEnum.Canceled)
+                .Where(r => r.Status != Reservation.StatusEnum.Arrived && r.Status != Reservation.StatusEnum.Cancelled)
                 .ToList();
 
             // All stores are fetched on every load to fill in Store; a booking whose StoreId has

@@ -62,7 +62,7 @@ namespace Galdadex.Mvvm.Stores
 
             // Missing coordinates fall back to 0,0, putting the pin in the Gulf of Guinea instead
             // of failing.
-            Position = new Position(this.Item.Latitude.GetValueOrDefault(), this.Item.Longitude.GetValueOrDefault());
+            Position = new Position((double)this.Item.Latitude.GetValueOrDefault(), (double)this.Item.Longitude.GetValueOrDefault());
         }
         #endregion
 
@@ -80,7 +80,7 @@ namespace Galdadex.Mvvm.Stores
 
             // Uses the same 0,0 fallback as the map position, so directions to a store without
             // coordinates lead there.
-            var location = new Location(this.Item.Latitude.GetValueOrDefault(), this.Item.Longitude.GetValueOrDefault());
+            var location = new Location((double)this.Item.Latitude.GetValueOrDefault(), (double)this.Item.Longitude.GetValueOrDefault());
             var options = new MapLaunchOptions
             {
                 NavigationMode = NavigationMode.Driving,

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Mvvm.Base.Entities;
-using JalsaLio.Resources;
 using JalsaLio.Services.Store.Entities;
 using System.Windows.Input;
 using Xamarin.Essentials;

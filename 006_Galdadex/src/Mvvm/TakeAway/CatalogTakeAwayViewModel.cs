@@ -7,7 +7,6 @@ using JalsaLio.Mvvm.TakeAway.Entities;
 using JalsaLio.Services.Article.Entities;
 using JalsaLio.Services.Group.Entities;
 using Galdadex.Mvvm.Entities;
-using Galdadex.Views.TakeAway;
 using Xamarin.Forms;
 
 namespace Galdadex.Mvvm.TakeAway

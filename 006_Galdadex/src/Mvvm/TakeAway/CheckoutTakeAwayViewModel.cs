@@ -94,7 +94,7 @@ namespace Galdadex.Mvvm.TakeAway
             {
                 // The card transaction is prepared even for free orders, because its id is needed
                 // either as the payment reference or as the short code.
-                cardTransaction = await PaymentService.PrepareCardTransaction(TakeAwaySession.Transaction.TransactionId, TakeAwaySession.CustomerCard?.CustomerCardId);
+                cardTransaction = await PaymentService.PrepareCardTransaction(TakeAwaySession.Transaction.TransactionId, TakeAwaySession.CustomerCard?.CustomerCardId, null);
             }
             catch (System.Exception ex)
             {
@@ -116,7 +116,7 @@ namespace Galdadex.Mvvm.TakeAway
                         ShortTransactionCode = (string)(MiniGuid)cardTransaction.CardTransactionId
                     };
                     await TakeAwayService.RegisterPayment(TakeAwaySession.Transaction.TransactionId, cardTransaction.CardTransactionId, paymentResult);
-                    TakeAwaySession.Transaction.TransactionStatus = Transaction.TransactionStatusEnum.Confirmed;
+                    TakeAwaySession.Transaction.TransactionStatus = Transaction.TransactionStatusEnum.Paid;
                     await OnPayed();
 
                     IsLoading = false;
@@ -151,7 +151,7 @@ namespace Galdadex.Mvvm.TakeAway
             {
                 if (isValid)
                 {
-                    TakeAwaySession.Transaction.TransactionStatus = Transaction.TransactionStatusEnum.Confirmed;
+                    TakeAwaySession.Transaction.TransactionStatus = Transaction.TransactionStatusEnum.Paid;
 
                     // Items sharing an ItemId are merged into one cart entry with the summed
                     // quantity, e.g. two lines of 1 and 2 give a single entry of 3.

@@ -96,7 +96,7 @@ namespace Galdadex.Mvvm.TakeAway
             var surveyService = DependencyService.Resolve<SurveyManagedService>();
             // Requires PrepareAsync to have received a session; otherwise TakeAwaySession is null
             // and this throws unobserved.
-            await surveyService.Show(this.TakeAwaySession.Store.StoreId, Survey.MomentEnum.Transaction, this.TakeAwaySession.Store.Name);
+            await surveyService.Show(this.TakeAwaySession.Store.StoreId, Survey.MomentEnum.TakeAway, this.TakeAwaySession.Store.Name);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using JalsaLio.Integration;
 using JalsaLio.Mvvm.Base;
 using JalsaLio.Services.CulinaryPreference.Entities;
 using Syncfusion.ListView.XForms;

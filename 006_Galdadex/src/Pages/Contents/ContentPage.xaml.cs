@@ -1,5 +1,4 @@
 using JalsaLio.Services.Content.Entities;
-using JalsaLio.Tools;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

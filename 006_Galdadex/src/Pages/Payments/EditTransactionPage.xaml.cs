@@ -195,7 +195,7 @@ namespace Galdadex.Pages.Payments
 
             var itemsView = new CollectionView
             {
-                SelectionMode = SelectionMode.Single,
+                SelectionMode = Xamarin.Forms.SelectionMode.Single,
                 HeaderTemplate = new DataTemplate(() => new StackLayout()),
                 FooterTemplate = new DataTemplate(() => new StackLayout()),
                 ItemTemplate = itemTemplate

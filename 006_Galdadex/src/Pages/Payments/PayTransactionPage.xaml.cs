@@ -1,12 +1,9 @@
 using JalsaLio;
-using JalsaLio.Logging;
 using JalsaLio.Mvvm.Payments;
 using Syncfusion.XForms.Buttons;
 using Galdadex.Components;
 using Galdadex.Converters;
-using Galdadex.Extensions;
 using Galdadex.Mvvm.Payments;
-using Galdadex.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,10 +1,4 @@
-using JalsaLio.Data.SettingsModels;
-using Galdadex.Helpers;
-using Galdadex.Models;
 using Galdadex.Mvvm.Payments;
-using Galdadex.Pages.Mix_Match;
-using Galdadex.Pages.Terminal;
-using Galdadex.Pages.TransactionState;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;

@@ -1,5 +1,3 @@
-using Galdadex.Resources.Constants;
-using Galdadex.Resources.Styles;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using JalsaLio.Mvvm.Base.Entities;
 using JalsaLio.Services;
-using JalsaLio.Services.Country;
-using JalsaLio.Services.Country.Entities;
 using JalsaLio.Services.InvoiceData.Entities;
 
 namespace Galdadex.Mvvm.Account.InvoiceDatas

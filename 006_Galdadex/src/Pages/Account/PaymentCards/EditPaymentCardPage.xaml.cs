@@ -1,9 +1,7 @@
 using JalsaLio.Extensions;
 using JalsaLio.Helpers;
 using JalsaLio.Mvvm;
-using JalsaLio.Mvvm.Account.PaymentCards;
 using JalsaLio.Services.PaymentCard.Entities;
-using JalsaLio.Services.Settings;
 using Syncfusion.XForms.Buttons;
 using Galdadex.Converters;
 using Galdadex.Mvvm.Account.PaymentCards;
