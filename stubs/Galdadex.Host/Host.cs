@@ -31,6 +31,7 @@ namespace Galdadex.Host
         public static Host Current { get; private set; }
         public Dispatcher Loop { get; }
         public PlatformServices Platform { get; }
+        public PhoneSettings Phone { get; }
         public Application App { get; private set; }
         /// <summary>How long a command waits for the app to settle.</summary>
         public TimeSpan SettleTimeout { get; set; } = TimeSpan.FromSeconds(10);
@@ -40,7 +41,7 @@ namespace Galdadex.Host
         public IReadOnlyList<Page> VisiblePages { get { Track(); return _visible; } }
         public Page VisiblePage => VisiblePages.LastOrDefault();
 
-        Host(string platform)
+        Host(string platform, PhoneSettings phone)
         {
             if (Current != null) throw new InvalidOperationException("Another host is running; dispose it first.");
             Current = this;
@@ -54,6 +55,9 @@ namespace Galdadex.Host
             Ticker.SetDefault(null);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.RegisterSingleton<IDeserializer>(new MemoryDeserializer());
+            Phone = phone ?? new PhoneSettings();
+            Phone.Apply();
+            Controls.Hook();
             RegisterDevices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
@@ -61,9 +65,9 @@ namespace Galdadex.Host
         }
 
         /// <summary>Forms.Init on this thread, then creates the app, starts it and lets it settle.</summary>
-        public static Host Start(Func<Application> createApp, string platform = "Android")
+        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null)
         {
-            var host = new Host(platform);
+            var host = new Host(platform, phone);
             try
             {
                 host.App = createApp();

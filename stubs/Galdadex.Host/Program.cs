@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using JalsaLio.Common;
 using Xamarin.Forms;
 
 namespace Galdadex.Host
@@ -13,16 +14,50 @@ namespace Galdadex.Host
     {
         public const string Commands = "tap N|text, type N text, back, tab name, answer ok|cancel|N, scan text, wait seconds, screen, quit";
 
+        public const string Usage = "Galdadex.Host [--backend http://127.0.0.1:PORT] [--no-backend] [--data FOLDER] [--ios] [Type, Assembly]";
+
         static int Main(string[] args)
         {
+            // --backend: the servers' address (default the stand-in's, which the app's settings name); --no-backend:
+            // one already runs there, else the servers' stand-in starts in this process; --data: the phone's storage
+            string backend = null, app = null;
+            var startBackend = true;
+            var platform = Device.Android;
+            var phone = new PhoneSettings();
+            for (var i = 0; i < args.Length; i++)
+                switch (args[i])
+                {
+                    case "--backend" when i + 1 < args.Length: backend = args[++i]; break;
+                    case "--no-backend": startBackend = false; break;
+                    case "--data" when i + 1 < args.Length: phone.DataFolder = Path.GetFullPath(args[++i]); break;
+                    case "--ios": platform = Device.iOS; break;
+                    case var a when !a.StartsWith("--") && app == null: app = a; break;
+                    default: Console.Error.WriteLine(Usage); return 2;
+                }
             // the app to start: "Type, Assembly" (default Galdadex.App, which issue 8 part 1 brings)
-            var name = args.FirstOrDefault() ?? "Galdadex.App, Galdadex";
+            var name = app ?? "Galdadex.App, Galdadex";
             var type = System.Type.GetType(name);
             if (type == null) { Console.Error.WriteLine($"No application type '{name}'."); return 2; }
-            using var host = Start(() => (Application)Activator.CreateInstance(type));
-            host.Quiet = TimeSpan.FromMilliseconds(300);
-            host.Repl(Console.In, Console.Out, Console.IsInputRedirected);
+            var servers = startBackend ? Galdadex.Backend.Server.Start(backend ?? Galdadex.Backend.Server.DefaultUrl) : null;
+            try
+            {
+                using var host = Start(() => PointAt((Application)Activator.CreateInstance(type), backend), platform, phone);
+                host.Quiet = TimeSpan.FromMilliseconds(300);
+                host.Repl(Console.In, Console.Out, Console.IsInputRedirected);
+            }
+            finally { if (servers != null) Galdadex.Backend.Server.Stop(servers); }
             return 0;
+        }
+
+        /// <summary>Points the app's Endpoints (registered while the App was made) at the servers at <paramref name="backend"/>, keeping each path.</summary>
+        public static Application PointAt(Application app, string backend)
+        {
+            if (backend == null) return app;
+            var endpoints = DependencyService.Resolve<Endpoints>();
+            foreach (var property in typeof(Endpoints).GetProperties().Where(p => p.PropertyType == typeof(string)))
+                if (property.GetValue(endpoints) is string address && Uri.TryCreate(address, UriKind.Absolute, out var uri))
+                    property.SetValue(endpoints, backend.TrimEnd('/') + uri.PathAndQuery.TrimEnd('/'));
+            return app;
         }
 
         /// <summary>Shows the screen, then runs commands read from <paramref name="input"/> until quit or its end.</summary>

@@ -1,0 +1,96 @@
+// What the renderers of the stand-in controls (Syncfusion's popup, list, rotator, picker and calendar,
+// ZXing's scanner) do on the phone, plugged in through Hooks: open popups show over the page and the back
+// key closes the top one; list, rotator and picker items show as "item:" lines a tap selects; typing into a
+// rotator shows slide N, into a picker chooses an item, into a calendar picks a day; the camera scans.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Syncfusion.ListView.XForms;
+using Syncfusion.SfCalendar.XForms;
+using Syncfusion.SfPicker.XForms;
+using Syncfusion.SfRotator.XForms;
+using Syncfusion.XForms.PopupLayout;
+using Xamarin.Forms;
+using ZXing.Net.Mobile.Forms;
+
+namespace Galdadex.Host
+{
+    static class Controls
+    {
+        static bool _hooked;
+
+        public static void Hook()
+        {
+            if (_hooked) return;
+            _hooked = true;
+            Hooks.Overlays.Add(() => SfPopupLayout.OpenPopups.Select(p => (Element)p.PopupView));
+            Hooks.Back.Add(() =>
+            {
+                var popup = SfPopupLayout.OpenPopups.LastOrDefault();
+                if (popup == null) return false;
+                popup.TapOutside();
+                return true;
+            });
+            Hooks.Describe.Add(e => Item(e) is var (owner, index) && owner != null
+                ? owner is SfPicker picker ? $"item: {((Label)e).Text}{(Equals(picker.SelectedItem, picker.ItemsSource.Cast<object>().ElementAt(index)) ? " (selected)" : "")}" : "item:"
+                : null);
+            Hooks.Tap.Add(e =>
+            {
+                var (owner, index) = Item(e);
+                switch (owner)
+                {
+                    case SfListView list: list.TapItem(index); return true;
+                    case SfRotator rotator: rotator.TapItem(index); return true;
+                    case SfPicker picker: picker.TapItem(index); return true;
+                }
+                return false;
+            });
+            Hooks.Type.Add((e, text) =>
+            {
+                switch (Owner(e))
+                {
+                    case SfRotator rotator:
+                        rotator.SelectedIndex = Index(text, rotator.ItemViews.Count);
+                        return true;
+                    case SfPicker picker:
+                        var items = picker.ItemViews.Select(v => ((Label)v).Text).ToList();
+                        var found = items.FindIndex(t => string.Equals(t, text, StringComparison.OrdinalIgnoreCase));
+                        picker.TapItem(found >= 0 ? found : Index(text, items.Count));
+                        return true;
+                    case SfCalendar calendar:
+                        if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day)) throw new ArgumentException($"'{text}' is no date (yyyy-MM-dd).");
+                        if (!calendar.Select(day)) throw new InvalidOperationException($"The calendar takes no {day:yyyy-MM-dd}.");
+                        return true;
+                }
+                return false;
+            });
+            Hooks.Scan.Add((e, text) => e is ZXingScannerView scanner && scanner.Scan(text));
+        }
+
+        static int Index(string text, int count) =>
+            int.TryParse(text, out var n) && n >= 1 && n <= count ? n - 1 : throw new ArgumentException($"Choose 1 to {count}, not '{text}'.");
+
+        // the list, rotator, picker or calendar the element is, or is inside of
+        static Element Owner(Element e)
+        {
+            for (; e != null; e = e.Parent)
+                if (e is SfListView or SfRotator or SfPicker or SfCalendar) return e;
+            return null;
+        }
+
+        // the list, rotator or picker whose item view the element is, and its index
+        static (Element Owner, int Index) Item(Element e)
+        {
+            if (!(e is View view)) return (null, -1);
+            for (var p = e.Parent; p != null; p = p.Parent)
+            {
+                IReadOnlyList<View> views = p switch { SfListView l => l.ItemViews, SfRotator r => r.ItemViews, SfPicker k => k.ItemViews, _ => null };
+                if (views == null) continue;
+                var index = views.ToList().IndexOf(view);
+                return index >= 0 ? (p, index) : (null, -1);
+            }
+            return (null, -1);
+        }
+    }
+}
