@@ -1,11 +1,14 @@
 // What the renderers of the stand-in controls (Syncfusion's popup, list, rotator, picker and calendar,
-// ZXing's scanner) do on the phone, plugged in through Hooks: open popups show over the page and the back
-// key closes the top one; list, rotator and picker items show as "item:" lines a tap selects; typing into a
-// rotator shows slide N, into a picker chooses an item, into a calendar picks a day; the camera scans.
+// ZXing's scanner) and of Xamarin.Forms' CollectionView/CarouselView do on the phone, plugged in through
+// Hooks: open popups show over the page and the back key closes the top one; an ItemsView gets one view per
+// item from its template; list, rotator, picker and ItemsView items show as "item:" lines a tap selects;
+// typing into a rotator shows slide N, into a picker chooses an item, into a calendar picks a day; the
+// camera scans.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.SfPicker.XForms;
@@ -19,6 +22,7 @@ namespace Galdadex.Host
     static class Controls
     {
         static bool _hooked;
+        static readonly ConditionalWeakTable<ItemsView, List<(object Item, View View)>> Made = new ConditionalWeakTable<ItemsView, List<(object, View)>>();
 
         public static void Hook()
         {
@@ -32,6 +36,8 @@ namespace Galdadex.Host
                 popup.TapOutside();
                 return true;
             });
+            // asked before the children are walked: the item views become the ItemsView's logical children
+            Hooks.Describe.Add(e => { if (e is ItemsView items) Materialise(items); return null; });
             Hooks.Describe.Add(e => Item(e) is var (owner, index) && owner != null
                 ? owner is SfPicker picker ? $"item: {((Label)e).Text}{(Equals(picker.SelectedItem, picker.ItemsSource.Cast<object>().ElementAt(index)) ? " (selected)" : "")}" : "item:"
                 : null);
@@ -43,6 +49,14 @@ namespace Galdadex.Host
                     case SfListView list: list.TapItem(index); return true;
                     case SfRotator rotator: rotator.TapItem(index); return true;
                     case SfPicker picker: picker.TapItem(index); return true;
+                    case SelectableItemsView items when !((View)e).GestureRecognizers.Any():
+                        var item = Made.GetOrCreateValue(items)[index].Item;
+                        if (items.SelectionMode == Xamarin.Forms.SelectionMode.Multiple)
+                        {
+                            if (!items.SelectedItems.Remove(item)) items.SelectedItems.Add(item);
+                        }
+                        else if (items.SelectionMode == Xamarin.Forms.SelectionMode.Single) items.SelectedItem = item;
+                        return true;
                 }
                 return false;
             });
@@ -68,6 +82,26 @@ namespace Galdadex.Host
             Hooks.Scan.Add((e, text) => e is ZXingScannerView scanner && scanner.Scan(text));
         }
 
+        // what the renderer does: a view per item of ItemsSource made from ItemTemplate, kept while the item stays
+        static void Materialise(ItemsView items)
+        {
+            var made = Made.GetOrCreateValue(items);
+            var now = new List<(object Item, View View)>();
+            foreach (var item in items.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
+            {
+                var old = made.FindIndex(m => ReferenceEquals(m.Item, item));
+                if (old >= 0) { now.Add(made[old]); made.RemoveAt(old); continue; }
+                var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate;
+                var view = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
+                view.BindingContext = item;
+                items.AddLogicalChild(view);
+                now.Add((item, view));
+            }
+            foreach (var gone in made) items.RemoveLogicalChild(gone.View);
+            made.Clear();
+            made.AddRange(now);
+        }
+
         static int Index(string text, int count) =>
             int.TryParse(text, out var n) && n >= 1 && n <= count ? n - 1 : throw new ArgumentException($"Choose 1 to {count}, not '{text}'.");
 
@@ -85,7 +119,11 @@ namespace Galdadex.Host
             if (!(e is View view)) return (null, -1);
             for (var p = e.Parent; p != null; p = p.Parent)
             {
-                IReadOnlyList<View> views = p switch { SfListView l => l.ItemViews, SfRotator r => r.ItemViews, SfPicker k => k.ItemViews, _ => null };
+                IReadOnlyList<View> views = p switch
+                {
+                    SfListView l => l.ItemViews, SfRotator r => r.ItemViews, SfPicker k => k.ItemViews,
+                    ItemsView v => Made.GetOrCreateValue(v).Select(m => m.View).ToList(), _ => null,
+                };
                 if (views == null) continue;
                 var index = views.ToList().IndexOf(view);
                 return index >= 0 ? (p, index) : (null, -1);
