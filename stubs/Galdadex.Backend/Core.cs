@@ -151,7 +151,8 @@ namespace Galdadex.Backend
                 CustomerBrand(c, customer, c.Route("brandId"));
                 Loyalty(c, c.Route("brandId"));
                 customer["CouponingCustomerId"] ??= "CPN-" + Store.Str(customer["CustomerId"])[..8];
-                customer["HaveWond"] = true;
+                // the Wond (take-away) account is aligned: RegistrationFlow bit 0, which the app reads as HaveWond
+                customer["RegistrationFlow"] = ((int.TryParse(Store.Str(customer["RegistrationFlow"]), out var flow) ? flow : 0) | 1).ToString();
                 return customer;
             });
             Post("core", "customer/askSupport", c =>

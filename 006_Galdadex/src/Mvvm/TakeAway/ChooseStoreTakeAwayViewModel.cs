@@ -15,6 +15,13 @@ namespace Galdadex.Mvvm.TakeAway
 {
     public class ChooseStoreTakeAwayViewModel : JalsaLio.Mvvm.Stores.StoresViewModel
     {
+        public ChooseStoreTakeAwayViewModel()
+        {
+            StoreSelected = new Command<Store>(OnStoreSelected);
+            Search = new Command(OnSearch, CanDoSearch);
+            UseDevicePosition = new Command(OnUseDevicePosition);
+        }
+
         #region Protected properties
 
         /// <summary>

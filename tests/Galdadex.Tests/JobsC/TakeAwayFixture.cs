@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Galdadex.Backend;
+using JalsaLio.Services;
+using JalsaLio.Services.Authentication;
+using Microsoft.AspNetCore.Builder;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Galdadex.Tests.JobsC
+{
+    /// <summary>The servers' stand-in on a free port and the App on the phone stand-in, the demo diner signed in (sign-in is job A's).</summary>
+    public sealed class TakeAwayFixture : IDisposable
+    {
+        public readonly WebApplication Servers;
+        public readonly Galdadex.Host.Host Host;
+        readonly string _data = Path.Combine(Path.GetTempPath(), "Galdadex.Tests." + Guid.NewGuid().ToString("N"));
+
+        public TakeAwayFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
+            listener.Stop();
+            Servers = Server.Start(url);
+            Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
+            Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
+            Host.Run(DependencyService.Resolve<AuthenticationService>().UserLogin("demo@galdadex.test", "Demo-1234", false));
+            Host.Run(DependencyService.Resolve<INavigationService>().CloseModalAsync());
+            Host.Settle();
+        }
+
+        /// <summary>Back to Home's tab with nothing pushed.</summary>
+        public void Home()
+        {
+            for (var i = 0; i < 10 && Host.VisiblePages.Count > 2; i++) Host.Back();
+            Host.Tab("Home");
+        }
+
+        /// <summary>A finger on a map pin (the phone stand-in shows no pins yet).</summary>
+        public static void TapPin(Galdadex.Host.Host host, string label)
+        {
+            var pin = host.VisiblePage.LogicalChildren.Concat(host.VisiblePage.Descendants()).OfType<Xamarin.Forms.Maps.Map>().SelectMany(m => m.Pins).First(p => p.Label == label);
+            pin.SendMarkerClick();
+            host.Settle();
+        }
+
+        public void Dispose()
+        {
+            Host.Dispose();
+            Server.Stop(Servers);
+            try { Directory.Delete(_data, true); } catch (IOException) { }
+        }
+    }
+
+    [CollectionDefinition("JobsC")]
+    public class TakeAwayCollection : ICollectionFixture<TakeAwayFixture> { }
+}
