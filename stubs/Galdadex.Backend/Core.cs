@@ -234,6 +234,18 @@ namespace Galdadex.Backend
                         if (!Store.Bool(article["Enabled"]) || !prices.TryGetValue(Store.Str(article["ArticleId"]).ToLowerInvariant(), out var price)) continue;
                         article.Parent.AsArray().Remove(article);
                         article["Price"] = price;
+                        // each option line with its type and each option with its article (name, ExternalId, price here)
+                        foreach (var line in (article["ArticleLines"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                        {
+                            line["ArticleLineType"] = Out(c.Store.Find("ArticleLineTypes", "ArticleLineTypeId", Store.Str(line["ArticleLineTypeId"])));
+                            foreach (var option in (line["ArticleLineItems"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                            {
+                                var optionArticle = c.Store.All("Groups").SelectMany(x => (x["Articles"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                                    .FirstOrDefault(a => Store.Same(a["ArticleId"], Store.Str(option["ArticleId"])));
+                                option["Article"] = optionArticle == null ? null : Out(optionArticle);
+                                if (optionArticle != null) option["Article"]["Price"] = prices.GetValueOrDefault(Store.Str(option["ArticleId"]).ToLowerInvariant());
+                            }
+                        }
                         articles.Add(article);
                     }
                     copy["Articles"] = articles;

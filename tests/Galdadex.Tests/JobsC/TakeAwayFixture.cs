@@ -15,6 +15,7 @@ namespace Galdadex.Tests.JobsC
     /// <summary>The servers' stand-in on a free port and the App on the phone stand-in, the demo diner signed in (sign-in is job A's).</summary>
     public sealed class TakeAwayFixture : IDisposable
     {
+        public const string Duomo = "5703e000-0000-4000-8000-000000000001";
         public readonly WebApplication Servers;
         public readonly Galdadex.Host.Host Host;
         readonly string _data = Path.Combine(Path.GetTempPath(), "Galdadex.Tests." + Guid.NewGuid().ToString("N"));
@@ -26,6 +27,10 @@ namespace Galdadex.Tests.JobsC
             var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
             listener.Stop();
             Servers = Server.Start(url);
+            // the Duomo takes orders all day, so the tests don't depend on the hour they run at
+            var plan = Server.Of(Servers).Store.Find("Stores", "StoreId", Duomo)["_TakeAwaySlots"];
+            plan["FromTime"] = "00:00:00";
+            plan["ToTime"] = "1.00:00:00";
             Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
             Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
             Host.Run(DependencyService.Resolve<AuthenticationService>().UserLogin("demo@galdadex.test", "Demo-1234", false));

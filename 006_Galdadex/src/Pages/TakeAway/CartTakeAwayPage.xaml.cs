@@ -254,7 +254,6 @@ namespace Galdadex.Pages.TakeAway
                 ItemSpacing = new Thickness(0)
             };
             Grid.SetRow(ProductsListView, 1);
-            ProductsListView.SetValue(Grid.RowSpacingProperty, 0d);
             ProductsListView.SetBinding(GenericListView.IsNoItemsVisibleProperty, new Binding("NoItems"));
             ProductsListView.SetBinding(SfListView.ItemsSourceProperty, new Binding("Items"));
 
