@@ -18,7 +18,6 @@ namespace Galdadex.Tests.JobsC
         {
             _f = f;
             _host = f.Host;
-            _f.Home();
         }
 
         Store Servers => Server.Of(_f.Servers).Store;
@@ -26,6 +25,8 @@ namespace Galdadex.Tests.JobsC
         JsonObject Order() => Servers.All("Transactions").LastOrDefault(t => Store.Dec(t["TransactionType"]) == 1);
 
         void Until<TPage>() where TPage : Page => _host.RunUntil(() => _host.VisiblePage is TPage && !((Pages.BasePage)_host.VisiblePage).IsLoadingVisible);
+
+        void Until(System.Func<bool> condition) => _host.RunUntil(condition);
 
         void Shown(string text) => _host.RunUntil(() => { try { return _host.Screen().Contains(text); } catch (System.InvalidOperationException) { return false; } });
 
@@ -44,15 +45,170 @@ namespace Galdadex.Tests.JobsC
         [Fact]
         public void Start_pick_store_and_time_browse_the_catalog()
         {
-            ToCatalog();
-            var order = Order();
-            Assert.Equal(TakeAwayFixture.Duomo, Store.Str(order["StoreId"]));
-            Assert.Contains("label: diavola", _host.Screen());
+            _f.On(() =>
+            {
+                _f.Home();
+                ToCatalog();
+                var order = Order();
+                Assert.Equal(TakeAwayFixture.Duomo, Store.Str(order["StoreId"]));
+                Assert.Contains("label: diavola", _host.Screen());
 
-            _host.Tap("pizzas");
-            _host.Tap("drinks");
-            Assert.Contains("label: cola", _host.Screen());
-            Assert.Contains("label: 2.50€", _host.Screen());
+                _host.Tap("pizzas");
+                _host.Tap("drinks");
+                Assert.Contains("label: cola", _host.Screen());
+                Assert.Contains("label: 2.50€", _host.Screen());
+            });
+        }
+    
+
+        static bool InTopBar(Element e) => e != null && (e is Components.TakeAway.TopBar || InTopBar(e.Parent));
+
+        JsonArray Items() => (JsonArray)Order()["Items"];
+
+        /// <summary>A diavola in the cart, then the cart, then its checkout.</summary>
+        void ToCheckout()
+        {
+            ToCatalog();
+            _host.Tap("Add to cart");
+            Until(() => Items().Count == 1);
+            Shown("button: +");
+            // the cart button on the top bar, showing its badge
+            Until(() => _host.Items.Any(i => i.Text == "label: 1" && InTopBar(i.Element)));
+            _host.Tap(_host.Items.First(i => i.Text == "label: 1" && InTopBar(i.Element)).Number);
+            Until<CartTakeAwayPage>();
+            Shown("Checkout 8.50 €");
+            _host.Tap("Checkout 8.50 €");
+            Until<CheckoutTakeAwayPage>();
+            Shown("1111");
+        }
+
+        [Fact]
+        public void Add_and_remove_a_plain_article()
+        {
+            _f.On(() =>
+            {
+                _f.Home();
+                ToCatalog();
+                _host.Tap("Add to cart");
+                Shown("button: +");
+                _host.Tap("+");
+                Until(() => Items().Count == 1 && Store.Dec(Items()[0]["Quantity"]) == 2);
+                Shown("label: 2");
+
+                _host.Tap("-");
+                Until(() => Store.Dec(Items()[0]["Quantity"]) == 1);
+                _host.Tap("-");
+                Until(() => Items().Count == 0);
+                Shown("button: Add to cart");
+            });
+        }
+
+        [Fact]
+        public void Configure_an_articles_options_and_quantity()
+        {
+            _f.On(() =>
+            {
+                _f.Home();
+                ToCatalog();
+                _host.Tap("pizzas");
+                _host.Tap("menus");
+                Shown("label: pizza menu");
+                _host.Tap("Customize");
+                Until<ArticleTakeAwayPage>();
+
+                // the drink line is required: nothing is added until it has a choice
+                _host.Tap("Add to cart");
+                Assert.IsType<ArticleTakeAwayPage>(_host.VisiblePage);
+                Assert.Empty(Items());
+
+                _host.Tap("Cola");
+                _host.Tap("+");
+                Shown("label: 18.00€");
+                _host.Tap("Add to cart");
+                Until<CatalogTakeAwayPage>();
+                Until(() => Items().Count == 1);
+                var item = Items().Single();
+                Assert.Equal("M01", Store.Str(item["ExternalId"]));
+                Assert.Equal(2, (int)Store.Dec(item["Quantity"]));
+                Assert.Equal("D02", Store.Str(item["ItemDetails"][0]["ExternalId"]));
+            });
+        }
+
+        [Fact]
+        public void Review_the_cart_and_check_out_a_cancelled_card_payment_leaves_the_order_unpaid()
+        {
+            _f.On(() =>
+            {
+                _f.Home();
+                ToCheckout();
+                Assert.Contains("label: galdadex duomo", _host.Screen());
+                Assert.Contains("label: 8.50 €", _host.Screen());
+
+                var payments = _host.CardSdk.Payments.Count;
+                _host.Tap("Pay");
+                Until(() => _host.CardSdk.Payments.Count > payments);
+                _host.Settle();
+                Assert.EndsWith("850 cancelled", _host.CardSdk.Payments.Last());
+                Assert.IsType<CheckoutTakeAwayPage>(_host.VisiblePage);
+                Assert.Equal(0, (int)Store.Dec(Order()["TransactionStatus"]));
+                Assert.Equal(8.5m, Store.Dec(Order()["GrandTotal"]));
+            });
+        }
+
+        [Fact]
+        public void Pay_by_card_and_see_the_confirmation()
+        {
+            _f.On(() =>
+            {
+                _f.Home();
+                ToCheckout();
+                _host.CardSdk.NextPayment(new Galdadex.Host.CardSdk.Card());
+                _host.Tap("Pay");
+                Until<ConfirmTakeAwayPage>();
+                Assert.Equal(1, (int)Store.Dec(Order()["TransactionStatus"]));
+                _host.Tap("+39 02 555 0101");
+                Assert.Contains("+39 02 555 0101", _host.Screen());
+
+                // then the survey of the store's take-away (it asks four seconds later)
+                Shown("Tell us how it went!");
+                _host.Tap("ok");
+                Until(() => _host.VisiblePage.Title == "Galdadex Duomo");
+            });
+        }
+
+        [Fact]
+        public void A_zero_total_after_the_loyalty_discount_is_paid_through_registerPayment()
+        {
+            _f.On(() =>
+            {
+                _f.Home();
+                ToCheckout();
+                var payments = _host.CardSdk.Payments.Count;
+                _host.Tap("Loyalty discount 8.50 €");
+                Until(() => Store.Dec(Order()["GrandTotal"]) == 0 && !((Pages.BasePage)_host.VisiblePage).IsLoadingVisible);
+                _host.Tap("Pay");
+                Until<ConfirmTakeAwayPage>();
+                Assert.Equal(payments, _host.CardSdk.Payments.Count);
+                Assert.Equal(0m, Store.Dec(Order()["GrandTotal"]));
+                Assert.Equal(1, (int)Store.Dec(Order()["TransactionStatus"]));
+                Shown("Tell us how it went!");
+                _host.Tap("cancel");
+            });
+        }
+
+        [Fact]
+        public void Leaving_an_unpaid_order_deletes_it()
+        {
+            _f.On(() =>
+            {
+                _f.Home();
+                ToCatalog();
+                var id = Store.Str(Order()["TransactionId"]);
+                _host.Tap("Add to cart");
+                Until(() => Items().Count == 1);
+                _host.Back();
+                Until(() => Servers.Find("Transactions", "TransactionId", id) == null);
+            });
         }
     }
 }

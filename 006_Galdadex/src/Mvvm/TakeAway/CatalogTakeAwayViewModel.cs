@@ -32,7 +32,7 @@ namespace Galdadex.Mvvm.TakeAway
 
         private void _timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            HideToast();
+            Device.BeginInvokeOnMainThread(HideToast);
         }
 
         public System.Windows.Input.ICommand OpenCart { get; }
