@@ -69,7 +69,7 @@ namespace Galdadex.Tests.JobsC
         /// <summary>Back to Home's tab with nothing pushed.</summary>
         public void Home()
         {
-            for (var i = 0; i < 10 && Host.VisiblePages.Count > 2; i++) Host.Back();
+            for (var i = 0; i < 10 && (Host.VisiblePages.Count > 2 || Host.Screen().Contains("-- over the page --")); i++) Host.Back();
             Host.Tab("Home");
         }
 

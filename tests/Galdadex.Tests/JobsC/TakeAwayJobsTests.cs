@@ -210,5 +210,28 @@ namespace Galdadex.Tests.JobsC
                 Until(() => Servers.Find("Transactions", "TransactionId", id) == null);
             });
         }
+    
+
+        [Fact]
+        public void Take_away_history_and_its_receipt_by_mail()
+        {
+            _f.On(() =>
+            {
+                _f.Home();
+                _host.Tab("Account");
+                _host.Tap("Take-away orders");
+                Shown("label: 01 Dec 2026");
+                Assert.Contains("label: 11.00 €", _host.Screen());
+
+                _host.Tap("01 Dec 2026");
+                Until<Pages.Payments.PaymentPage>();
+                Assert.Contains("label: Diavola", _host.Screen());
+                _host.Tap("Receipt");
+                Shown("The receipt has been sent to your e-mail.");
+                var mail = Server.Of(_f.Servers).Outbox.Last();
+                Assert.Equal("demo@galdadex.test", mail.To);
+                Assert.Contains("TA0001: 1 x Diavola, 1 x Cola, total 11.00 EUR", mail.Subject);
+            });
+        }
     }
 }
