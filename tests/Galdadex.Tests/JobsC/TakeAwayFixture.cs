@@ -43,6 +43,12 @@ namespace Galdadex.Tests.JobsC
             _phone.Start();
             On(() =>
             {
+                // the container is process-global and built once; when another test built it, let the App build it again
+                if (JalsaLio.Common.DependencyContainer.IsInitialized())
+                {
+                    var builder = typeof(JalsaLio.Common.DependencyContainer).GetField("ContainerBuilder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                    builder.GetType().GetField("_wasBuilt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(builder, false);
+                }
                 Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
                 Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
                 Host.Run(DependencyService.Resolve<AuthenticationService>().UserLogin("demo@galdadex.test", "Demo-1234", false));
@@ -83,7 +89,8 @@ namespace Galdadex.Tests.JobsC
 
         public void Dispose()
         {
-            if (Host != null) On(() => Host.Dispose());
+            // popups closed before the phone goes, so the next test's phone starts with none
+            if (Host != null) On(() => { Home(); Host.Dispose(); });
             _steps.CompleteAdding();
             Server.Stop(Servers);
             try { Directory.Delete(_data, true); } catch (IOException) { }
