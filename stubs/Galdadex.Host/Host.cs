@@ -64,8 +64,8 @@ namespace Galdadex.Host
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
         }
 
-        /// <summary>Forms.Init on this thread, then creates the app, starts it and lets it settle.</summary>
-        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null)
+        /// <summary>Forms.Init on this thread, then creates the app, starts it (<paramref name="started"/> sees the first page) and lets it settle.</summary>
+        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null, Action<Host> started = null)
         {
             var host = new Host(platform, phone);
             try
@@ -79,6 +79,7 @@ namespace Galdadex.Host
                 host.AdoptTree(host.App);
                 host.App.SendStart();
                 host.Track();
+                started?.Invoke(host);
                 host.Settle();
                 return host;
             }
@@ -141,7 +142,7 @@ namespace Galdadex.Host
                 foreach (var gone in _visible.Except(chain).Reverse()) gone.SendDisappearing();
                 var shown = chain.Except(_visible).ToList();
                 _visible = chain;
-                foreach (var page in shown) page.SendAppearing();
+                foreach (var page in shown) { AdoptTree(page); page.SendAppearing(); }
                 chain[0].Layout(new Rectangle(0, 0, 360, 640));
                 chain[0].ForceLayout();
             }

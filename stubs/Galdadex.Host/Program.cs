@@ -14,13 +14,13 @@ namespace Galdadex.Host
     {
         public const string Commands = "tap N|text, type N text, back, tab name, answer ok|cancel|N, scan text, wait seconds, screen, quit";
 
-        public const string Usage = "Galdadex.Host [--backend http://127.0.0.1:PORT] [--no-backend] [--data FOLDER] [--ios] [Type, Assembly]";
+        public const string Usage = "Galdadex.Host [--backend http://127.0.0.1:PORT] [--no-backend] [--data FOLDER] [--ios]";
 
         static int Main(string[] args)
         {
             // --backend: the servers' address (default the stand-in's, which the app's settings name); --no-backend:
             // one already runs there, else the servers' stand-in starts in this process; --data: the phone's storage
-            string backend = null, app = null;
+            string backend = null;
             var startBackend = true;
             var platform = Device.Android;
             var phone = new PhoneSettings();
@@ -31,17 +31,12 @@ namespace Galdadex.Host
                     case "--no-backend": startBackend = false; break;
                     case "--data" when i + 1 < args.Length: phone.DataFolder = Path.GetFullPath(args[++i]); break;
                     case "--ios": platform = Device.iOS; break;
-                    case var a when !a.StartsWith("--") && app == null: app = a; break;
                     default: Console.Error.WriteLine(Usage); return 2;
                 }
-            // the app to start: "Type, Assembly" (default Galdadex.App, which issue 8 part 1 brings)
-            var name = app ?? "Galdadex.App, Galdadex";
-            var type = System.Type.GetType(name);
-            if (type == null) { Console.Error.WriteLine($"No application type '{name}'."); return 2; }
             var servers = startBackend ? Galdadex.Backend.Server.Start(backend ?? Galdadex.Backend.Server.DefaultUrl) : null;
             try
             {
-                using var host = Start(() => PointAt((Application)Activator.CreateInstance(type), backend), platform, phone);
+                using var host = Start(() => PointAt(new Galdadex.App(), backend), platform, phone, started: h => Console.WriteLine(h.Screen()));
                 host.Quiet = TimeSpan.FromMilliseconds(300);
                 host.Repl(Console.In, Console.Out, Console.IsInputRedirected);
             }

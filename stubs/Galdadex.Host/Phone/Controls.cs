@@ -1,7 +1,8 @@
 // What the renderers of the stand-in controls (Syncfusion's popup, list, rotator, picker and calendar,
-// ZXing's scanner) and of Xamarin.Forms' CollectionView/CarouselView do on the phone, plugged in through
-// Hooks: open popups show over the page and the back key closes the top one; an ItemsView gets one view per
-// item from its template; list, rotator, picker and ItemsView items show as "item:" lines a tap selects;
+// ZXing's scanner, the map) and of Xamarin.Forms' CollectionView/CarouselView do on the phone, plugged in
+// through Hooks: open popups show over the page and the back key closes the top one; an ItemsView gets one
+// view per item from its template; list, rotator, picker and ItemsView items show as "item:" lines a tap
+// selects; a map shows its pins, a tap on one clicks it; a button showing only an image shows its image;
 // typing into a rotator shows slide N, into a picker chooses an item, into a calendar picks a day; the
 // camera scans.
 using System;
@@ -15,6 +16,7 @@ using Syncfusion.SfPicker.XForms;
 using Syncfusion.SfRotator.XForms;
 using Syncfusion.XForms.PopupLayout;
 using Xamarin.Forms;
+using Xamarin.Forms.Maps;
 using ZXing.Net.Mobile.Forms;
 
 namespace Galdadex.Host
@@ -22,6 +24,7 @@ namespace Galdadex.Host
     static class Controls
     {
         static bool _hooked;
+        static readonly ConditionalWeakTable<Pin, Label> PinViews = new ConditionalWeakTable<Pin, Label>();
         static readonly ConditionalWeakTable<ItemsView, List<(object Item, View View)>> Made = new ConditionalWeakTable<ItemsView, List<(object, View)>>();
 
         public static void Hook()
@@ -41,6 +44,15 @@ namespace Galdadex.Host
             Hooks.Describe.Add(e => Item(e) is var (owner, index) && owner != null
                 ? owner is SfPicker picker ? $"item: {((Label)e).Text}{(Equals(picker.SelectedItem, picker.ItemsSource.Cast<object>().ElementAt(index)) ? " (selected)" : "")}" : "item:"
                 : null);
+            Hooks.Describe.Add(e => e switch
+            {
+                Map map => "map: " + map.VisibleRegion,
+                Label l when l.StyleId == "pin" => "pin: " + l.Text,
+                IButtonController when e is View && string.IsNullOrEmpty(e.GetType().GetProperty("Text")?.GetValue(e) as string)
+                    && e.GetType().GetProperty("ImageSource")?.GetValue(e) is FileImageSource image => $"button: [{image.File}]" + ((View)e is { IsEnabled: false } ? " (disabled)" : ""),
+                _ => null,
+            });
+            Hooks.Children.Add(e => e is Map map ? map.Pins.Select(pin => (Element)PinViews.GetValue(pin, PinView)) : null);
             Hooks.Tap.Add(e =>
             {
                 var (owner, index) = Item(e);
@@ -80,6 +92,14 @@ namespace Galdadex.Host
                 return false;
             });
             Hooks.Scan.Add((e, text) => e is ZXingScannerView scanner && scanner.Scan(text));
+        }
+
+        // a pin on the map, as the screen shows it; a tap clicks it
+        static Label PinView(Pin pin)
+        {
+            var view = new Label { Text = pin.Label, StyleId = "pin" };
+            view.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => pin.SendMarkerClick()) });
+            return view;
         }
 
         // what the renderer does: a view per item of ItemsSource made from ItemTemplate, kept while the item stays
