@@ -15,6 +15,8 @@ namespace Galdadex.Host
         public static readonly List<Func<Element, IEnumerable<Element>>> Children = new List<Func<Element, IEnumerable<Element>>>();
         /// <summary>Elements open over the page (popups); shown after it, and the app is waiting on them like on a dialog.</summary>
         public static readonly List<Func<IEnumerable<Element>>> Overlays = new List<Func<IEnumerable<Element>>>();
+        /// <summary>True for an overlay that only shows the app is busy (a loading popup): shown, but the app is not waiting on the user.</summary>
+        public static readonly List<Func<Element, bool>> Busy = new List<Func<Element, bool>>();
         /// <summary>Taps the element; true when it handled the tap.</summary>
         public static readonly List<Func<Element, bool>> Tap = new List<Func<Element, bool>>();
         /// <summary>Types text into the element; true when it handled it.</summary>

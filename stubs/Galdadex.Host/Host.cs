@@ -148,7 +148,7 @@ namespace Galdadex.Host
             }
         }
 
-        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.Any(o => o().Any());
+        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.SelectMany(o => o()).Any(e => !Hooks.Busy.Any(b => b(e)));
 
         /// <summary>Runs the loop until the app is done (no async void method running, or it waits on the user); false when time ran out.</summary>
         public bool Settle() => Settle(0);

@@ -32,6 +32,8 @@ namespace Galdadex.Host
             if (_hooked) return;
             _hooked = true;
             Hooks.Overlays.Add(() => SfPopupLayout.OpenPopups.Select(p => (Element)p.PopupView));
+            // a popup that stays open with nothing to tap is a loading popup: the app is busy, not waiting on the user
+            Hooks.Busy.Add(e => e is PopupView { Parent: SfPopupLayout { StaysOpen: true } } view && !Tappable(view));
             Hooks.Back.Add(() =>
             {
                 var popup = SfPopupLayout.OpenPopups.LastOrDefault();
@@ -47,6 +49,8 @@ namespace Galdadex.Host
             Hooks.Describe.Add(e => e switch
             {
                 Map map => "map: " + map.VisibleRegion,
+                // a field made of a layout around an entry: the entry shows the text
+                Layout when !(e is IButtonController) && e.GetType().GetProperty("Text") != null && Inputs(e).Any() => "",
                 Label l when l.StyleId == "pin" => "pin: " + l.Text,
                 IButtonController when e is View && string.IsNullOrEmpty(e.GetType().GetProperty("Text")?.GetValue(e) as string)
                     && e.GetType().GetProperty("ImageSource")?.GetValue(e) is FileImageSource image => $"button: [{image.File}]" + ((View)e is { IsEnabled: false } ? " (disabled)" : ""),
@@ -93,6 +97,12 @@ namespace Galdadex.Host
             });
             Hooks.Scan.Add((e, text) => e is ZXingScannerView scanner && scanner.Scan(text));
         }
+
+        static bool Tappable(Element e) =>
+            e.LogicalChildren.Any(c => c is IButtonController or InputView || c is View { GestureRecognizers.Count: > 0 } || Tappable(c));
+
+        static IEnumerable<InputView> Inputs(Element e) =>
+            e.LogicalChildren.SelectMany(c => c is InputView input ? new[] { input } : Inputs(c));
 
         // a pin on the map, as the screen shows it; a tap clicks it
         static Label PinView(Pin pin)
