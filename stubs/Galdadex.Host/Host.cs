@@ -297,6 +297,7 @@ namespace Galdadex.Host
                 case IButtonController button when e is VisualElement: button.SendClicked(); return true;
                 case Switch s: s.SetValueFromRenderer(Switch.IsToggledProperty, !s.IsToggled); return true;
                 case CheckBox c: c.SetValueFromRenderer(CheckBox.IsCheckedProperty, !c.IsChecked); return true;
+                case InputView i: i.Focus(); return true;
                 case ToolbarItem t: ((IMenuItemController)t).Activate(); return true;
                 case Cell c when _screen != null && _screen.Rows.TryGetValue(c, out var row): row.List.NotifyRowTapped(row.Index, c); return true;
                 case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
