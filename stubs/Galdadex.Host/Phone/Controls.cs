@@ -49,6 +49,7 @@ namespace Galdadex.Host
             Hooks.Describe.Add(e => e switch
             {
                 Map map => "map: " + map.VisibleRegion,
+                ZXingScannerView scanner => "scanner: " + (scanner.IsScanning && scanner.IsAnalyzing ? "on (scan <text>)" : "off"),
                 // a field made of a layout around an entry: the entry shows the text
                 Layout when !(e is IButtonController) && e.GetType().GetProperty("Text") != null && Inputs(e).Any() => "",
                 Label l when l.StyleId == "pin" => "pin: " + l.Text,
