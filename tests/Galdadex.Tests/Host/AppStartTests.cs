@@ -34,8 +34,11 @@ namespace Galdadex.Tests.Host
                 Assert.Contains("tabs: [Home] | Restaurants | News | Loyalty", screen);
                 Assert.Contains("label: Welcome to Galdadex", screen);
 
-                host.Tab("News");
-                Assert.Contains("label: spring menu", host.Screen());
+                host.Tab("Restaurants");
+                host.Tap("Near me");
+                Assert.Contains("entry: Milano", host.Screen());
+                host.Tap("Galdadex Duomo");
+                Assert.Equal("Galdadex Duomo", host.VisiblePage.Title);
             }
             finally
             {
