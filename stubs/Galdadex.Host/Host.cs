@@ -56,7 +56,7 @@ namespace Galdadex.Host
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.RegisterSingleton<IDeserializer>(new MemoryDeserializer());
             Phone = phone ?? new PhoneSettings();
-            Phone.Apply();
+            Phone.Apply(platform);
             Controls.Hook();
             RegisterDevices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));

@@ -27,8 +27,9 @@ namespace Galdadex.Host
         // a 1x1 PNG: the photo in the gallery
         static readonly byte[] Photo = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
 
-        internal void Apply()
+        internal void Apply(string platform)
         {
+            DeviceInfo.Platform = platform == Xamarin.Forms.Device.iOS ? DevicePlatform.iOS : DevicePlatform.Android;
             BlobCache.BaseFolder = Path.Combine(DataFolder, "cache");
             VersionTracking.HistoryFile = Path.Combine(DataFolder, "versions.txt");
             VersionTracking.Reset();
