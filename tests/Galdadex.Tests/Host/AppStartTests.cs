@@ -39,6 +39,8 @@ namespace Galdadex.Tests.Host
                 Assert.Contains("entry: Milano", host.Screen());
                 host.Tap("Galdadex Duomo");
                 Assert.Equal("Galdadex Duomo", host.VisiblePage.Title);
+                host.Back();
+                Assert.Equal("Restaurants", host.VisiblePage.Title);
             }
             finally
             {
