@@ -31,6 +31,7 @@ namespace Galdadex.Host
         public static Host Current { get; private set; }
         public Dispatcher Loop { get; }
         public PlatformServices Platform { get; }
+        public PhoneSettings Phone { get; }
         public Application App { get; private set; }
         /// <summary>How long a command waits for the app to settle.</summary>
         public TimeSpan SettleTimeout { get; set; } = TimeSpan.FromSeconds(10);
@@ -40,7 +41,7 @@ namespace Galdadex.Host
         public IReadOnlyList<Page> VisiblePages { get { Track(); return _visible; } }
         public Page VisiblePage => VisiblePages.LastOrDefault();
 
-        Host(string platform)
+        Host(string platform, PhoneSettings phone)
         {
             if (Current != null) throw new InvalidOperationException("Another host is running; dispose it first.");
             Current = this;
@@ -54,16 +55,19 @@ namespace Galdadex.Host
             Ticker.SetDefault(null);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.RegisterSingleton<IDeserializer>(new MemoryDeserializer());
+            Phone = phone ?? new PhoneSettings();
+            Phone.Apply();
+            Controls.Hook();
             RegisterDevices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
         }
 
-        /// <summary>Forms.Init on this thread, then creates the app, starts it and lets it settle.</summary>
-        public static Host Start(Func<Application> createApp, string platform = "Android")
+        /// <summary>Forms.Init on this thread, then creates the app, starts it (<paramref name="started"/> sees the first page) and lets it settle.</summary>
+        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null, Action<Host> started = null)
         {
-            var host = new Host(platform);
+            var host = new Host(platform, phone);
             try
             {
                 host.App = createApp();
@@ -75,6 +79,7 @@ namespace Galdadex.Host
                 host.AdoptTree(host.App);
                 host.App.SendStart();
                 host.Track();
+                started?.Invoke(host);
                 host.Settle();
                 return host;
             }
@@ -137,13 +142,13 @@ namespace Galdadex.Host
                 foreach (var gone in _visible.Except(chain).Reverse()) gone.SendDisappearing();
                 var shown = chain.Except(_visible).ToList();
                 _visible = chain;
-                foreach (var page in shown) page.SendAppearing();
+                foreach (var page in shown) { AdoptTree(page); page.SendAppearing(); }
                 chain[0].Layout(new Rectangle(0, 0, 360, 640));
                 chain[0].ForceLayout();
             }
         }
 
-        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.Any(o => o().Any());
+        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.SelectMany(o => o()).Any(e => !Hooks.Busy.Any(b => b(e)));
 
         /// <summary>Runs the loop until the app is done (no async void method running, or it waits on the user); false when time ran out.</summary>
         public bool Settle() => Settle(0);
@@ -292,6 +297,7 @@ namespace Galdadex.Host
                 case IButtonController button when e is VisualElement: button.SendClicked(); return true;
                 case Switch s: s.SetValueFromRenderer(Switch.IsToggledProperty, !s.IsToggled); return true;
                 case CheckBox c: c.SetValueFromRenderer(CheckBox.IsCheckedProperty, !c.IsChecked); return true;
+                case InputView i: i.Focus(); return true;
                 case ToolbarItem t: ((IMenuItemController)t).Activate(); return true;
                 case Cell c when _screen != null && _screen.Rows.TryGetValue(c, out var row): row.List.NotifyRowTapped(row.Index, c); return true;
                 case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
