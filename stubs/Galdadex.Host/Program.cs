@@ -1,5 +1,6 @@
-// The phone as a console: starts the app (stubs/Galdadex.Host stands in for the phone, see Host.cs), prints
-// the visible page after each command and reads commands from stdin, one a line.
+// The phone as a console: starts the servers' stand-in in this process (unless --no-backend), then Galdadex.App
+// on the phone (stubs/Galdadex.Host stands in for the phone, see Host.cs), prints the visible page after each
+// command and reads commands from stdin, one a line.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
