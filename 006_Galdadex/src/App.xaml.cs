@@ -21,21 +21,26 @@ namespace Galdadex
         {
             InitializeComponent();
 
-            var settings = LoadSettings();
-            DependencyContainer.RegisterBaseServices();
-            DependencyContainer.RegisterInstance<Endpoints>(settings["Endpoints"].ToObject<Endpoints>());
-            DependencyContainer.RegisterInstance<Options>(settings["Options"].ToObject<Options>());
-            DependencyContainer.RegisterType<INavigationService, NavigationService>();
-            DependencyContainer.RegisterType<IAlertService, AlertService>();
-            DependencyContainer.RegisterType<PaymentsManagedService>();
-            DependencyContainer.RegisterType<SurveyManagedService>();
-            // AutoWire and the pages resolve their view models through the container.
-            var registerType = typeof(DependencyContainer).GetMethods().Single(m => m.Name == nameof(DependencyContainer.RegisterType) && m.GetGenericArguments().Length == 1);
-            foreach (var viewModel in typeof(App).Assembly.GetTypes().Where(t => typeof(BaseViewModel).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition))
+            // The container is built once per process: the phone makes the App again when its
+            // activity is recreated, and the services it holds stay.
+            if (!DependencyContainer.IsInitialized())
             {
-                registerType.MakeGenericMethod(viewModel).Invoke(null, null);
+                var settings = LoadSettings();
+                DependencyContainer.RegisterBaseServices();
+                DependencyContainer.RegisterInstance<Endpoints>(settings["Endpoints"].ToObject<Endpoints>());
+                DependencyContainer.RegisterInstance<Options>(settings["Options"].ToObject<Options>());
+                DependencyContainer.RegisterType<INavigationService, NavigationService>();
+                DependencyContainer.RegisterType<IAlertService, AlertService>();
+                DependencyContainer.RegisterType<PaymentsManagedService>();
+                DependencyContainer.RegisterType<SurveyManagedService>();
+                // AutoWire and the pages resolve their view models through the container.
+                var registerType = typeof(DependencyContainer).GetMethods().Single(m => m.Name == nameof(DependencyContainer.RegisterType) && m.GetGenericArguments().Length == 1);
+                foreach (var viewModel in typeof(App).Assembly.GetTypes().Where(t => typeof(BaseViewModel).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition))
+                {
+                    registerType.MakeGenericMethod(viewModel).Invoke(null, null);
+                }
+                DependencyContainer.Build();
             }
-            DependencyContainer.Build();
         }
 
         private static JObject LoadSettings()
