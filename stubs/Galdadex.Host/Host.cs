@@ -4,6 +4,7 @@
 // on a 360x640 screen), holds open alerts/action sheets/prompts until answered, and operates the views the
 // way a finger and a keyboard would. Everything here is process-global: one host at a time.
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -330,6 +331,11 @@ namespace Galdadex.Host
                     var index = int.TryParse(text, out var n) ? n - 1 : picker.Items.IndexOf(text);
                     if (index < 0 || index >= picker.Items.Count) throw new ArgumentException($"The picker has no '{text}'.");
                     picker.SetValueFromRenderer(Picker.SelectedIndexProperty, index);
+                }
+                else if (element is DatePicker date)
+                {
+                    if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day)) throw new ArgumentException($"'{text}' is no date (yyyy-MM-dd).");
+                    date.SetValueFromRenderer(DatePicker.DateProperty, day);
                 }
                 else
                 {

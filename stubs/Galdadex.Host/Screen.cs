@@ -93,6 +93,7 @@ namespace Galdadex.Host
                 case ImageButton b: return "image button: " + Source(b.Source) + Off(b);
                 case Switch s: return "switch: " + (s.IsToggled ? "on" : "off") + Off(s);
                 case CheckBox c: return "checkbox: " + (c.IsChecked ? "[x]" : "[ ]") + Off(c);
+                case DatePicker d: return "date: " + d.Date.ToString("yyyy-MM-dd") + Off(d);
                 case Picker p: return $"picker: {(p.SelectedIndex >= 0 ? p.Items[p.SelectedIndex] : $"({p.Title})")} [{string.Join(" | ", p.Items)}]" + Off(p);
                 case ActivityIndicator a: return a.IsRunning ? "busy..." : null;
                 case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():

@@ -51,10 +51,12 @@ namespace Syncfusion.XForms.Buttons
                 propertyChanged: (b, o, n) => ((SfButton)b)._image.WidthRequest = (double)n);
 
         public static readonly BindableProperty CommandProperty =
-            BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(SfButton), null);
+            BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(SfButton), null,
+                propertyChanged: (b, o, n) => ((SfButton)b).OnCommandChanged((ICommand)o, (ICommand)n));
 
         public static readonly BindableProperty CommandParameterProperty =
-            BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(SfButton), null);
+            BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(SfButton), null,
+                propertyChanged: (b, o, n) => ((SfButton)b).OnCanExecuteChanged(b, EventArgs.Empty));
 
         private readonly Label _label = new Label { VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center };
         private readonly Image _image = new Image { IsVisible = false };
@@ -141,6 +143,22 @@ namespace Syncfusion.XForms.Buttons
         {
             get => GetValue(CommandParameterProperty);
             set => SetValue(CommandParameterProperty, value);
+        }
+
+        // As Button does: a command that can't run shows the button disabled.
+        private void OnCommandChanged(ICommand old, ICommand now)
+        {
+            if (old != null)
+                old.CanExecuteChanged -= OnCanExecuteChanged;
+            if (now != null)
+                now.CanExecuteChanged += OnCanExecuteChanged;
+            OnCanExecuteChanged(this, EventArgs.Empty);
+        }
+
+        private void OnCanExecuteChanged(object sender, EventArgs e)
+        {
+            if (Command != null)
+                IsEnabled = Command.CanExecute(CommandParameter);
         }
 
         /// <summary>A tap: a disabled button, or one whose command can't run, does nothing.</summary>

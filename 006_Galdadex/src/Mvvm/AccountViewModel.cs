@@ -68,6 +68,20 @@ namespace Galdadex.Mvvm
 
             Items.Add(new AccountItem
             {
+                Type = AccountItem.TypeEnum.PersonalPreferences,
+                Image = "personal_preferences.png",
+                Title = Session.GetLabel("CULINARY_PREFERENCES_TITLE")
+            });
+
+            Items.Add(new AccountItem
+            {
+                Type = AccountItem.TypeEnum.Allergies,
+                Image = "allergies.png",
+                Title = Session.GetLabel("ALLERGENS_TITLE")
+            });
+
+            Items.Add(new AccountItem
+            {
                 Type = AccountItem.TypeEnum.Payments,
                 Image = "payments_table.png",
                 Title = Session.GetLabel("ACCOUNT_PAYMENTS")
@@ -85,6 +99,13 @@ namespace Galdadex.Mvvm
                 Type = AccountItem.TypeEnum.Bookings,
                 Image = "bookings.png",
                 Title = Session.GetLabel("ACCOUNT_BOOKINGS")
+            });
+
+            Items.Add(new AccountItem
+            {
+                Type = AccountItem.TypeEnum.Convention,
+                Image = "convention.png",
+                Title = Session.GetLabel("CONVENTION_TITLE")
             });
 
             Items.Add(new AccountItem
@@ -199,8 +220,6 @@ namespace Galdadex.Mvvm
                 case AccountItem.TypeEnum.PaymentCards:
                     await NavigationService.NavigateToAsync<PaymentCardsViewModel>();
                     break;
-                // These cases have no entry in Items, so they are reached only if such an item is
-                // added elsewhere.
                 case AccountItem.TypeEnum.PersonalPreferences:
                     await NavigationService.NavigateToAsync<CulinaryPreferencesViewModel>();
                     break;
