@@ -65,8 +65,8 @@ namespace Galdadex.Host
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
         }
 
-        /// <summary>Forms.Init on this thread, then creates the app, starts it and lets it settle.</summary>
-        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null)
+        /// <summary>Forms.Init on this thread, then creates the app, starts it (<paramref name="started"/> sees the first page) and lets it settle.</summary>
+        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null, Action<Host> started = null)
         {
             var host = new Host(platform, phone);
             try
@@ -80,6 +80,7 @@ namespace Galdadex.Host
                 host.AdoptTree(host.App);
                 host.App.SendStart();
                 host.Track();
+                started?.Invoke(host);
                 host.Settle();
                 return host;
             }
@@ -142,13 +143,13 @@ namespace Galdadex.Host
                 foreach (var gone in _visible.Except(chain).Reverse()) gone.SendDisappearing();
                 var shown = chain.Except(_visible).ToList();
                 _visible = chain;
-                foreach (var page in shown) page.SendAppearing();
+                foreach (var page in shown) { AdoptTree(page); page.SendAppearing(); }
                 chain[0].Layout(new Rectangle(0, 0, 360, 640));
                 chain[0].ForceLayout();
             }
         }
 
-        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.Any(o => o().Any());
+        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.SelectMany(o => o()).Any(e => !Hooks.Busy.Any(b => b(e)));
 
         /// <summary>Runs the loop until the app is done (no async void method running, or it waits on the user); false when time ran out.</summary>
         public bool Settle() => Settle(0);
@@ -297,6 +298,7 @@ namespace Galdadex.Host
                 case IButtonController button when e is VisualElement: button.SendClicked(); return true;
                 case Switch s: s.SetValueFromRenderer(Switch.IsToggledProperty, !s.IsToggled); return true;
                 case CheckBox c: c.SetValueFromRenderer(CheckBox.IsCheckedProperty, !c.IsChecked); return true;
+                case InputView i: i.Focus(); return true;
                 case ToolbarItem t: ((IMenuItemController)t).Activate(); return true;
                 case Cell c when _screen != null && _screen.Rows.TryGetValue(c, out var row): row.List.NotifyRowTapped(row.Index, c); return true;
                 case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
