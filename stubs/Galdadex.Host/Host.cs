@@ -58,6 +58,7 @@ namespace Galdadex.Host
             Phone = phone ?? new PhoneSettings();
             Phone.Apply();
             Controls.Hook();
+            Maps.Hook();
             RegisterDevices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
@@ -141,7 +142,7 @@ namespace Galdadex.Host
                 foreach (var gone in _visible.Except(chain).Reverse()) gone.SendDisappearing();
                 var shown = chain.Except(_visible).ToList();
                 _visible = chain;
-                foreach (var page in shown) page.SendAppearing();
+                foreach (var page in shown) { AdoptTree(page); page.SendAppearing(); }
                 chain[0].Layout(new Rectangle(0, 0, 360, 640));
                 chain[0].ForceLayout();
             }

@@ -19,6 +19,13 @@ namespace Galdadex.Mvvm.Reservations
         private string _city;
         private Position _position;
 
+        public ChooseStoreReservationViewModel()
+        {
+            StoreSelected = new Command<Store>(ExecuteStoreSelected);
+            Search = new Command(ExecuteSearch, CanDoSearch);
+            UseDevicePosition = new Command(ExecuteUseDevicePosition);
+        }
+
         public ICommand StoreSelected { get; }
 
         public string City
@@ -72,6 +79,7 @@ namespace Galdadex.Mvvm.Reservations
 
         protected override async Task OnItemSelected(Store item)
         {
+            await DoStoreSelected(item);
         }
 
         private async Task DoStoreSelected(Store store)

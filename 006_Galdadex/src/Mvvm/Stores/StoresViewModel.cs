@@ -22,6 +22,13 @@ namespace Galdadex.Mvvm.Stores
         private Position _position;
         #endregion
 
+        public StoresViewModel()
+        {
+            StoreSelected = new Command<Store>(async store => await DoStoreSelected(store));
+            Search = new Command(async () => await DoSearch(), CanDoSearch);
+            UseDevicePosition = new Command(async () => await DoUseDevicePosition());
+        }
+
         #region Commands
         public ICommand StoreSelected { get; }
         public ICommand Search { get; }
@@ -72,6 +79,7 @@ namespace Galdadex.Mvvm.Stores
 
         protected override async Task OnItemSelected(Store item)
         {
+            await DoStoreSelected(item);
         }
         #endregion
 

@@ -1,0 +1,43 @@
+// What the map renderer does on the phone (Xamarin.Forms.Maps' stand-in Map is a plain view): the map shows
+// as a line with the region it shows, each pin as a line of its own, and a tap on a pin's line is a tap on
+// the marker (SendMarkerClick).
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Xamarin.Forms;
+using Xamarin.Forms.Maps;
+
+namespace Galdadex.Host
+{
+    static class Maps
+    {
+        static bool _hooked;
+        sealed class PinView : View { public Pin Pin; }
+        static readonly ConditionalWeakTable<Map, Dictionary<Pin, PinView>> Shown = new ConditionalWeakTable<Map, Dictionary<Pin, PinView>>();
+
+        public static void Hook()
+        {
+            if (_hooked) return;
+            _hooked = true;
+            Hooks.Describe.Add(e => e switch
+            {
+                PinView p => "pin: " + p.Pin.Label,
+                Map m => "map: " + m.VisibleRegion?.Center,
+                _ => null,
+            });
+            Hooks.Children.Add(e =>
+            {
+                if (!(e is Map map)) return null;
+                var views = Shown.GetOrCreateValue(map);
+                foreach (var gone in views.Keys.Except(map.Pins).ToList()) views.Remove(gone);
+                return map.Pins.Select(pin => views.TryGetValue(pin, out var v) ? v : views[pin] = new PinView { Pin = pin, Parent = map }).ToList();
+            });
+            Hooks.Tap.Add(e =>
+            {
+                if (!(e is PinView p)) return false;
+                p.Pin.SendMarkerClick();
+                return true;
+            });
+        }
+    }
+}
