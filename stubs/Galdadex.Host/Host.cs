@@ -58,7 +58,7 @@ namespace Galdadex.Host
             Phone = phone ?? new PhoneSettings();
             Phone.Apply();
             Controls.Hook();
-            Maps.Hook();
+            Views.Hook();
             RegisterDevices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));

@@ -1,6 +1,6 @@
-// What the map renderer does on the phone (Xamarin.Forms.Maps' stand-in Map is a plain view): the map shows
-// as a line with the region it shows, each pin as a line of its own, and a tap on a pin's line is a tap on
-// the marker (SendMarkerClick).
+// What the map and web view renderers do on the phone: a map (Xamarin.Forms.Maps' stand-in Map is a plain
+// view) shows as a line with the region it shows, each pin as a line of its own, and a tap on a pin's line
+// is a tap on the marker (SendMarkerClick); a web view shows the address of the page it loads.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -9,7 +9,7 @@ using Xamarin.Forms.Maps;
 
 namespace Galdadex.Host
 {
-    static class Maps
+    static class Views
     {
         static bool _hooked;
         sealed class PinView : View { public Pin Pin; }
@@ -23,6 +23,7 @@ namespace Galdadex.Host
             {
                 PinView p => "pin: " + p.Pin.Label,
                 Map m => "map: " + m.VisibleRegion?.Center,
+                WebView w => "web: " + (w.Source as UrlWebViewSource)?.Url,
                 _ => null,
             });
             Hooks.Children.Add(e =>
