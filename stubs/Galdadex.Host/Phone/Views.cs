@@ -1,6 +1,7 @@
 // What the map and web view renderers do on the phone: a map (Xamarin.Forms.Maps' stand-in Map is a plain
 // view) shows as a line with the region it shows, each pin as a line of its own, and a tap on a pin's line
-// is a tap on the marker (SendMarkerClick); a web view shows the address of the page it loads.
+// is a tap on the marker (SendMarkerClick); a web view shows the address of the page it loads; a button
+// showing only an image is named by it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -24,6 +25,9 @@ namespace Galdadex.Host
                 PinView p => "pin: " + p.Pin.Label,
                 Map m => "map: " + m.VisibleRegion?.Center,
                 WebView w => "web: " + (w.Source as UrlWebViewSource)?.Url,
+                // a button showing only an image (a control no renderer here knows) is named by its image
+                View v when v is IButtonController && string.IsNullOrEmpty(v.GetType().GetProperty("Text")?.GetValue(v) as string)
+                    && v.GetType().GetProperty("ImageSource")?.GetValue(v) is FileImageSource f => "button: image " + f.File + (v.IsEnabled ? "" : " (disabled)"),
                 _ => null,
             });
             Hooks.Children.Add(e =>
