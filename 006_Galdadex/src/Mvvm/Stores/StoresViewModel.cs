@@ -79,6 +79,7 @@ namespace Galdadex.Mvvm.Stores
 
         protected override async Task OnItemSelected(Store item)
         {
+            await DoStoreSelected(item);
         }
         #endregion
 
