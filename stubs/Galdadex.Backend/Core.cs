@@ -151,7 +151,8 @@ namespace Galdadex.Backend
                 CustomerBrand(c, customer, c.Route("brandId"));
                 Loyalty(c, c.Route("brandId"));
                 customer["CouponingCustomerId"] ??= "CPN-" + Store.Str(customer["CustomerId"])[..8];
-                customer["HaveWond"] = true;
+                // the Wond (take-away) account is aligned: RegistrationFlow bit 0, which the app reads as HaveWond
+                customer["RegistrationFlow"] = ((int.TryParse(Store.Str(customer["RegistrationFlow"]), out var flow) ? flow : 0) | 1).ToString();
                 return customer;
             });
             Post("core", "customer/askSupport", c =>
@@ -233,6 +234,18 @@ namespace Galdadex.Backend
                         if (!Store.Bool(article["Enabled"]) || !prices.TryGetValue(Store.Str(article["ArticleId"]).ToLowerInvariant(), out var price)) continue;
                         article.Parent.AsArray().Remove(article);
                         article["Price"] = price;
+                        // each option line with its type and each option with its article (name, ExternalId, price here)
+                        foreach (var line in (article["ArticleLines"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                        {
+                            line["ArticleLineType"] = Out(c.Store.Find("ArticleLineTypes", "ArticleLineTypeId", Store.Str(line["ArticleLineTypeId"])));
+                            foreach (var option in (line["ArticleLineItems"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                            {
+                                var optionArticle = c.Store.All("Groups").SelectMany(x => (x["Articles"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                                    .FirstOrDefault(a => Store.Same(a["ArticleId"], Store.Str(option["ArticleId"])));
+                                option["Article"] = optionArticle == null ? null : Out(optionArticle);
+                                if (optionArticle != null) option["Article"]["Price"] = prices.GetValueOrDefault(Store.Str(option["ArticleId"]).ToLowerInvariant());
+                            }
+                        }
                         articles.Add(article);
                     }
                     copy["Articles"] = articles;
