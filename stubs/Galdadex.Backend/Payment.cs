@@ -495,7 +495,11 @@ namespace Galdadex.Backend
             share["Completed"] = false;
             share["CustomerTransactionStatus"] = 0;
             share["_Items"] = Snapshot(items);
-            foreach (var item in items) item["CustomerTransactionId"] = Store.Str(share["CustomerTransactionId"]);
+            foreach (var item in items)
+            {
+                item["CustomerTransactionId"] = Store.Str(share["CustomerTransactionId"]);
+                item["CheckoutPrice"] = Amount(item);
+            }
             if (Store.Dec(transaction["TransactionType"]) == 1)
             {
                 transaction["DiscountLoyalty"] = discount;

@@ -21,6 +21,9 @@ namespace Galdadex.Pages.Payments
         {
             // Loads the XAML layout; nothing on the page exists until this runs.
             this.InitializeComponent();
+            // The list shows the hint over the guest's own lines, each with its description and price.
+            ItemsList.HeaderTemplate = CreateTransactionHintTemplate();
+            ItemsList.ItemTemplate = CreateTransactionItemTemplate();
         }
 
         /// <summary>

@@ -24,11 +24,12 @@ namespace Galdadex.Pages.Payments
         }
 
         /// <summary>
-        /// Throws if the key is missing or holds another type.
+        /// Throws if the key is missing or holds another type; a per-platform value gives this platform's.
         /// </summary>
         private static T Resource<T>(string key)
         {
-            return (T)Application.Current.Resources[key];
+            var value = Application.Current.Resources[key];
+            return value is OnPlatform<T> onPlatform ? (T)onPlatform : (T)value;
         }
 
         private static string Localize(string key)
