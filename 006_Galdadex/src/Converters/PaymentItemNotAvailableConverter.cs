@@ -7,8 +7,8 @@ using Xamarin.Forms;
 
 namespace Galdadex.Converters {
     /// <summary>
-    /// The exact negation of the checked rule, but only under a table split; without a split every
-    /// line counts as available.
+    /// True for a line the guest can't pick (paid, or another diner's), but only under a table split;
+    /// without a split every line counts as available.
     /// </summary>
     public class PaymentItemNotAvailableConverter : BindableObject, IValueConverter {
         public static readonly BindableProperty ItemProperty = BindableProperty.Create(
@@ -38,8 +38,8 @@ namespace Galdadex.Converters {
             }
             var itemCustomerId = value as Guid?;
             var authenticationService = DependencyService.Resolve<AuthenticationService>();
-            // A null Item or a foreign or missing customer id makes the line unavailable.
-            return !(itemCustomerId == authenticationService.CustomerId && Item?.ItemStatus == Item.ItemStatusEnum.NotPayed);
+            // A null Item, a paid line or another diner's line is unavailable; a free line is not.
+            return !((itemCustomerId == null || itemCustomerId == authenticationService.CustomerId) && Item?.ItemStatus == Item.ItemStatusEnum.NotPayed);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
