@@ -4,6 +4,7 @@
 // on a 360x640 screen), holds open alerts/action sheets/prompts until answered, and operates the views the
 // way a finger and a keyboard would. Everything here is process-global: one host at a time.
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -56,16 +57,17 @@ namespace Galdadex.Host
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.RegisterSingleton<IDeserializer>(new MemoryDeserializer());
             Phone = phone ?? new PhoneSettings();
-            Phone.Apply();
+            Phone.Apply(platform);
             Controls.Hook();
+            Views.Hook();
             RegisterDevices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => _dialogs.Add(new Dialog { Page = p, Arguments = a }));
         }
 
-        /// <summary>Forms.Init on this thread, then creates the app, starts it and lets it settle.</summary>
-        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null)
+        /// <summary>Forms.Init on this thread, then creates the app, starts it (<paramref name="started"/> sees the first page) and lets it settle.</summary>
+        public static Host Start(Func<Application> createApp, string platform = "Android", PhoneSettings phone = null, Action<Host> started = null)
         {
             var host = new Host(platform, phone);
             try
@@ -79,6 +81,7 @@ namespace Galdadex.Host
                 host.AdoptTree(host.App);
                 host.App.SendStart();
                 host.Track();
+                started?.Invoke(host);
                 host.Settle();
                 return host;
             }
@@ -141,13 +144,13 @@ namespace Galdadex.Host
                 foreach (var gone in _visible.Except(chain).Reverse()) gone.SendDisappearing();
                 var shown = chain.Except(_visible).ToList();
                 _visible = chain;
-                foreach (var page in shown) page.SendAppearing();
+                foreach (var page in shown) { AdoptTree(page); page.SendAppearing(); }
                 chain[0].Layout(new Rectangle(0, 0, 360, 640));
                 chain[0].ForceLayout();
             }
         }
 
-        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.Any(o => o().Any());
+        bool WaitingForUser => _dialogs.Count > 0 || Hooks.Overlays.SelectMany(o => o()).Any(e => !Hooks.Busy.Any(b => b(e)));
 
         /// <summary>Runs the loop until the app is done (no async void method running, or it waits on the user); false when time ran out.</summary>
         public bool Settle() => Settle(0);
@@ -296,6 +299,7 @@ namespace Galdadex.Host
                 case IButtonController button when e is VisualElement: button.SendClicked(); return true;
                 case Switch s: s.SetValueFromRenderer(Switch.IsToggledProperty, !s.IsToggled); return true;
                 case CheckBox c: c.SetValueFromRenderer(CheckBox.IsCheckedProperty, !c.IsChecked); return true;
+                case InputView i: i.Focus(); return true;
                 case ToolbarItem t: ((IMenuItemController)t).Activate(); return true;
                 case Cell c when _screen != null && _screen.Rows.TryGetValue(c, out var row): row.List.NotifyRowTapped(row.Index, c); return true;
                 case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
@@ -330,6 +334,11 @@ namespace Galdadex.Host
                     var index = int.TryParse(text, out var n) ? n - 1 : picker.Items.IndexOf(text);
                     if (index < 0 || index >= picker.Items.Count) throw new ArgumentException($"The picker has no '{text}'.");
                     picker.SetValueFromRenderer(Picker.SelectedIndexProperty, index);
+                }
+                else if (element is DatePicker date)
+                {
+                    if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day)) throw new ArgumentException($"'{text}' is no date (yyyy-MM-dd).");
+                    date.SetValueFromRenderer(DatePicker.DateProperty, day);
                 }
                 else
                 {
