@@ -43,16 +43,15 @@ namespace Galdadex.Tests.JobsC
             _phone.Start();
             On(() =>
             {
-                // the container is process-global and built once; when another test built it, let the App build it again
-                if (JalsaLio.Common.DependencyContainer.IsInitialized())
-                {
-                    var builder = typeof(JalsaLio.Common.DependencyContainer).GetField("ContainerBuilder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-                    builder.GetType().GetField("_wasBuilt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(builder, false);
-                }
                 Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
                 Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
-                Host.Run(DependencyService.Resolve<AuthenticationService>().UserLogin("demo@galdadex.test", "Demo-1234", false));
-                Host.Run(DependencyService.Resolve<INavigationService>().CloseModalAsync());
+                // the services stay between Apps of one process: another test may have left the diner signed in
+                if (!DependencyService.Resolve<AuthenticationService>().IsLoggedIn)
+                {
+                    Host.Run(DependencyService.Resolve<AuthenticationService>().UserLogin("demo@galdadex.test", "Demo-1234", false));
+                    Host.Run(DependencyService.Resolve<INavigationService>().CloseModalAsync());
+                }
+                Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any(t => t.Children.Count == 5));
                 Host.Settle();
             });
         }

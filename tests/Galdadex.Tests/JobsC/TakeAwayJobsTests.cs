@@ -226,7 +226,7 @@ namespace Galdadex.Tests.JobsC
                 _host.Tap("01 Dec 2026");
                 Until<Pages.Payments.PaymentPage>();
                 Assert.Contains("label: Diavola", _host.Screen());
-                _host.Tap("Receipt");
+                _host.Tap("Invoice");
                 Shown("The receipt has been sent to your e-mail.");
                 var mail = Server.Of(_f.Servers).Outbox.Last();
                 Assert.Equal("demo@galdadex.test", mail.To);
