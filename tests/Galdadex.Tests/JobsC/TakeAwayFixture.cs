@@ -78,14 +78,6 @@ namespace Galdadex.Tests.JobsC
             Host.Tab("Home");
         }
 
-        /// <summary>A finger on a map pin (the phone stand-in shows no pins yet).</summary>
-        public static void TapPin(Galdadex.Host.Host host, string label)
-        {
-            var pin = host.VisiblePage.LogicalChildren.Concat(host.VisiblePage.Descendants()).OfType<Xamarin.Forms.Maps.Map>().SelectMany(m => m.Pins).First(p => p.Label == label);
-            pin.SendMarkerClick();
-            host.Settle();
-        }
-
         public void Dispose()
         {
             // popups closed before the phone goes, so the next test's phone starts with none

@@ -35,7 +35,7 @@ namespace Galdadex.Tests.JobsC
         {
             _host.Tap("Take-away");
             Until<ChooseStoreTakeAwayPage>();
-            TakeAwayFixture.TapPin(_host, "Galdadex Duomo");
+            _host.Tap("Galdadex Duomo");
             Until<ChooseTimeTakeAwayPage>();
             _host.Tap("Open");
             Until<CatalogTakeAwayPage>();

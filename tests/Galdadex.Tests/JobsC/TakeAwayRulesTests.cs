@@ -33,7 +33,7 @@ namespace Galdadex.Tests.JobsC
         {
             _host.Tap("Take-away");
             Until<ChooseStoreTakeAwayPage>();
-            TakeAwayFixture.TapPin(_host, store);
+            _host.Tap(store);
             Until<ChooseTimeTakeAwayPage>();
         }
 
