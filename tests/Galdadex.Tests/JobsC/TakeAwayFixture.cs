@@ -27,6 +27,7 @@ namespace Galdadex.Tests.JobsC
         readonly string _data = Path.Combine(Path.GetTempPath(), "Galdadex.Tests." + Guid.NewGuid().ToString("N"));
         readonly BlockingCollection<Action> _steps = new BlockingCollection<Action>();
         readonly Thread _phone;
+        readonly string _url;
 
         public TakeAwayFixture()
         {
@@ -41,19 +42,30 @@ namespace Galdadex.Tests.JobsC
             plan["ToTime"] = "1.00:00:00";
             _phone = new Thread(() => { foreach (var step in _steps.GetConsumingEnumerable()) step(); }) { IsBackground = true };
             _phone.Start();
-            On(() =>
+            _url = url;
+            On(Start);
+        }
+
+        /// <summary>Makes the App again on a new phone (as Android does when it recreates the activity): it loads the servers' configuration anew.</summary>
+        public void Restart()
+        {
+            Home();
+            Host.Dispose();
+            Start();
+        }
+
+        void Start()
+        {
+            Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), _url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
+            Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
+            // the services stay between Apps of one process: another test may have left the diner signed in
+            if (!DependencyService.Resolve<AuthenticationService>().IsLoggedIn)
             {
-                Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
-                Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
-                // the services stay between Apps of one process: another test may have left the diner signed in
-                if (!DependencyService.Resolve<AuthenticationService>().IsLoggedIn)
-                {
-                    Host.Run(DependencyService.Resolve<AuthenticationService>().UserLogin("demo@galdadex.test", "Demo-1234", false));
-                    Host.Run(DependencyService.Resolve<INavigationService>().CloseModalAsync());
-                }
-                Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any(t => t.Children.Count == 5));
-                Host.Settle();
-            });
+                Host.Run(DependencyService.Resolve<AuthenticationService>().UserLogin("demo@galdadex.test", "Demo-1234", false));
+                Host.Run(DependencyService.Resolve<INavigationService>().CloseModalAsync());
+            }
+            Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any(t => t.Children.Count == 5));
+            Host.Settle();
         }
 
         /// <summary>Runs the steps on the phone's thread and waits for them.</summary>

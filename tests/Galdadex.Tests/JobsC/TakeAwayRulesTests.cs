@@ -54,6 +54,28 @@ namespace Galdadex.Tests.JobsC
         }
 
         [Fact]
+        public void Take_away_opens_only_when_the_brand_enables_it()
+        {
+            var enabled = Servers.All("Applications").SelectMany(a => ((JsonArray)a["Configurations"]).OfType<JsonObject>()).First(c => Store.Same(c["ConfigurationId"], "ENABLE_TAKEAWAY"));
+            _f.On(() =>
+            {
+                enabled["Value"] = "false";
+                try
+                {
+                    _f.Restart();
+                    _f.Host.Tap("Take-away");
+                    Assert.IsType<Pages.HomePage>(_f.Host.VisiblePage);
+                    Assert.DoesNotContain("-- over the page --", _f.Host.Screen());
+                }
+                finally
+                {
+                    enabled["Value"] = "true";
+                    _f.Restart();
+                }
+            });
+        }
+
+        [Fact]
         public void Take_away_says_unavailable_when_no_store_has_services_now()
         {
             var stores = Servers.All("Stores").Where(s => Store.Bool(s["EnableTakeAway"])).ToList();
