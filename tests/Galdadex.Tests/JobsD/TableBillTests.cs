@@ -62,5 +62,172 @@ namespace Galdadex.Tests.JobsD
             phone.AliPosts($"transaction/table/selectItem/{bill["TransactionId"]}/{phone.Item(bill, "Tiramisu")["ItemId"]}");
             phone.Host.RunUntil(() => phone.Marks("Tiramisu") == "star");
         }
-    }
+    
+        [Fact]
+        public void AnotherDinersLineCannotBePicked()
+        {
+            var phone = TablePhone.Home();
+            var bill = phone.Joined();
+            phone.Host.Tap("Margherita");
+            phone.Settled();
+            Assert.Equal("star", phone.Marks("Margherita"));
+            Assert.Equal(TablePhone.Ali, Store.Str(phone.Item(bill, "Margherita")["CustomerId"]));
+        }
+
+        [Fact]
+        public void PaySelectedDoesNothingUntilALineIsMine()
+        {
+            var phone = TablePhone.Home();
+            phone.Joined();
+            phone.Host.Tap("Pay selected");
+            Assert.Contains("== The bill ==", phone.Host.Screen());
+            phone.Host.Tap("Coffee");
+            phone.Settled();
+            phone.Host.Tap("Pay selected");
+            phone.Settled();
+            Assert.Contains("label: Coffee", phone.Host.Screen());
+            Assert.Contains("label: 1.50 €", phone.Host.Screen());
+        }
+
+        [Fact]
+        public void PayAllEverythingUnpaidTakesEveryLineToCheckout()
+        {
+            var phone = TablePhone.Home();
+            var bill = phone.Joined();
+            phone.Host.Tap("Pay all");
+            phone.Host.Screen();
+            Assert.Contains(phone.Host.Items, i => i.Element is Xamarin.Forms.Label { Text: "Everything not chosen by others (16.50 €)" });
+            phone.Choose("Everything unpaid (26.50 €)");
+            phone.Settled();
+            var screen = phone.Host.Screen();
+            Assert.Contains("== Table " + Store.Str(bill["Pin"]), screen);
+            Assert.Contains("label: Margherita", screen);
+            Assert.Contains("label: 26.50 €", screen);
+            Assert.All(((JsonArray)bill["Items"]).OfType<JsonObject>(), i => Assert.Equal(TablePhone.Demo, Store.Str(i["CustomerId"])));
+        }
+
+        /// <summary>The bill page with Diavola mine, then checkout.</summary>
+        static JsonObject CheckoutDiavola(TablePhone phone)
+        {
+            var bill = phone.Joined();
+            phone.Host.Tap("Diavola");
+            phone.Settled();
+            phone.Host.Tap("Pay selected");
+            phone.Settled();
+            return bill;
+        }
+
+        static JsonObject Share(JsonObject bill) => ((JsonArray)bill["CustomerTransactions"]).OfType<JsonObject>().Single(s => Store.Same(s["CustomerId"], TablePhone.Demo));
+
+        [Fact]
+        public void LoyaltyDiscountAndInvoiceDataPayAZeroTotalThroughRegisterPayment()
+        {
+            var phone = TablePhone.Home();
+            var bill = CheckoutDiavola(phone);
+            phone.Host.Tap("Use my loyalty discount");
+            phone.Settled();
+            phone.Host.Tap("I want an invoice");
+            phone.Settled();
+            Assert.Equal(8.5m, Store.Dec(Share(bill)["DiscountLoyalty"]));
+            Assert.Equal(0m, Store.Dec(Share(bill)["GrandTotal"]));
+
+            phone.Host.Tap("Pay");
+            phone.Settled();
+            Assert.Contains("Choose the invoice data.", phone.Host.Screen());
+            phone.Host.Tap("Demo Design S.r.l.");
+            phone.Host.Tap("Continue");
+            phone.Settled();
+            phone.Host.Tap("Pay");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("Payment completed, thank you!"));
+            var receipt = phone.Host.Screen();
+            Assert.Contains("== Receipt ==", receipt);
+            Assert.Contains("label: Diavola", receipt);
+            Assert.Empty(phone.Host.CardSdk.Payments.Where(p => p.Contains(" 0 ")));
+            Assert.True(Store.Bool(Share(bill)["Completed"]));
+            Assert.True(Store.Bool(Share(bill)["Invoice"]));
+            Assert.Equal(1m, Store.Dec(phone.Item(bill, "Diavola")["ItemStatus"]));
+            Assert.Contains(Server.Of(phone.App).Outbox, m => m.To == "demodesign@pec.galdadex.test" && m.Subject.Contains("Demo Design S.r.l."));
+        }
+
+        [Fact]
+        public void CardPaymentApprovedIsPolledUntilPaidThenTheReceiptShows()
+        {
+            var phone = TablePhone.Home();
+            var bill = CheckoutDiavola(phone);
+            phone.Host.Tap("Pay");
+            phone.Settled();
+            phone.Host.CardSdk.NextPayment(new Galdadex.Host.CardSdk.Card());
+            phone.Host.Tap("Pay");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("Payment completed, thank you!"));
+            var receipt = phone.Host.Screen();
+            Assert.Contains("label: Diavola", receipt);
+            Assert.Contains("label: 8.50 €", receipt);
+            Assert.True(Store.Bool(Share(bill)["Completed"]));
+            Assert.Equal(1m, Store.Dec(phone.Item(bill, "Diavola")["ItemStatus"]));
+            Assert.Equal(2m, Store.Dec(bill["TransactionStatus"]));
+        }
+
+        [Fact]
+        public void CancelledCardPaymentLeavesTheLinesUnpaid()
+        {
+            var phone = TablePhone.Home();
+            var bill = CheckoutDiavola(phone);
+            phone.Host.Tap("Pay");
+            phone.Settled();
+            phone.Host.Tap("Pay");
+            phone.Settled();
+            Assert.Contains(phone.Host.CardSdk.Payments, p => p.EndsWith(" 850 cancelled"));
+            Assert.Equal(0m, Store.Dec(phone.Item(bill, "Diavola")["ItemStatus"]));
+            Assert.False(Store.Bool(Share(bill)["Completed"]));
+        }
+
+        [Fact]
+        public void PaymentPollGivesUpWithPaymentUnknown()
+        {
+            var phone = TablePhone.Home();
+            var bill = CheckoutDiavola(phone);
+            phone.Host.Tap("Pay");
+            phone.Settled();
+            // the servers never see the gateway's callback for this amount: the payment stays unconfirmed
+            lock (phone.Store.Lock) Share(bill)["GrandTotal"] = 9.5m;
+            phone.Host.CardSdk.NextPayment(new Galdadex.Host.CardSdk.Card());
+            phone.Host.Tap("Pay");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("payment pending"), TimeSpan.FromSeconds(20));
+            Assert.Contains("== Home", phone.Host.Screen());
+            Assert.False(Store.Bool(Share(bill)["Completed"]));
+        }
+
+        [Fact]
+        public void AClosedBillSendsBackToTheFirstPage()
+        {
+            var phone = TablePhone.Home();
+            var bill = phone.Joined();
+            lock (phone.Store.Lock) bill["TransactionStatus"] = 1;
+            phone.Host.Tap("Coffee");
+            phone.Settled();
+            var screen = phone.Host.Screen();
+            Assert.Contains("This bill is closed", screen);
+            Assert.Contains("Pay the bill", screen);
+        }
+
+        [Fact]
+        public void InvoiceDataWithoutPecOrSdiWarnsAndOpensTheInvoiceData()
+        {
+            var phone = TablePhone.Home();
+            var data = new JsonObject(Store.Ci) { ["CustomerInvoiceDataId"] = Guid.NewGuid().ToString(), ["CustomerId"] = TablePhone.Demo, ["BusinessName"] = "No Pec S.r.l.", ["Vat"] = "01234567897" };
+            lock (phone.Store.Lock) phone.Store["CustomerInvoiceDatas"].Add(data);
+            try
+            {
+                phone.Host.Tap("Pay the bill");
+                Assert.Contains("Some invoice data is incomplete.", phone.Host.Screen());
+                phone.Host.Tap("update");
+                phone.Settled();
+                Assert.Contains("label: no pec s.r.l.", phone.Host.Screen());
+            }
+            finally
+            {
+                lock (phone.Store.Lock) phone.Store["CustomerInvoiceDatas"].Remove(data);
+            }
+        }
+}
 }

@@ -116,6 +116,10 @@ namespace Galdadex.Tests.JobsD
             return bill;
         }
 
+        /// <summary>Taps the choice showing the text (a list item that is a bare label shows as "item:").</summary>
+        public void Choose(string text) =>
+            Host.Tap(Host.Screen() == null ? 0 : Host.Items.First(i => i.Element is Label { Text: var t } && t == text).Number);
+
         public bool Busy => Host.Screen().Contains("busy...");
 
         public void Settled() => Host.RunUntil(() => !Busy);
