@@ -229,5 +229,70 @@ namespace Galdadex.Tests.JobsD
                 lock (phone.Store.Lock) phone.Store["CustomerInvoiceDatas"].Remove(data);
             }
         }
+
+        /// <summary>A bill on which the demo diner paid Tiramisu and Coffee (6.50 €), invoice ready.</summary>
+        static JsonObject PaidBill(TablePhone phone)
+        {
+            var (_, bill) = phone.NewBill(TablePhone.Demo);
+            lock (phone.Store.Lock)
+            {
+                var share = new JsonObject(Store.Ci)
+                {
+                    ["CustomerTransactionId"] = Guid.NewGuid().ToString(), ["CustomerId"] = TablePhone.Demo, ["TransactionId"] = Store.Str(bill["TransactionId"]),
+                    ["BrandId"] = Store.Str(bill["BrandId"]), ["ExternalId"] = "T0012-9", ["Total"] = 6.5m, ["DiscountLoyalty"] = 0m, ["GrandTotal"] = 6.5m,
+                    ["Invoice"] = true, ["InvoiceUrl"] = "https://invoices.galdadex.test/T0012-9.pdf", ["Completed"] = true, ["CustomerTransactionStatus"] = 1,
+                    ["Created"] = Store.Date(DateTime.Now.AddMinutes(1)),
+                };
+                ((JsonArray)bill["CustomerTransactions"]).Add(share);
+                foreach (var item in new[] { phone.Item(bill, "Tiramisu"), phone.Item(bill, "Coffee") })
+                {
+                    item["CustomerId"] = TablePhone.Demo;
+                    item["ItemStatus"] = 1;
+                    item["CustomerTransactionId"] = Store.Str(share["CustomerTransactionId"]);
+                }
+            }
+            return bill;
+        }
+
+        [Fact]
+        public void PaymentsHistoryListsMyPaidShare()
+        {
+            var phone = TablePhone.Home();
+            PaidBill(phone);
+            phone.Host.Tab("Account");
+            phone.Host.Tap("Payments");
+            phone.Settled();
+            var screen = phone.Host.Screen();
+            Assert.Contains("== Payments ==", screen);
+            Assert.Contains("label: 6.50 €", screen);
+            Assert.Contains("label: " + DateTime.Now.AddMinutes(1).ToString("dd MMM yyyy", System.Globalization.CultureInfo.CurrentCulture), screen);
+        }
+
+        [Fact]
+        public void ReceiptOfAPaymentOpensItsInvoice()
+        {
+            var phone = TablePhone.Home();
+            PaidBill(phone);
+            phone.Host.Tab("Account");
+            phone.Host.Tap("Payments");
+            phone.Settled();
+            phone.Host.Tap("6.50 €");
+            phone.Settled();
+            var receipt = phone.Host.Screen();
+            Assert.Contains("== Receipt ==", receipt);
+            Assert.Contains("label: Tiramisu", receipt);
+            Assert.Contains("label: Coffee", receipt);
+
+            var browser = Xamarin.Essentials.Browser.Handler;
+            string opened = null;
+            Xamarin.Essentials.Browser.Handler = (uri, mode) => opened = uri;
+            try
+            {
+                phone.Host.Tap("Invoice");
+                phone.Host.RunUntil(() => opened != null);
+            }
+            finally { Xamarin.Essentials.Browser.Handler = browser; }
+            Assert.Equal("https://invoices.galdadex.test/T0012-9.pdf", opened);
+        }
 }
 }
