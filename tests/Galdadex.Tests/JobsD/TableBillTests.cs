@@ -165,6 +165,12 @@ namespace Galdadex.Tests.JobsD
             Assert.True(Store.Bool(Share(bill)["Completed"]));
             Assert.Equal(1m, Store.Dec(phone.Item(bill, "Diavola")["ItemStatus"]));
             Assert.Equal(2m, Store.Dec(bill["TransactionStatus"]));
+
+            // the success alert's follow-up: the table survey
+            phone.Host.Tap("ok");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("Tell us how it went!"));
+            phone.Host.Tap("ok");
+            phone.Host.RunUntil(() => phone.Host.VisiblePage is Galdadex.Pages.SurveyPage);
         }
 
         [Fact]
