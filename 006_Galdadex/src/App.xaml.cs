@@ -21,6 +21,12 @@ namespace Galdadex
         {
             InitializeComponent();
 
+            // The container is the process's: an App made again in the same process (Android
+            // recreating the activity) keeps the one already built.
+            if (DependencyContainer.IsInitialized())
+            {
+                return;
+            }
             var settings = LoadSettings();
             DependencyContainer.RegisterBaseServices();
             DependencyContainer.RegisterInstance<Endpoints>(settings["Endpoints"].ToObject<Endpoints>());
