@@ -495,11 +495,7 @@ namespace Galdadex.Backend
             share["Completed"] = false;
             share["CustomerTransactionStatus"] = 0;
             share["_Items"] = Snapshot(items);
-            foreach (var item in items)
-            {
-                item["CustomerTransactionId"] = Store.Str(share["CustomerTransactionId"]);
-                item["CheckoutPrice"] = Amount(item);
-            }
+            foreach (var item in items) item["CustomerTransactionId"] = Store.Str(share["CustomerTransactionId"]);
             if (Store.Dec(transaction["TransactionType"]) == 1)
             {
                 transaction["DiscountLoyalty"] = discount;

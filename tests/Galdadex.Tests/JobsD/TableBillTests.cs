@@ -79,6 +79,8 @@ namespace Galdadex.Tests.JobsD
         {
             var phone = TablePhone.Home();
             phone.Joined();
+            var pay = (Syncfusion.XForms.Buttons.SfButton)phone.Host.Items.First(i => i.Text.StartsWith("button: Pay selected")).Element;
+            Assert.False(pay.Command.CanExecute(null));
             phone.Host.Tap("Pay selected");
             Assert.Contains("== The bill ==", phone.Host.Screen());
             phone.Host.Tap("Coffee");

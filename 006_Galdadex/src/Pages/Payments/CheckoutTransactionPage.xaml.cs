@@ -21,9 +21,8 @@ namespace Galdadex.Pages.Payments
         {
             // Loads the XAML layout; nothing on the page exists until this runs.
             this.InitializeComponent();
-            // The list shows the hint over the guest's own lines, each with its description and price.
+            // The list shows the hint over the guest's own lines.
             ItemsList.HeaderTemplate = CreateTransactionHintTemplate();
-            ItemsList.ItemTemplate = CreateTransactionItemTemplate();
         }
 
         /// <summary>
