@@ -1,7 +1,7 @@
 // What the renderers of the stand-in controls (Syncfusion's popup, list, rotator, picker and calendar,
 // ZXing's scanner, the map) and of Xamarin.Forms' CollectionView/CarouselView do on the phone, plugged in
 // through Hooks: open popups show over the page and the back key closes the top one; an ItemsView gets one
-// view per item from its template; list, rotator, picker and ItemsView items show as "item:" lines a tap
+// view per item from its template; list, rotator, picker and ItemsView items show as "item:" lines (with the text of an item that is a bare label) a tap
 // selects; a map shows its pins, a tap on one clicks it; a button showing only an image shows its image;
 // typing into a rotator shows slide N, into a picker chooses an item, into a calendar picks a day; the
 // camera scans.
@@ -44,7 +44,7 @@ namespace Galdadex.Host
             // asked before the children are walked: the item views become the ItemsView's logical children
             Hooks.Describe.Add(e => { if (e is ItemsView items) Materialise(items); return null; });
             Hooks.Describe.Add(e => Item(e) is var (owner, index) && owner != null
-                ? owner is SfPicker picker ? $"item: {((Label)e).Text}{(Equals(picker.SelectedItem, picker.ItemsSource.Cast<object>().ElementAt(index)) ? " (selected)" : "")}" : "item:"
+                ? owner is SfPicker picker ? $"item: {((Label)e).Text}{(Equals(picker.SelectedItem, picker.ItemsSource.Cast<object>().ElementAt(index)) ? " (selected)" : "")}" : e is Label label ? $"item: {label.Text}" : "item:"
                 : null);
             Hooks.Describe.Add(e => e switch
             {
