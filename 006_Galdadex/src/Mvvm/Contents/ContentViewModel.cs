@@ -85,9 +85,10 @@ namespace Galdadex.Mvvm.Contents
         {
             await base.PrepareAsync(navigationData);
 
-            // StyledBody is computed, so the view must be told to re-read it once the item
-            // arrives.
+            // StyledBody and HavePromo are computed, so the view must be told to re-read them once
+            // the item arrives.
             RaisePropertyChanged(nameof(StyledBody));
+            RaisePropertyChanged(nameof(HavePromo));
         }
 
         private async Task DoOpenPromo()
