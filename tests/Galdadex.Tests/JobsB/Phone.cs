@@ -19,20 +19,25 @@ namespace Galdadex.Tests.JobsB
         static WebApplication _servers;
         static App _app;
         public static string Url { get; private set; }
-        public static Server Servers => Server.Of(_servers);
+        public static Server Servers { get { Serve(); return Server.Of(_servers); } }
+
+        static void Serve()
+        {
+            if (_servers != null) return;
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
+            listener.Stop();
+            _servers = Server.Start(Url);
+        }
 
         public static Galdadex.Host.Host Start(bool signedIn)
         {
-            if (_servers == null)
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                Url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
-                listener.Stop();
-                _servers = Server.Start(Url);
-            }
-            else if (DependencyService.Resolve<AuthenticationService>().IsLoggedIn)
+            Serve();
+            if (_app != null && DependencyService.Resolve<AuthenticationService>().IsLoggedIn)
                 Task.Run(() => DependencyService.Resolve<AuthenticationService>().UserLogout()).GetAwaiter().GetResult();
+            // a popup the last phone left open goes with it
+            foreach (var popup in Syncfusion.XForms.PopupLayout.SfPopupLayout.OpenPopups) popup.IsOpen = false;
             var data = Path.Combine(Path.GetTempPath(), "Galdadex.Tests.JobsB." + Guid.NewGuid().ToString("N"));
             var host = Galdadex.Host.Host.Start(() =>
             {
