@@ -12,7 +12,7 @@ namespace Galdadex.Tests.JobsB
             host.Tab("Restaurants");
             host.Until("pin: Galdadex Torino Centro");
             host.Type("Search a city", "Torino");
-            host.Tap("image go.png");
+            host.Tap("[go.png]");
             Assert.Contains("map: 45.0703, 7.6869", host.Screen());
             host.Tap("Near me");
             var screen = host.Screen();
