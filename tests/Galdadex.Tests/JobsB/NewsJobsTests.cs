@@ -40,6 +40,8 @@ namespace Galdadex.Tests.JobsB
             var screen = host.Until("QR_CODE");
             Assert.Contains("label: QR_CODE 260x260: 2000000000008", screen);
             Assert.Contains("label: Code 2000000000008", screen);
+            var barcode = Phone.Servers.Store.Find("Barcodes", "EanCode", "2000000000008");
+            Assert.Equal("c0570000-0000-4000-8000-000000000001", (string)barcode["_CustomerId"]);
         }
     }
 }
