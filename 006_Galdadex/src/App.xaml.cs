@@ -21,6 +21,11 @@ namespace Galdadex
         {
             InitializeComponent();
 
+            // Android makes the App again in the same process when its activity is made again: the
+            // container is built once.
+            if (DependencyContainer.IsInitialized())
+                return;
+
             var settings = LoadSettings();
             DependencyContainer.RegisterBaseServices();
             DependencyContainer.RegisterInstance<Endpoints>(settings["Endpoints"].ToObject<Endpoints>());
