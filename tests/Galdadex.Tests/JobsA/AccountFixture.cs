@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Text.Json.Nodes;
 using Galdadex.Backend;
 using IdentityModel.Client;
@@ -20,7 +23,7 @@ namespace Galdadex.Tests.JobsA
         public const string Demo = "demo@galdadex.test", DemoPassword = "Demo-1234";
         public readonly WebApplication Servers;
         public readonly string Url;
-        public readonly Galdadex.Host.Host Host;
+        public Galdadex.Host.Host Host { get; private set; }
         readonly string _data = Folder();
 
         public AccountFixture()
@@ -30,10 +33,28 @@ namespace Galdadex.Tests.JobsA
             Url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
             listener.Stop();
             Servers = Server.Start(Url);
-            Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), Url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
-            Host.Quiet = TimeSpan.FromMilliseconds(100);
-            Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
-            Host.Settle();
+            _phone = new Thread(() => { foreach (var work in _work.GetConsumingEnumerable()) work(); }) { IsBackground = true };
+            _phone.Start();
+            Run(() =>
+            {
+                Host = Galdadex.Host.Host.Start(() => Galdadex.Host.Host.PointAt(new App(), Url), phone: new Galdadex.Host.PhoneSettings { DataFolder = _data });
+                Host.Quiet = TimeSpan.FromMilliseconds(100);
+                Host.RunUntil(() => Host.VisiblePages.OfType<TabbedPage>().Any());
+                Host.Settle();
+            });
+        }
+
+        readonly Thread _phone;
+        readonly BlockingCollection<Action> _work = new BlockingCollection<Action>();
+
+        /// <summary>Runs a test's steps on the phone's thread (its loop runs where the host was made), rethrowing their failure.</summary>
+        public void Run(Action steps)
+        {
+            ExceptionDispatchInfo failure = null;
+            using var done = new ManualResetEventSlim();
+            _work.Add(() => { try { steps(); } catch (Exception e) { failure = ExceptionDispatchInfo.Capture(e); } finally { done.Set(); } });
+            done.Wait();
+            failure?.Throw();
         }
 
         public static string Folder() => Path.Combine(Path.GetTempPath(), "Galdadex.Tests." + Guid.NewGuid().ToString("N"));
@@ -131,8 +152,8 @@ namespace Galdadex.Tests.JobsA
 
         public void Dispose()
         {
-            Welcome();
-            Host.Dispose();
+            Run(() => { try { Welcome(); } finally { Host.Dispose(); } });
+            _work.CompleteAdding();
             Server.Stop(Servers);
             try { Directory.Delete(_data, true); } catch (IOException) { }
         }

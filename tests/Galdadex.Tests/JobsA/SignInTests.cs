@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -11,133 +12,154 @@ namespace Galdadex.Tests.JobsA
     public class SignInTests
     {
         readonly AccountFixture _f;
-        readonly Galdadex.Host.Host _host;
+        Galdadex.Host.Host _host => _f.Host;
 
-        public SignInTests(AccountFixture f) { _f = f; _host = f.Host; }
+        public SignInTests(AccountFixture f) { _f = f; }
 
         [Fact]
         public void Signs_in_from_the_tutorial_and_registers_the_push_token()
         {
-            _f.LogIn(AccountFixture.Demo, AccountFixture.DemoPassword);
+            _f.Run(() =>
+            {
+                _f.LogIn(AccountFixture.Demo, AccountFixture.DemoPassword);
 
-            Assert.Contains("tabs: [Home] | Restaurants | News | Card | Account", _f.Until("label: 1240"));
-            var devices = (JsonArray)_f.Customer(AccountFixture.Demo)["_Devices"];
-            Assert.Contains(devices, d => (int)d["MobileType"] == 1 && !string.IsNullOrEmpty((string)d["Token"]));
+                Assert.Contains("tabs: [Home] | Restaurants | News | Card | Account", _f.Until("label: 1240"));
+                var devices = (JsonArray)_f.Customer(AccountFixture.Demo)["_Devices"];
+                Assert.Contains(devices, d => (int)d["MobileType"] == 1 && !string.IsNullOrEmpty((string)d["Token"]));
+            });
         }
 
         [Fact]
         public void A_stored_login_survives_a_restart_of_the_app()
         {
-            var data = AccountFixture.Folder();
-            try
+            _f.Run(() =>
             {
-                var first = _f.Phone(data, "type 1 3", "tap Log in", "type 4 Demo-1234", "type 2 demo@galdadex.test", "tap Log in", "wait 1");
-                Assert.Contains("tabs: [Home] | Restaurants | News | Card | Account", first);
+                var data = AccountFixture.Folder();
+                try
+                {
+                    var first = _f.Phone(data, "type 1 3", "tap Log in", "type 4 Demo-1234", "type 2 demo@galdadex.test", "tap Log in", "wait 1");
+                    Assert.Contains("tabs: [Home] | Restaurants | News | Card | Account", first);
 
-                var again = _f.Phone(data, "wait 1", "tab Account");
-                Assert.Contains("tabs: Home | Restaurants | News | Card | [Account]", again);
-                Assert.Contains("label: Log out", again);
-            }
-            finally { Directory.Delete(data, true); }
+                    var again = _f.Phone(data, "wait 1", "tab Account");
+                    Assert.Contains("tabs: Home | Restaurants | News | Card | [Account]", again);
+                    Assert.Contains("label: Log out", again);
+                }
+                finally { Directory.Delete(data, true); }
+            });
         }
 
         [Fact]
         public void Signs_up_with_the_mailed_link_then_is_logged_in()
         {
-            _f.Welcome();
-            _host.Tap("Sign up");
-            _f.Type(3, "nora@galdadex.test");
-            _host.Tap("Continue");
-            _f.Idle();
-            Assert.Null(_f.Customer("nora@galdadex.test"));
+            _f.Run(() =>
+            {
+                _f.Welcome();
+                _host.Tap("Sign up");
+                _f.Type(3, "nora@galdadex.test");
+                _host.Tap("Continue");
+                _f.Idle();
+                Assert.Null(_f.Customer("nora@galdadex.test"));
 
-            _f.OpenMail("nora@galdadex.test");
-            _f.Until("label: Almost done");
-            // bottom up, so the numbers above stay where they are
-            foreach (var consent in new[] { 24, 22, 20, 17 }) _f.Tap(consent);
-            _f.Type(14, "Secret-99");
-            _f.Type(11, "Secret-99");
-            _f.Type(9, "20121");
-            _f.Type(7, "1990-05-04");
-            _f.Type(5, "New");
-            _f.Type(3, "Nora");
-            _host.Tap("Sign up");
+                _f.OpenMail("nora@galdadex.test");
+                _f.Until("label: Almost done");
+                // bottom up, so the numbers above stay where they are
+                foreach (var consent in new[] { 24, 22, 20, 17 }) _f.Tap(consent);
+                _f.Type(14, "Secret-99");
+                _f.Type(11, "Secret-99");
+                _f.Type(9, "20121");
+                _f.Type(7, "1990-05-04");
+                _f.Type(5, "New");
+                _f.Type(3, "Nora");
+                _host.Tap("Sign up");
 
-            Assert.Contains("label: Registration completed.", _f.Until("| Account"));
-            var nora = _f.Customer("nora@galdadex.test");
-            Assert.Equal("Nora", (string)nora["FirstName"]);
-            Assert.Equal("1990-05-04", ((string)nora["BornDate"]).Substring(0, 10));
-            Assert.False(_f.Token("nora@galdadex.test", "Secret-99").IsError);
+                Assert.Contains("label: Registration completed.", _f.Until("| Account"));
+                var nora = _f.Customer("nora@galdadex.test");
+                Assert.Equal("Nora", (string)nora["FirstName"]);
+                Assert.Equal("1990-05-04", ((string)nora["BornDate"]).Substring(0, 10));
+                Assert.False(_f.Token("nora@galdadex.test", "Secret-99").IsError);
+            });
         }
 
         [Fact]
         public void Recovers_the_password_with_the_mailed_link()
         {
-            _f.Welcome();
-            _host.Tap("Log in");
-            _host.Tap("Forgot your password?");
-            _f.Type(3, "ali@galdadex.test");
-            _host.Tap("Send");
-            _f.Idle();
-            _f.OpenMail("ali@galdadex.test");
-            _f.Until("label: Choose your new password.");
-            _f.Type(6, "Fresh-777");
-            _f.Type(3, "Fresh-777");
-            _host.Tap("Save password");
+            _f.Run(() =>
+            {
+                _f.Welcome();
+                _host.Tap("Log in");
+                _host.Tap("Forgot your password?");
+                _f.Type(3, "ali@galdadex.test");
+                _host.Tap("Send");
+                _f.Idle();
+                _f.OpenMail("ali@galdadex.test");
+                _f.Until("label: Choose your new password.");
+                _f.Type(6, "Fresh-777");
+                _f.Type(3, "Fresh-777");
+                _host.Tap("Save password");
 
-            Assert.Contains("label: Your password has been changed.", _f.Until("changed"));
-            _host.RunUntil(() => _host.VisiblePage.GetType().Name == "WelcomePage");
-            Assert.False(_f.Token("ali@galdadex.test", "Fresh-777").IsError);
-            // put it back for the other tests
-            var ali = _f.Customer("ali@galdadex.test");
-            ali["_PasswordHash"] = Auth.Hash("Ali-1234", (string)ali["CustomerId"]);
+                Assert.Contains("label: Your password has been changed.", _f.Until("changed"));
+                _host.RunUntil(() => _host.VisiblePage.GetType().Name == "WelcomePage");
+                Assert.False(_f.Token("ali@galdadex.test", "Fresh-777").IsError);
+                // put it back for the other tests
+                var ali = _f.Customer("ali@galdadex.test");
+                ali["_PasswordHash"] = Auth.Hash("Ali-1234", (string)ali["CustomerId"]);
+            });
         }
 
         [Fact]
         public void Logs_out_to_the_guest_tabs()
         {
-            _f.LogIn(AccountFixture.Demo, AccountFixture.DemoPassword);
-            _host.Tab("Account");
-            _host.Tap("Log out");
-            Assert.Contains("label: Do you want to log out?", _host.Screen());
-            _host.Tap("ok");
+            _f.Run(() =>
+            {
+                _f.LogIn(AccountFixture.Demo, AccountFixture.DemoPassword);
+                _host.Tab("Account");
+                _host.Tap("Log out");
+                Assert.Contains("label: Do you want to log out?", _host.Screen());
+                _host.Tap("ok");
 
-            Assert.Contains("tabs: [Home] | Restaurants | News | Loyalty", _f.Until("News | Loyalty"));
-            Assert.Equal("WelcomePage", _host.VisiblePage.GetType().Name);
+                Assert.Contains("tabs: [Home] | Restaurants | News | Loyalty", _f.Until("News | Loyalty"));
+                Assert.Equal("WelcomePage", _host.VisiblePage.GetType().Name);
+            });
         }
 
         [Fact]
         public void Deletes_the_account_once_confirmed()
         {
-            var before = _f.Backend.Store.Root.DeepClone();
-            _f.LogIn("ali@galdadex.test", "Ali-1234");
-            _host.Tab("Account");
-            _host.Tap("Delete account");
-            _host.Tap("keep it");
-            Assert.NotNull(_f.Customer("ali@galdadex.test"));
+            _f.Run(() =>
+            {
+                var before = _f.Backend.Store.Root.DeepClone();
+                _f.LogIn("ali@galdadex.test", "Ali-1234");
+                _host.Tab("Account");
+                _host.Tap("Delete account");
+                _host.Tap("keep it");
+                Assert.NotNull(_f.Customer("ali@galdadex.test"));
 
-            _host.Tap("Delete account");
-            _host.Tap("delete");
+                _host.Tap("Delete account");
+                _host.Tap("delete");
 
-            Assert.Contains("tabs: [Home] | Restaurants | News | Loyalty", _f.Until("News | Loyalty"));
-            Assert.Null(_f.Customer("ali@galdadex.test"));
-            _f.Backend.Store["Customers"].Add(before["Customers"].AsArray().First(c => Store.Same(c["Email"], "ali@galdadex.test")).DeepClone());
+                Assert.Contains("tabs: [Home] | Restaurants | News | Loyalty", _f.Until("News | Loyalty"));
+                Assert.Null(_f.Customer("ali@galdadex.test"));
+                _f.Backend.Store["Customers"].Add(before["Customers"].AsArray().First(c => Store.Same(c["Email"], "ali@galdadex.test")).DeepClone());
+            });
         }
 
         [Fact]
         public void A_newer_api_level_blocks_the_app_with_the_update_prompt()
         {
-            var level = _f.Backend.Store.All("Applications").First()["Configurations"].AsArray().OfType<JsonObject>().First(c => (string)c["ConfigurationId"] == "API_LEVEL");
-            level["Value"] = "12";
-            var data = AccountFixture.Folder();
-            try
+            _f.Run(() =>
             {
-                var screen = _f.Phone(data, "wait 1", "tap ok");
-                Assert.Contains("label: A new version", screen);
-                Assert.Contains("opened: https://apps.galdadex.test/android", screen);
-                Assert.DoesNotContain("tabs:", screen);
-            }
-            finally { level["Value"] = "11"; Directory.Delete(data, true); }
+                var level = _f.Backend.Store.All("Applications").First()["Configurations"].AsArray().OfType<JsonObject>().First(c => (string)c["ConfigurationId"] == "API_LEVEL");
+                level["Value"] = "12";
+                var data = AccountFixture.Folder();
+                try
+                {
+                    var screen = _f.Phone(data, "wait 1", "tap ok");
+                    Assert.Contains("label: A new version", screen);
+                    Assert.Contains("opened: https://apps.galdadex.test/android", screen);
+                    Assert.DoesNotContain("tabs:", screen);
+                }
+                finally { level["Value"] = "11"; Directory.Delete(data, true); }
+            });
         }
     }
 }
