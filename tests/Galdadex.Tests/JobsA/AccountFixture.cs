@@ -12,6 +12,7 @@ using System.Text.Json.Nodes;
 using Galdadex.Backend;
 using IdentityModel.Client;
 using Microsoft.AspNetCore.Builder;
+using JalsaLio.Services.Authentication;
 using Xamarin.Forms;
 using Xunit;
 
@@ -66,17 +67,21 @@ namespace Galdadex.Tests.JobsA
         /// <summary>Back to the guest's welcome page on its last slide (logged out, nothing pushed, no popup).</summary>
         public void Welcome()
         {
-            for (var i = 0; i < 10 && (Host.Screen().Contains("-- over the page --") || Host.Dialogs.Count > 0); i++) Host.Back();
-            if (Host.Screen().Contains("| Account"))
+            for (var round = 0; round < 3; round++)
             {
+                for (var i = 0; i < 10 && (Host.Screen().Contains("-- over the page --") || Host.Dialogs.Count > 0); i++) Host.Back();
+                if (!DependencyService.Resolve<AuthenticationService>().IsLoggedIn) break;
                 Host.Tab("Account");
+                for (var i = 0; i < 5 && !Host.Screen().Contains("label: Log out"); i++) Host.Back();
                 Host.Tap("Log out");
                 Host.Tap("ok");
                 Until("News | Loyalty");
+                Idle();
             }
             Host.Tab("Home");
             for (var i = 0; i < 10 && Host.VisiblePage.GetType().Name != "WelcomePage"; i++) Host.Back();
-            Type(1, "3");
+            Host.RunUntil(() => Host.Screen().Contains("●") || Host.Screen().Contains("Sign up"));
+            try { Type(1, "3"); } catch (ArgumentException e) { throw new InvalidOperationException(string.Join(",", Host.VisiblePages.Select(p => p.GetType().Name)) + "\n" + Host.Screen(), e); }
         }
 
         /// <summary>Signs in through the login page (Remember me as it is).</summary>

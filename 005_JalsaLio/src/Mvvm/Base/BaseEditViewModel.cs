@@ -55,6 +55,7 @@ namespace JalsaLio.Mvvm.Base
                 item = value;
 
                 RaisePropertyChanged(nameof(Item));
+                (Delete as Command)?.ChangeCanExecute();
             }
         }
 
