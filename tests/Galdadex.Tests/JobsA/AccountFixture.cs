@@ -78,6 +78,7 @@ namespace Galdadex.Tests.JobsA
                 Until("News | Loyalty");
                 Idle();
             }
+            for (var i = 0; i < 5 && !Host.VisiblePages.OfType<TabbedPage>().Any(); i++) Host.Back();
             Host.Tab("Home");
             for (var i = 0; i < 10 && Host.VisiblePage.GetType().Name != "WelcomePage"; i++) Host.Back();
             Host.RunUntil(() => Host.Screen().Contains("●") || Host.Screen().Contains("Sign up"));
