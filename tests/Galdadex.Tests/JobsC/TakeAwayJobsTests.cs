@@ -167,7 +167,7 @@ namespace Galdadex.Tests.JobsC
                 Until<ConfirmTakeAwayPage>();
                 Assert.Equal(1, (int)Store.Dec(Order()["TransactionStatus"]));
                 _host.Tap("+39 02 555 0101");
-                Assert.Contains("+39 02 555 0101", _host.Screen());
+                Assert.Contains("** calling: +39 02 555 0101", _host.Screen());
 
                 // then the survey of the store's take-away (it asks four seconds later)
                 Shown("Tell us how it went!");
