@@ -21,9 +21,9 @@ namespace Galdadex.Components
         {
             InitializeComponent();
             _resultAction = result;
-            // The XAML header is hidden and the first label binds to a Title property on this
-            // class. This header title does not appear in that label.
+            // The XAML header is hidden: the first label shows Title.
             PopupView.HeaderTitle = title;
+            Title = title;
 
             Message = message;
             Items = items;
@@ -31,6 +31,8 @@ namespace Galdadex.Components
             // assigned.
             BindingContext = this;
         }
+
+        public string Title { get; }
 
         public string Message
         {

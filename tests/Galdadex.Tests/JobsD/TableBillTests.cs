@@ -97,7 +97,7 @@ namespace Galdadex.Tests.JobsD
             var phone = TablePhone.Home();
             var bill = phone.Joined();
             phone.Host.Tap("Pay all");
-            phone.Host.Screen();
+            Assert.Contains("label: Pay all", phone.Host.Screen());
             Assert.Contains(phone.Host.Items, i => i.Element is Xamarin.Forms.Label { Text: "Everything not chosen by others (16.50 €)" });
             phone.Choose("Everything unpaid (26.50 €)");
             phone.Settled();
