@@ -15,7 +15,7 @@ namespace Galdadex.Components
         {
             this.InitializeComponent();
             // Binding the tick to this control rather than the inherited context keeps IsVisible
-            // tracking IsChecked, while the tap gesture's GridTapCommand still resolves from the
+            // tracking IsChecked, while the tap gesture's ToggleRememberMe resolves from the
             // surrounding screen's context.
             Checkmark.BindingContext = this;
         }

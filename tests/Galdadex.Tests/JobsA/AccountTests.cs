@@ -30,8 +30,12 @@ namespace Galdadex.Tests.JobsA
             _f.Run(() =>
             {
                 Open("Profile");
-                _f.Type(16, "Newer-555");
                 _f.Type(14, "Newer-555");
+                _f.Type(16, "Other-555");
+                _host.Tap("Save");
+                Assert.Contains("label: The passwords don't match.", _host.Screen());
+                Assert.Contains("button: Save (disabled)", _host.Screen());
+                _f.Type(16, "Newer-555");
                 _f.Type(12, "Ali-1234");
                 _f.Type(2, "Alina");
                 _host.Tap("Save");
@@ -127,6 +131,11 @@ namespace Galdadex.Tests.JobsA
                 _host.Tap("Import");
                 _f.Idle();
                 Assert.Contains("ACME S.P.A.", _host.Screen());
+                _f.Type(13, "123");
+                _host.Tap("Save");
+                Assert.Contains("label: Invalid ZIP code.", _host.Screen());
+                Assert.Contains("button: Save (disabled)", _host.Screen());
+                _f.Type(13, "10121");
                 _host.Tap("Save");
                 _f.Until("Add invoice data");
                 Assert.Contains("acme s.p.a.", _host.Screen());
@@ -136,6 +145,9 @@ namespace Galdadex.Tests.JobsA
                 _host.Tap("acme s.p.a.");
                 _f.Idle();
                 _f.Type(3, "Corso Italia 2");
+                _f.Type(13, "not-a-mail");
+                Assert.Contains("button: Save (disabled)", _host.Screen());
+                _f.Type(13, "");
                 _host.Tap("Save");
                 _f.Idle();
                 Assert.Equal("Corso Italia 2", (string)data["Address"] ?? (string)_f.Backend.Store.All("CustomerInvoiceDatas").Single(d => Store.Same(d["CustomerId"], (string)Ali["CustomerId"]))["Address"]);

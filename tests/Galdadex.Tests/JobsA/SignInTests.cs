@@ -43,6 +43,11 @@ namespace Galdadex.Tests.JobsA
                     var again = _f.Phone(data, "wait 1", "tab Account");
                     Assert.Contains("tabs: Home | Restaurants | News | Card | [Account]", again);
                     Assert.Contains("label: Log out", again);
+
+                    // Remember me off: the next start is the guest's
+                    Directory.Delete(data, true);
+                    _f.Phone(data, "type 1 3", "tap Log in", "tap Remember me", "type 4 Demo-1234", "type 2 demo@galdadex.test", "tap Log in", "wait 1");
+                    Assert.Contains("tabs: [Home] | Restaurants | News | Loyalty", _f.Phone(data, "wait 1"));
                 }
                 finally { Directory.Delete(data, true); }
             });
@@ -91,6 +96,11 @@ namespace Galdadex.Tests.JobsA
                 _f.Type(3, "ali@galdadex.test");
                 _host.Tap("Send");
                 _f.Idle();
+                var mails = _f.Backend.Outbox.Count(m => m.To == "ali@galdadex.test");
+                _host.Tap("Send again");
+                Assert.Contains("label: We sent you an e-mail.", _f.Until("We sent you"));
+                _host.Tap("We sent you an e-mail.");
+                Assert.Equal(mails + 1, _f.Backend.Outbox.Count(m => m.To == "ali@galdadex.test"));
                 _f.OpenMail("ali@galdadex.test");
                 _f.Until("label: Choose your new password.");
                 _f.Type(6, "Fresh-777");

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using JalsaLio.Common.Entities;
 using JalsaLio.Mvvm.Base.Entities;
 using Xamarin.Forms;
 
@@ -11,7 +13,7 @@ namespace JalsaLio.Mvvm.Base
     /// Create screen base: Item starts as a new T; CreateArgs&lt;T&gt; navigation data names the
     /// list the saved item is added to.
     /// </summary>
-    public abstract class BaseCreateViewModel<T> : BaseViewModel where T : new()
+    public abstract class BaseCreateViewModel<T> : BaseViewModel where T : BaseEntity, new()
     {
         private ObservableCollection<T> items;
         private T item;
@@ -20,7 +22,7 @@ namespace JalsaLio.Mvvm.Base
         public BaseCreateViewModel()
         {
             Item = new T();
-            Save = new Command(async () => await DoSave());
+            Save = new Command(async () => await DoSave(), CanDoSave);
         }
 
         protected ObservableCollection<T> Items
@@ -45,9 +47,15 @@ namespace JalsaLio.Mvvm.Base
                 if (Equals(item, value))
                     return;
 
+                if (item != null)
+                    item.PropertyChanged -= OnItemPropertyChanged;
                 item = value;
+                // Save follows the item's validity as its fields change.
+                if (item != null)
+                    item.PropertyChanged += OnItemPropertyChanged;
 
                 RaisePropertyChanged(nameof(Item));
+                (Save as Command)?.ChangeCanExecute();
             }
         }
 
@@ -79,6 +87,16 @@ namespace JalsaLio.Mvvm.Base
         protected virtual Task OnAdded()
         {
             return Task.FromResult(true);
+        }
+
+        private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            (Save as Command)?.ChangeCanExecute();
+        }
+
+        private bool CanDoSave()
+        {
+            return Item.IsValid();
         }
 
         /// <summary>

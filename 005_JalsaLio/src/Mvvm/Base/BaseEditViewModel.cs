@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using JalsaLio.Common.Entities;
 using JalsaLio.Helpers;
 using JalsaLio.Mvvm.Base.Entities;
 using Xamarin.Forms;
@@ -13,7 +14,7 @@ namespace JalsaLio.Mvvm.Base
     /// Edit screen base filled from EditArgs&lt;T&gt; navigation data. Changes to Item are tracked;
     /// those not saved are undone when the view-model is disposed.
     /// </summary>
-    public abstract class BaseEditViewModel<T> : BaseViewModel where T : class, INotifyPropertyChanging
+    public abstract class BaseEditViewModel<T> : BaseViewModel where T : BaseEntity
     {
         private ObservableCollection<T> items;
         private T item;
@@ -22,7 +23,7 @@ namespace JalsaLio.Mvvm.Base
 
         public BaseEditViewModel()
         {
-            Save = new Command(async () => await DoSave());
+            Save = new Command(async () => await DoSave(), CanDoSave);
             Delete = new Command(async () => await DoDelete(), CanDoDelete);
 
             Disposables.Add(() => ChangesTracker.Reset());
@@ -52,10 +53,16 @@ namespace JalsaLio.Mvvm.Base
                 if (Equals(item, value))
                     return;
 
+                if (item != null)
+                    item.PropertyChanged -= OnItemPropertyChanged;
                 item = value;
+                // Save follows the item's validity as its fields change.
+                if (item != null)
+                    item.PropertyChanged += OnItemPropertyChanged;
 
                 RaisePropertyChanged(nameof(Item));
                 (Delete as Command)?.ChangeCanExecute();
+                (Save as Command)?.ChangeCanExecute();
             }
         }
 
@@ -190,6 +197,16 @@ namespace JalsaLio.Mvvm.Base
                     await OnShowError(e);
                 }
             });
+        }
+
+        private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            (Save as Command)?.ChangeCanExecute();
+        }
+
+        private bool CanDoSave()
+        {
+            return Item != null && Item.IsValid();
         }
 
         private bool CanDoDelete()

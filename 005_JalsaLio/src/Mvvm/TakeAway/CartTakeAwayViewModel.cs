@@ -401,6 +401,7 @@ namespace JalsaLio.Mvvm.TakeAway
 
                 IsLoading = false;
                 ActionInProgress = false;
+                RaisePropertyChanged(nameof(NoItems));
             }
             catch (Exception e)
             {

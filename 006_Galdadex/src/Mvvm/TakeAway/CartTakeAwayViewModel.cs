@@ -135,6 +135,7 @@ namespace Galdadex.Mvvm.TakeAway
                     if (item.Quantity == 0)
                     {
                         Items.Remove(item);
+                        RaisePropertyChanged(nameof(NoItems));
                     }
                 }
             }
