@@ -1,6 +1,6 @@
 // Stands in for the phone's display: the visible page written as text, one numbered line per view that
-// shows something (labels, entries, buttons, switches, list rows, tappable areas), then whatever is open
-// over the page (popups from Hooks.Overlays, alerts, action sheets, prompts).
+// shows something (labels, entries, buttons, images, switches, list rows, tappable areas), then whatever is
+// open over the page (popups from Hooks.Overlays, alerts, action sheets, prompts).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,8 +45,8 @@ namespace Galdadex.Host
             if (!_seen.Add(element) || element is VisualElement { IsVisible: false }) return;
             Visited.Add(element);
             var line = Hooks.Describe.Select(h => h(element)).FirstOrDefault(l => l != null) ?? Describe(element);
-            // a label inside a control that already shows its text (a button's caption) is no line of its own
-            if (!string.IsNullOrEmpty(line) && !(element is Label && shown != null && line.EndsWith(": " + shown))) { Add(element, line, depth++); shown = line.Substring(line.IndexOf(':') + 1).Trim(); }
+            // a label or image inside a control that already shows its text or image (a button's caption, "[icon.png]") is no line of its own
+            if (!string.IsNullOrEmpty(line) && !(shown != null && (element is Label && line.EndsWith(": " + shown) || element is Image && shown.Contains($"[{line.Substring(line.IndexOf(':') + 1).Trim()}]")))) { Add(element, line, depth++); shown = line.Substring(line.IndexOf(':') + 1).Trim(); }
             if (element is ListView list) Rows_(list, depth);
             foreach (var child in Children(element)) Walk(child, depth, shown);
         }
@@ -96,8 +96,8 @@ namespace Galdadex.Host
                 case DatePicker d: return "date: " + d.Date.ToString("yyyy-MM-dd") + Off(d);
                 case Picker p: return $"picker: {(p.SelectedIndex >= 0 ? p.Items[p.SelectedIndex] : $"({p.Title})")} [{string.Join(" | ", p.Items)}]" + Off(p);
                 case ActivityIndicator a: return a.IsRunning ? "busy..." : null;
-                case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
-                    return v is Image i ? "tap: image " + Source(i.Source) : "tap:";
+                case Image i when i.Source != null: return "image: " + Source(i.Source);
+                case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(): return "tap:";
             }
             // a control no renderer here knows: show its Text if it has one
             if (!(element is View view && element.GetType().GetProperty("Text")?.GetValue(element) is string s2 && s2.Length > 0)) return null;
@@ -107,9 +107,10 @@ namespace Galdadex.Host
         static string Shown(string text, string placeholder, bool password) =>
             !string.IsNullOrEmpty(text) ? (password ? new string('*', text.Length) : text) : $"({placeholder})";
 
-        static string Source(ImageSource source) => source switch
+        internal static string Source(ImageSource source) => source switch
         {
-            FileImageSource f => f.File, UriImageSource u => u.Uri?.ToString(), null => "(none)", _ => source.GetType().Name,
+            FileImageSource f => f.File, UriImageSource u => u.Uri?.ToString(), FFImageLoading.Forms.UriImageSource u => u.Uri?.ToString(),
+            null => "(none)", _ => source.GetType().Name,
         };
     }
 }

@@ -1,8 +1,9 @@
 // What the renderers of the stand-in controls (Syncfusion's popup, list, rotator, picker and calendar,
 // ZXing's scanner, the map) and of Xamarin.Forms' CollectionView/CarouselView do on the phone, plugged in
 // through Hooks: open popups show over the page and the back key closes the top one; an ItemsView gets one
-// view per item from its template; list, rotator, picker and ItemsView items show as "item:" lines (with the text of an item that is a bare label) a tap
-// selects; a map shows its pins, a tap on one clicks it; a button showing only an image shows its image;
+// view per item from its template; list, rotator, picker and ItemsView items show as "item:" lines (with the text of an item that is a bare label,
+// the source of one that is an image) a tap selects; a segmented control shows its segments, the selected one
+// marked; a map shows its pins, a tap on one clicks it; a button showing only an image shows its image;
 // typing into a rotator shows slide N, into a picker chooses an item, into a calendar picks a day; the
 // camera scans.
 using System;
@@ -14,6 +15,7 @@ using Syncfusion.ListView.XForms;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.SfPicker.XForms;
 using Syncfusion.SfRotator.XForms;
+using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.PopupLayout;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
@@ -44,7 +46,7 @@ namespace Galdadex.Host
             // asked before the children are walked: the item views become the ItemsView's logical children
             Hooks.Describe.Add(e => { if (e is ItemsView items) Materialise(items); return null; });
             Hooks.Describe.Add(e => Item(e) is var (owner, index) && owner != null
-                ? owner is SfPicker picker ? $"item: {((Label)e).Text}{(Equals(picker.SelectedItem, picker.ItemsSource.Cast<object>().ElementAt(index)) ? " (selected)" : "")}" : e is Label label ? $"item: {label.Text}" : "item:"
+                ? owner is SfPicker picker ? $"item: {((Label)e).Text}{(Equals(picker.SelectedItem, picker.ItemsSource.Cast<object>().ElementAt(index)) ? " (selected)" : "")}" : e is Label label ? $"item: {label.Text}" : e is Image image ? "item: image " + ScreenWriter.Source(image.Source) : "item:"
                 : null);
             Hooks.Describe.Add(e => e switch
             {
@@ -53,6 +55,7 @@ namespace Galdadex.Host
                 // a field made of a layout around an entry: the entry shows the text
                 Layout when !(e is IButtonController) && e.GetType().GetProperty("Text") != null && Inputs(e).Any() => "",
                 Label l when l.StyleId == "pin" => "pin: " + l.Text,
+                Label l when l.Parent?.Parent is SfSegmentedControl s => $"segment: {l.Text}{(((StackLayout)l.Parent).Children.IndexOf(l) == s.SelectedIndex ? " (selected)" : "")}",
                 IButtonController when e is View && string.IsNullOrEmpty(e.GetType().GetProperty("Text")?.GetValue(e) as string)
                     && e.GetType().GetProperty("ImageSource")?.GetValue(e) is FileImageSource image => $"button: [{image.File}]" + ((View)e is { IsEnabled: false } ? " (disabled)" : ""),
                 _ => null,

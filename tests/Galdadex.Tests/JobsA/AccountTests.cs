@@ -30,17 +30,26 @@ namespace Galdadex.Tests.JobsA
             _f.Run(() =>
             {
                 Open("Profile");
+                Assert.Contains("segment: Male (selected)", _host.Screen());
+                _host.Tap("Female");
+                _f.Type(18, "Newer-555");
                 _f.Type(16, "Newer-555");
-                _f.Type(14, "Newer-555");
-                _f.Type(12, "Ali-1234");
+                _f.Type(14, "Ali-1234");
                 _f.Type(2, "Alina");
                 _host.Tap("Save");
 
                 Assert.Contains("label: Saved.", _f.Until("Saved."));
                 Assert.Equal("ProfilePage", _host.VisiblePage.GetType().Name);
                 Assert.Equal("Alina", (string)Ali["FirstName"]);
+                Assert.Equal(1, (int)Ali["Sex"]);
                 Assert.False(_f.Token("ali@galdadex.test", "Newer-555").IsError);
+                _host.Back();
+                _host.Back();
+                _host.Tap("Profile");
+                _f.Idle();
+                Assert.Contains("segment: Female (selected)", _host.Screen());
                 Ali["FirstName"] = "Ali";
+                Ali["Sex"] = 0;
                 Ali["_PasswordHash"] = Auth.Hash("Ali-1234", (string)Ali["CustomerId"]);
             });
         }

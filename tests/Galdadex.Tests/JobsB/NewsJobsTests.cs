@@ -29,7 +29,7 @@ namespace Galdadex.Tests.JobsB
         public void Signed_in_the_news_has_promotions_whose_coupon_shows_as_a_qr_and_home_slides_open()
         {
             using var host = Phone.Start(signedIn: true);
-            host.Tap(host.Items.First(i => i.Text == "item:").Number);
+            host.Tap(host.Items.First(i => i.Text.StartsWith("item: image http")).Number);
             Assert.Contains("label: <html><head></head><body>", host.Until("<body>"));
             host.Back();
 

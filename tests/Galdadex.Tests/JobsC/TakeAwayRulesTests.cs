@@ -47,9 +47,7 @@ namespace Galdadex.Tests.JobsC
 
         void OpenCart()
         {
-            // the top bar's cart button shows only an image, which the phone stand-in doesn't list yet: a finger on it
-            var topBar = _host.VisiblePage.Descendants().OfType<Components.TakeAway.TopBar>().First();
-            ((IButtonController)topBar.FindByName<Syncfusion.XForms.Buttons.SfButton>("ButtonView")).SendClicked();
+            _host.Tap("cart.png");
             Until<CartTakeAwayPage>();
         }
 

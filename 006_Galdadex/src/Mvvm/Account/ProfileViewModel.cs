@@ -121,6 +121,8 @@ namespace Galdadex.Mvvm.Account
         public override async Task InitializeAsync()
         {
 	        await base.InitializeAsync();
+	        // The segments were bound before the item came: show its sex.
+	        RaisePropertyChanged(nameof(SexIndex));
         }
         
         private async Task OpenInvoiceDataPage()
