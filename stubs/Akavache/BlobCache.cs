@@ -1,13 +1,17 @@
 // Stand-in for the Akavache package (not served by any registry here): the members JalsaLio calls.
 // BlobCache.Secure and BlobCache.UserAccount keep each object as a JSON file named by its key, with
 // an optional expiry, in <BaseFolder>/<ApplicationName>/<cache name>, so stored values survive a
-// restart. Reads of a missing or expired key fail with KeyNotFoundException, as Akavache's do.
+// restart. Reads of a missing or expired key fail with KeyNotFoundException, as Akavache's do. Results
+// come after the caller's await, never inline, as Akavache's do: posted to the caller's
+// SynchronizationContext (the UI loop) when it has one, else on the task pool.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reactive;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Text;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -68,6 +72,8 @@ namespace Akavache
 
         public string Folder { get; }
 
+        static IScheduler Later => SynchronizationContext.Current is SynchronizationContext context ? new SynchronizationContextScheduler(context) : (IScheduler)TaskPoolScheduler.Default;
+
         string PathOf(string key) => Path.Combine(Folder, Uri.EscapeDataString(key) + ".json");
 
         /// <summary>Stores the value under the key; with an expiration it can be read until then.</summary>
@@ -85,11 +91,11 @@ namespace Akavache
                     Directory.CreateDirectory(Folder);
                     File.WriteAllText(PathOf(key), JObject.FromObject(entry, serializer).ToString(Formatting.None), Encoding.UTF8);
                 }
-                return Observable.Return(Unit.Default);
+                return Observable.Return(Unit.Default, Later);
             }
             catch (Exception e)
             {
-                return Observable.Throw<Unit>(e);
+                return Observable.Throw<Unit>(e, Later);
             }
         }
 
@@ -115,12 +121,12 @@ namespace Akavache
                     }
                 }
                 if (entry == null)
-                    return Observable.Throw<T>(new KeyNotFoundException($"The given key '{key}' was not present in the cache."));
-                return Observable.Return(entry.Value.ToObject<T>(serializer));
+                    return Observable.Throw<T>(new KeyNotFoundException($"The given key '{key}' was not present in the cache."), Later);
+                return Observable.Return(entry.Value.ToObject<T>(serializer), Later);
             }
             catch (Exception e)
             {
-                return Observable.Throw<T>(e);
+                return Observable.Throw<T>(e, Later);
             }
         }
 
@@ -135,11 +141,11 @@ namespace Akavache
                     if (File.Exists(path))
                         File.Delete(path);
                 }
-                return Observable.Return(Unit.Default);
+                return Observable.Return(Unit.Default, Later);
             }
             catch (Exception e)
             {
-                return Observable.Throw<Unit>(e);
+                return Observable.Throw<Unit>(e, Later);
             }
         }
     }

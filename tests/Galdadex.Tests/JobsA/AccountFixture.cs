@@ -13,6 +13,7 @@ using Galdadex.Backend;
 using IdentityModel.Client;
 using Microsoft.AspNetCore.Builder;
 using JalsaLio.Services.Authentication;
+using JalsaLio.Services.Customer;
 using Xamarin.Forms;
 using Xunit;
 
@@ -94,6 +95,14 @@ namespace Galdadex.Tests.JobsA
             Type(2, email);
             Host.Tap("Log in");
             Until("| Account");
+        }
+
+        /// <summary>Drops a sign-up or reset left waiting for its mail, which the next welcome page would resume.</summary>
+        public void Forget()
+        {
+            var customers = DependencyService.Resolve<CustomerService>();
+            var done = System.Threading.Tasks.Task.WhenAll(customers.AddTemporaryRegistrationEmail(null), customers.AddTemporaryResetPasswordEmail(null));
+            Host.RunUntil(() => done.IsCompleted);
         }
 
         /// <summary>Types into view N of the screen as it is now (numbers are the last screen's).</summary>

@@ -73,7 +73,7 @@ namespace Galdadex.Tests.JobsA
 
                     _host.RunUntil(() => _host.VisiblePage.GetType().Name.StartsWith("PasswordRecovery"));
                 }
-                finally { ali["_PasswordExpired"] = false; }
+                finally { ali["_PasswordExpired"] = false; _f.Forget(); }
             });
         }
 
@@ -109,6 +109,7 @@ namespace Galdadex.Tests.JobsA
                 _host.Tap("off");
                 Assert.DoesNotContain("button: Sign up (disabled)", _host.Screen());
                 Assert.Null(_f.Customer("rita@galdadex.test"));
+                _f.Forget();
             });
         }
 

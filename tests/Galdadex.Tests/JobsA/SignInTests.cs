@@ -16,6 +16,20 @@ namespace Galdadex.Tests.JobsA
 
         public SignInTests(AccountFixture f) { _f = f; }
 
+        // the start command begins a flow that waits for the mail and quits; started again it shows the PIN page, and with the link opened, the next page
+        void ResumesAfterARestart(string email, string next, params string[] begin)
+        {
+            var data = AccountFixture.Folder();
+            try
+            {
+                _f.Phone(data, begin);
+                Assert.Contains("label: Waiting for your confirmation", _f.Phone(data, "wait 1"));
+                _f.OpenMail(email);
+                Assert.Contains(next, _f.Phone(data, "wait 1"));
+            }
+            finally { Directory.Delete(data, true); }
+        }
+
         [Fact]
         public void Signs_in_from_the_tutorial_and_registers_the_push_token()
         {
@@ -77,6 +91,8 @@ namespace Galdadex.Tests.JobsA
                 Assert.Equal("Nora", (string)nora["FirstName"]);
                 Assert.Equal("1990-05-04", ((string)nora["BornDate"]).Substring(0, 10));
                 Assert.False(_f.Token("nora@galdadex.test", "Secret-99").IsError);
+
+                ResumesAfterARestart("vera@galdadex.test", "label: Almost done", "type 1 3", "tap Sign up", "type 3 vera@galdadex.test", "tap Continue", "wait 1");
             });
         }
 
@@ -103,6 +119,8 @@ namespace Galdadex.Tests.JobsA
                 // put it back for the other tests
                 var ali = _f.Customer("ali@galdadex.test");
                 ali["_PasswordHash"] = Auth.Hash("Ali-1234", (string)ali["CustomerId"]);
+
+                ResumesAfterARestart("ali@galdadex.test", "label: Choose your new password.", "type 1 3", "tap Log in", "tap Forgot your password?", "type 3 ali@galdadex.test", "tap Send", "wait 1");
             });
         }
 
