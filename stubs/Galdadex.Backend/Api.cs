@@ -235,6 +235,7 @@ namespace Galdadex.Backend
                 };
                 c.Store["Loyalties"].Add(loyalty);
                 loyalty["Profile"] = Store.Str(Levels(c, loyalty).FirstOrDefault()?["Profile"]);
+                Card(c, loyalty);
             }
             return loyalty;
         }
@@ -262,6 +263,17 @@ namespace Galdadex.Backend
                 ["MovementType"] = 0, ["PointsQuantity"] = points, ["PointsQuantityText"] = $"+{points}",
                 ["Date"] = Store.Date(c.Now), ["Expiration"] = Store.Date(c.Now.Date.AddYears(1)),
             });
+            Card(c, loyalty);
+        }
+
+        /// <summary>The customer's card fields (what customer/forCustomer answers) follow his loyalty record.</summary>
+        static void Card(Call c, JsonObject loyalty)
+        {
+            var customer = c.Store.Find("Customers", "CustomerId", Store.Str(loyalty["CustomerId"]));
+            if (customer == null) return;
+            customer["CardScore"] = (int)Store.Dec(loyalty["Score"]);
+            customer["CardWallet"] = Store.Dec(loyalty["Wallet"]);
+            customer["CardProfile"] = Store.Str(loyalty["Profile"]);
         }
     }
 }

@@ -106,7 +106,7 @@ namespace Galdadex.Backend
             {
                 var email = c.Required("email");
                 NotFound(c.Store.Find("Customers", "Email", email), "Customer");
-                SendPin(c, "reset", email, "Confirm your e-mail to choose a new password");
+                SendReset(c, email);
                 return null;
             });
             Put("core", "customer/resetPassword/{brandId}", c =>
@@ -205,7 +205,8 @@ namespace Galdadex.Backend
                     ["Slots"] = new JsonArray((open ? services : new List<JsonObject>()).SelectMany(s => (s["Slots"] as JsonArray).OfType<JsonObject>().Select(slot =>
                     {
                         var from = TimeSpan.Parse(Store.Str(slot["FromTime"]));
-                        var free = date.Add(from) <= c.Now ? 0 : Availability(c, s, date.Add(from));
+                        // what the app may book: the free seats, at most the store's limit for the app, as creating checks
+                        var free = date.Add(from) <= c.Now ? 0 : Math.Min(Availability(c, s, date.Add(from)), (int)Store.Dec(store["MaxSeatsNumberViaApp"]));
                         return (JsonNode)new JsonObject
                         {
                             ["FromTime"] = Store.Str(slot["FromTime"]), ["ToTime"] = Store.Str(slot["ToTime"]), ["StoreServiceId"] = Store.Str(s["StoreServiceId"]),
@@ -250,8 +251,10 @@ namespace Galdadex.Backend
                     }
                     copy["Articles"] = articles;
                     return copy;
-                }).Where(g => g["Articles"].AsArray().Count > 0);
-                return c.List(groups, "storeId");
+                }).ToList();
+                // a group with articles here, or a main group with such a sub-group
+                return c.List(groups.Where(g => g["Articles"].AsArray().Count > 0
+                    || groups.Any(s => Store.Same(s["ParentGroupId"], Store.Str(g["GroupId"])) && s["Articles"].AsArray().Count > 0)), "storeId");
             });
             Get("core", "articleStore", c => c.List(c.Store.All("ArticleStores")));
             Get("core", "articleAttribute", c => c.List(c.Store.All("ArticleAttributes")));
@@ -343,6 +346,9 @@ namespace Galdadex.Backend
             });
             c.Server.Mail(email, $"{subject} (PIN {pin})", $"{c.BaseUrl}/core/confirm/{token}");
         }
+
+        /// <summary>The password reset mail: getPin's, and the auth service's when it refuses a login for too many wrong passwords or an expired one.</summary>
+        internal static void SendReset(Call c, string email) => SendPin(c, "reset", email, "Confirm your e-mail to choose a new password");
 
         /// <summary>Copies the profile fields sent; a birth date keeps its wall-clock day (the app sends local time with a Z).</summary>
         static void Profile(JsonObject customer, JsonObject body)

@@ -145,6 +145,7 @@ namespace Galdadex.Backend
                     throw new ApiException(409, "Choose what to pay first");
                 }
                 Checkout(c, bill, own, bool.Parse(c.Route("applyDiscount")), bool.Parse(c.Route("requestInvoice")));
+                c.Notify(bill, "ItemListChanged", new JsonObject { ["TransactionId"] = Store.Str(bill["TransactionId"]) });
                 return bill;
             });
             Post("payment", "transaction/table/checkForChanges/{id}", c =>
@@ -456,7 +457,8 @@ namespace Galdadex.Backend
         {
             var bill = Bill(c, c.Route("id"));
             foreach (var item in Own(bill, Store.Str(c.Customer["CustomerId"]))) item["Locked"] = locked;
-            c.Notify(bill, "ItemListChanged", new JsonObject { ["TransactionId"] = Store.Str(bill["TransactionId"]) });
+            // locking comes before checkout: the others hear of it once checkout has made the share
+            if (!locked) c.Notify(bill, "ItemListChanged", new JsonObject { ["TransactionId"] = Store.Str(bill["TransactionId"]) });
             return bill;
         }
 
@@ -564,8 +566,16 @@ namespace Galdadex.Backend
             if (Store.Bool(share["Invoice"]))
             {
                 var data = c.Store.Find("CustomerInvoiceDatas", "CustomerInvoiceDataId", Store.Str(attempt["CustomerInvoiceDataId"]));
-                c.Server.Mail(Store.Str(data?["Pec"]) ?? Store.Str(data?["Email"]) ?? Store.Str(customer?["Email"]),
-                    $"Invoice {Store.Str(share["ExternalId"])} for {Store.Str(data?["BusinessName"]) ?? Store.Str(share["FullName"])}: {Store.Dec(share["GrandTotal"]):0.00} EUR", null);
+                var invoice = $"Invoice {Store.Str(share["ExternalId"])} for {Store.Str(data?["BusinessName"]) ?? Store.Str(share["FullName"])}: {Store.Dec(share["GrandTotal"]):0.00} EUR";
+                // the invoice is a document the document service serves; the share links it
+                var file = new JsonObject(Store.Ci)
+                {
+                    ["FileId"] = Guid.NewGuid().ToString(), ["Name"] = $"invoice-{Store.Str(share["ExternalId"])}.txt", ["ContentType"] = "text/plain",
+                    ["_Data"] = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(invoice)),
+                };
+                c.Store["Files"].Add(file);
+                share["InvoiceUrl"] = $"{c.BaseUrl}/document/api/v1/file/get?fileId={Store.Str(file["FileId"])}";
+                c.Server.Mail(Store.Str(data?["Pec"]) ?? Store.Str(data?["Email"]) ?? Store.Str(customer?["Email"]), invoice, Store.Str(share["InvoiceUrl"]));
             }
             c.Notify(transaction, "TransacionPaid", new JsonObject
             {

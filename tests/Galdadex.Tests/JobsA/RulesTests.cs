@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Galdadex.Tests.JobsA
@@ -50,6 +51,18 @@ namespace Galdadex.Tests.JobsA
 
                 Assert.Contains("label: Wrong e-mail or password.", _f.Until("Wrong e-mail"));
                 Assert.Equal("LoginPage", _host.VisiblePage.GetType().Name);
+
+                // the fifth locks the login: the app waits on the PIN page for the reset the servers mail
+                var sent = _f.Backend.Outbox.Count;
+                for (var i = 1; i < Galdadex.Backend.Auth.MaxFailedLogins; i++)
+                {
+                    _host.Tap("Log in");
+                    _f.Idle();
+                }
+                _f.Until("Too many wrong passwords");
+                _host.Tap("Recover password");
+                _host.RunUntil(() => _host.VisiblePage.GetType().Name.StartsWith("PasswordRecovery"));
+                Assert.Contains(_f.Backend.Outbox.Skip(sent), m => m.To == AccountFixture.Demo && m.Link != null);
                 _f.Customer(AccountFixture.Demo)["_FailedLogins"] = 0;
             });
         }
@@ -61,6 +74,7 @@ namespace Galdadex.Tests.JobsA
             {
                 var ali = _f.Customer("ali@galdadex.test");
                 ali["_PasswordExpired"] = true;
+                var sent = _f.Backend.Outbox.Count;
                 try
                 {
                     _f.Welcome();
@@ -72,6 +86,8 @@ namespace Galdadex.Tests.JobsA
                     _host.Tap("Recover password");
 
                     _host.RunUntil(() => _host.VisiblePage.GetType().Name.StartsWith("PasswordRecovery"));
+                    // the servers mailed the reset with the refusal
+                    Assert.Contains(_f.Backend.Outbox.Skip(sent), m => m.To == "ali@galdadex.test" && m.Link != null);
                 }
                 finally { ali["_PasswordExpired"] = false; }
             });

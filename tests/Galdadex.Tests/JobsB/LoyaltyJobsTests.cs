@@ -24,14 +24,15 @@ namespace Galdadex.Tests.JobsB
                     for (var i = 0; i < 20; i++)
                         movements.Add(new JsonObject { ["Id"] = 100 + i, ["CustomerId"] = Demo, ["BrandId"] = Brand, ["MovementType"] = 0, ["PointsQuantity"] = 10, ["Date"] = $"2024-0{1 + i % 9}-01T00:00:00", ["PointsQuantityText"] = "10" });
 
+            var score = (int)Phone.Servers.Store.All("Loyalties").First(l => (string)l["CustomerId"] == Demo)["Score"];
             using var host = Phone.Start(signedIn: true);
-            var screen = host.Until("1240");
-            Assert.Contains("label: silver", screen);
+            var screen = host.Until($"label: {score}");
+            Assert.Contains("label: samurai", screen);
 
             host.Tap("My card");
             screen = host.Until("QR_CODE");
             Assert.Contains("label: 2900000012345", screen);
-            Assert.Contains("label: 1240 points", screen);
+            Assert.Contains($"label: {score} points", screen);
 
             host.Tap("Points history");
             screen = host.Until("Points earned");
@@ -64,6 +65,7 @@ namespace Galdadex.Tests.JobsB
         public void Scanning_a_receipt_adds_its_points_and_an_unknown_code_says_they_will_arrive()
         {
             lock (Phone.Servers.Store.Lock) Phone.Servers.Store.Find("Receipts", "Code", "GDX-R-1002")["ScannedBy"] = null;
+            var score = (int)Phone.Servers.Store.All("Loyalties").First(l => (string)l["CustomerId"] == Demo)["Score"];
             using var host = Phone.Start(signedIn: true);
             host.Tab("Account");
             host.Until("Scan a receipt");
@@ -76,6 +78,11 @@ namespace Galdadex.Tests.JobsB
             host.Tap("Scan a receipt");
             host.Scan("https://example.test/not-a-receipt");
             Assert.Contains("label: Receipt received: the points will arrive soon.", host.Until("Receipt received"));
+
+            // Home shows the receipt's 120 points
+            host.Tap("Receipt received");
+            host.Tab("Home");
+            host.Until($"label: {score + 120}");
         }
 
         [Fact]

@@ -42,15 +42,17 @@ namespace Galdadex.Tests.JobsB
             host.Tap("20:00");
             host.Tap(Expander(host, 2));
             host.Screen();
-            host.Tap(host.Items.First(i => i.Text == "item: 4").Number);
+            // the picker offers what booking accepts: up to the store's limit for the app (8); the most books
+            Assert.Equal("item: 8", host.Items.Last(i => i.Text.StartsWith("item: ")).Text);
+            host.Tap(host.Items.First(i => i.Text == "item: 8").Number);
             host.Screen();
             host.Type(host.Items.First(i => i.Text.StartsWith("editor:")).Number, "window table");
             host.Tap("Continue");
-            Assert.Contains("label: 4 people", host.Until("Confirm booking"));
+            Assert.Contains("label: 8 people", host.Until("Confirm booking"));
             host.Tap("Confirm");
             host.Until("Your booking has been received.");
             var booking = Phone.Servers.Store.All("Reservations").Last();
-            Assert.Equal(4, (int)booking["SeatsNumber"]);
+            Assert.Equal(8, (int)booking["SeatsNumber"]);
             Assert.Equal("window table", (string)booking["Note"]);
             Assert.StartsWith(day.ToString("yyyy-MM-dd") + "T20:00", (string)booking["ReservationDate"]);
 
@@ -62,9 +64,9 @@ namespace Galdadex.Tests.JobsB
 
             host.Tab("Account");
             host.Tap("My bookings");
-            host.Until("4 people");
+            host.Until("8 people");
             host.Screen();
-            host.Tap(host.Items.Last(i => i.Text == "label: 4 people").Number);
+            host.Tap(host.Items.Last(i => i.Text == "label: 8 people").Number);
             host.Tap("Map");
             Assert.Contains("map: 45.4628, 9.1916", host.Until("map: "));
             host.Back();

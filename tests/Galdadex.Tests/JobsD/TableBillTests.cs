@@ -61,6 +61,12 @@ namespace Galdadex.Tests.JobsD
 
             phone.AliPosts($"transaction/table/selectItem/{bill["TransactionId"]}/{phone.Item(bill, "Tiramisu")["ItemId"]}");
             phone.Host.RunUntil(() => phone.Marks("Tiramisu") == "star");
+
+            // Ali reaches checkout: his name shows on his lines without a refresh
+            phone.AliPosts($"transaction/table/lockItemsForPayment/{bill["TransactionId"]}");
+            phone.Host.Wait(1);
+            phone.AliPosts($"transaction/table/checkout/{bill["TransactionId"]}/false/false");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("label: ali second"));
         }
     
         [Fact]
@@ -149,6 +155,30 @@ namespace Galdadex.Tests.JobsD
             Assert.True(Store.Bool(Share(bill)["Invoice"]));
             Assert.Equal(1m, Store.Dec(phone.Item(bill, "Diavola")["ItemStatus"]));
             Assert.Contains(Server.Of(phone.App).Outbox, m => m.To == "demodesign@pec.galdadex.test" && m.Subject.Contains("Demo Design S.r.l."));
+
+            // the receipt's Invoice opens the invoice the servers issued, and its link answers
+            phone.Host.Tap("ok");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("Tell us how it went!"));
+            phone.Host.Tap("cancel");
+            var link = Store.Str(Share(bill)["InvoiceUrl"]);
+            Assert.Equal(link, OpenInvoice(phone));
+            using var http = new System.Net.Http.HttpClient();
+            Assert.True(http.GetAsync(link).Result.IsSuccessStatusCode);
+        }
+
+        /// <summary>Taps the receipt's Invoice: the link the browser is asked to open.</summary>
+        static string OpenInvoice(TablePhone phone)
+        {
+            var browser = Xamarin.Essentials.Browser.Handler;
+            string opened = null;
+            Xamarin.Essentials.Browser.Handler = (uri, mode) => opened = uri;
+            try
+            {
+                phone.Host.Tap("Invoice");
+                phone.Host.RunUntil(() => opened != null);
+            }
+            finally { Xamarin.Essentials.Browser.Handler = browser; }
+            return opened;
         }
 
         [Fact]
@@ -290,17 +320,7 @@ namespace Galdadex.Tests.JobsD
             Assert.Contains("== Receipt ==", receipt);
             Assert.Contains("label: Tiramisu", receipt);
             Assert.Contains("label: Coffee", receipt);
-
-            var browser = Xamarin.Essentials.Browser.Handler;
-            string opened = null;
-            Xamarin.Essentials.Browser.Handler = (uri, mode) => opened = uri;
-            try
-            {
-                phone.Host.Tap("Invoice");
-                phone.Host.RunUntil(() => opened != null);
-            }
-            finally { Xamarin.Essentials.Browser.Handler = browser; }
-            Assert.Equal("https://invoices.galdadex.test/T0012-9.pdf", opened);
+            Assert.Equal("https://invoices.galdadex.test/T0012-9.pdf", OpenInvoice(phone));
         }
 }
 }
