@@ -64,6 +64,7 @@ namespace Galdadex.Tests.JobsA
                 _host.RunUntil(() => _host.VisiblePage.GetType().Name.StartsWith("PasswordRecovery"));
                 Assert.Contains(_f.Backend.Outbox.Skip(sent), m => m.To == AccountFixture.Demo && m.Link != null);
                 _f.Customer(AccountFixture.Demo)["_FailedLogins"] = 0;
+                _f.Forget();
             });
         }
 
