@@ -50,7 +50,8 @@ namespace Galdadex.Tests.JobsB
             host.Tap("Continue");
             Assert.Contains("label: 8 people", host.Until("Confirm booking"));
             host.Tap("Confirm");
-            host.Until("Your booking has been received.");
+            // the confirm page shows the store's name lower-cased without writing it back into the store
+            Assert.Contains("== Galdadex Duomo ==", host.Until("Your booking has been received."));
             var booking = Phone.Servers.Store.All("Reservations").Last();
             Assert.Equal(8, (int)booking["SeatsNumber"]);
             Assert.Equal("window table", (string)booking["Note"]);
