@@ -196,6 +196,7 @@ namespace Galdadex.Host
             foreach (var overlay in Hooks.Overlays.SelectMany(o => o()).ToList())
             {
                 screen.Line("-- over the page --");
+                screen.Reachable = screen.Items.Count;
                 screen.Walk(overlay, 1);
             }
             foreach (var dialog in _dialogs) DescribeDialog(screen, dialog.Arguments);
@@ -268,14 +269,16 @@ namespace Galdadex.Host
 
         ScreenItem Find(string what)
         {
-            if (int.TryParse(what, out var n))
-                return Items.FirstOrDefault(i => i.Number == n) ?? throw new ArgumentException($"No view {n} on the screen.");
-            var items = Shown().Items;
+            var screen = int.TryParse(what, out var n) ? _screen ?? Shown() : Shown();
+            // an open popup covers the page: only its own views take a finger
+            var items = screen.Items.Skip(screen.Reachable).ToList();
+            if (int.TryParse(what, out n))
+                return items.FirstOrDefault(i => i.Number == n) ?? throw new ArgumentException(n >= 1 && n <= screen.Reachable ? $"View {n} is under the popup (back closes it)." : $"No view {n} on the screen.");
             bool Text(ScreenItem i, Func<string, bool> test) => test(i.Text.Substring(i.Text.IndexOf(':') + 1).Trim());
             items = items.OrderBy(i => i.Text.StartsWith("label:")).ToList(); // a text on a button before the same text on a label
             return items.FirstOrDefault(i => Text(i, t => string.Equals(t, what, StringComparison.OrdinalIgnoreCase)))
                 ?? items.FirstOrDefault(i => Text(i, t => t.Contains(what, StringComparison.OrdinalIgnoreCase)))
-                ?? throw new ArgumentException($"No view shows '{what}'. Screen:\n{_screen}");
+                ?? throw new ArgumentException($"No view shows '{what}'{(screen.Reachable > 0 ? " on the popup (back closes it)" : "")}. Screen:\n{_screen}");
         }
 
         public void Tap(int number) => Tap(number.ToString());

@@ -26,6 +26,8 @@ namespace Galdadex.Host
         public readonly List<ScreenItem> Items = new List<ScreenItem>();
         public readonly List<Element> Visited = new List<Element>();
         public readonly Dictionary<Cell, (ListView List, int Index)> Rows = new Dictionary<Cell, (ListView, int)>();
+        /// <summary>Where the topmost popup's items start: a finger reaches only those while a popup is open.</summary>
+        public int Reachable { get; set; }
 
         public void Line(string text, int depth = 0) => _text.Append(' ', depth * 2).AppendLine(text);
         public override string ToString() => _text.ToString();

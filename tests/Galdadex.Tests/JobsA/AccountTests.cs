@@ -151,6 +151,7 @@ namespace Galdadex.Tests.JobsA
                 var data = _f.Backend.Store.All("CustomerInvoiceDatas").Single(d => Store.Same(d["CustomerId"], (string)Ali["CustomerId"]));
                 Assert.Equal("10121", (string)data["ZipCode"]);
 
+                _host.Back(); // "Saved." covers the page
                 _host.Tap("acme s.p.a.");
                 _f.Idle();
                 _f.Type(3, "Corso Italia 2");
@@ -161,6 +162,7 @@ namespace Galdadex.Tests.JobsA
                 _f.Idle();
                 Assert.Equal("Corso Italia 2", (string)data["Address"] ?? (string)_f.Backend.Store.All("CustomerInvoiceDatas").Single(d => Store.Same(d["CustomerId"], (string)Ali["CustomerId"]))["Address"]);
 
+                _host.Back();
                 _host.Tap("acme s.p.a.");
                 _f.Idle();
                 _host.Tap("Delete");

@@ -56,6 +56,7 @@ namespace Galdadex.Tests.JobsA
                 var sent = _f.Backend.Outbox.Count;
                 for (var i = 1; i < Galdadex.Backend.Auth.MaxFailedLogins; i++)
                 {
+                    _host.Back(); // the alert covers the page
                     _host.Tap("Log in");
                     _f.Idle();
                 }

@@ -40,6 +40,8 @@ namespace Galdadex.Tests.JobsD
             phone.Host.Tap("Join");
             phone.Settled();
             Assert.Contains("Someone else is using this bill on another device. Join anyway?", phone.Host.Screen());
+            // the popup covers the page: its Join button takes no finger
+            Assert.Throws<ArgumentException>(() => phone.Host.Tap(phone.Host.Items.First(i => i.Text == "button: Join").Number));
 
             phone.Host.Tap("ok");
             phone.Settled();
