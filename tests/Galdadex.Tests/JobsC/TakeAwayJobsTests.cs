@@ -153,13 +153,14 @@ namespace Galdadex.Tests.JobsC
                 Assert.Equal(0, (int)Store.Dec(Order()["TransactionStatus"]));
                 Assert.Equal(8.5m, Store.Dec(Order()["GrandTotal"]));
 
-                // back in the cart, removing its last line shows the empty text at once
+                // back in the cart (its rows now the checked-out order's), removing its last line shows the empty text at once
                 _host.Back();
                 Until<CartTakeAwayPage>();
                 _host.Tap("-");
                 Until(() => Items().Count == 0);
                 _host.Settle();
                 Assert.Contains("label: Your cart is empty", _host.Screen());
+                Assert.DoesNotContain("label: diavola", _host.Screen());
             });
         }
 

@@ -257,7 +257,7 @@ namespace JalsaLio.Mvvm.TakeAway
         /// <summary>
         /// Chargement des articles
         /// </summary>
-        void LoadArticles()
+        protected void LoadArticles()
         {
             // The list is cleared first, so a failed or skipped load leaves an empty list, not
             // stale entries.

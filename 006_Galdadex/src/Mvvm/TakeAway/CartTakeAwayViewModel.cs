@@ -74,6 +74,11 @@ namespace Galdadex.Mvvm.TakeAway
         /// </summary>
         private void OnTakeAwaySessionPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // A checkout replaces the transaction: the rows follow its items (a refresh sets it itself).
+            if (e.PropertyName == nameof(TakeAwaySession.Transaction) && !IsLoading)
+            {
+                LoadArticles();
+            }
             ((Command)OpenCheckout).ChangeCanExecute();
         }
 
