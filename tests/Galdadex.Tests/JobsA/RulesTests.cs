@@ -107,7 +107,7 @@ namespace Galdadex.Tests.JobsA
                 _f.OpenMail("rita@galdadex.test");
                 _f.Until("label: Almost done");
                 // the regulation and the two optional consents on; the programme's (the basic privacy consent) off
-                foreach (var consent in new[] { "I agree to receive offers", "I agree to the loyalty programme", "I accept the regulation" })
+                foreach (var consent in new[] { "I agree to receive offers", "I agree to the processing of my data", "I accept the regulation" })
                 {
                     _host.Screen();
                     _f.Tap(System.Linq.Enumerable.Single(_host.Items, i => i.Text == "label: " + consent).Number - 1);
