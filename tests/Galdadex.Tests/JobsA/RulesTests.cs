@@ -152,6 +152,9 @@ namespace Galdadex.Tests.JobsA
                 var screen = _host.Screen();
                 foreach (var error in new[] { "Invalid VAT number.", "Invalid ZIP code.", "Invalid PEC address.", "Invalid tax code." })
                     Assert.Contains("label: " + error, screen);
+                // a company's tax code is 11 digits
+                _f.Type(27, "01234567897");
+                Assert.DoesNotContain("Invalid tax code.", _host.Screen());
             });
         }
     }
