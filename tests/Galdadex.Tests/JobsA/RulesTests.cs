@@ -108,7 +108,7 @@ namespace Galdadex.Tests.JobsA
                 _f.OpenMail("rita@galdadex.test");
                 _f.Until("label: Almost done");
                 // the regulation and the two optional consents on; the programme's (the basic privacy consent) off
-                foreach (var consent in new[] { "I agree to receive offers", "I agree to the loyalty programme", "I accept the regulation" })
+                foreach (var consent in new[] { "I agree to receive offers", "I agree to the processing of my data", "I accept the regulation" })
                 {
                     _host.Screen();
                     _f.Tap(System.Linq.Enumerable.Single(_host.Items, i => i.Text == "label: " + consent).Number - 1);
@@ -153,6 +153,9 @@ namespace Galdadex.Tests.JobsA
                 var screen = _host.Screen();
                 foreach (var error in new[] { "Invalid VAT number.", "Invalid ZIP code.", "Invalid PEC address.", "Invalid tax code." })
                     Assert.Contains("label: " + error, screen);
+                // a company's tax code is 11 digits
+                _f.Type(27, "01234567897");
+                Assert.DoesNotContain("Invalid tax code.", _host.Screen());
             });
         }
     }
