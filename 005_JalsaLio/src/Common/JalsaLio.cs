@@ -210,7 +210,7 @@ namespace JalsaLio.Common
         {
             var serializeObject = JsonConvert.SerializeObject(value, Formatting.None, new JsonSerializerSettings
             {
-                DateTimeZoneHandling = DateTimeZoneHandling.Local,
+                DateTimeZoneHandling = DateTimeZoneHandling.RoundtripKind,
                 DateFormatString = "yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'",
             });
 
