@@ -214,7 +214,7 @@ namespace JalsaLio.Common
             if (configuration == null)
                 return defaultValue;
             var decrypted = GetDecryptedValue(configuration);
-            if (decrypted == null || !decimal.TryParse(decrypted, out var value))
+            if (decrypted == null || !decimal.TryParse(decrypted, NumberStyles.Number, CultureInfo.InvariantCulture, out var value))
                 return defaultValue;
             return value;
         }
