@@ -167,6 +167,9 @@ namespace JalsaLio.Mvvm.Base
         /// </summary>
         protected async Task DoRefresh(bool force = false)
         {
+            if (IsLoading && !force)
+                return;
+
             Items.Clear();
             LastPage = 0;
             HaveNextPage = true;
