@@ -177,6 +177,8 @@ namespace JalsaLio.Mvvm.Payments
                 // Replacing the transaction raises the session's change event, which re-evaluates
                 // CanPay.
                 this.PaymentSession.Transaction = transaction;
+                _customerTransaction = null;
+                RaisePropertyChanged(nameof(CustomerTransaction));
 
                 this.IsLoading = false;
 
@@ -201,8 +203,11 @@ namespace JalsaLio.Mvvm.Payments
                 var response = await this.PaymentCardService.GetAllForCustomer(reqOptions);
 
                 // build list
+                var chosenCard = this.PaymentSession.CustomerCard;
                 this.Cards.Clear();
                 this.Cards.AddRange(response.Data);
+                this.PaymentSession.CustomerCard = chosenCard;
+                OnCardsCollectionChanged(this.Cards, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
 
                 this.IsLoading = false;
                 
