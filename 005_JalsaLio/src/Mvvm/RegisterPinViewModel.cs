@@ -102,6 +102,8 @@ namespace JalsaLio.Mvvm
             Disposables.Add(() =>
             {
                 _pollTimer.Enabled = false;
+                AppLifeCycleService.OnResume -= AppLifeCycleService_OnResume;
+                AppLifeCycleService.OnSleep -= AppLifeCycleService_OnSleep;
             });
 
             ReSendPin = new Command(async () => await DoReSendPin());
@@ -109,15 +111,19 @@ namespace JalsaLio.Mvvm
 
             // On resume the PIN is checked at once instead of waiting for the next tick, because
             // the timer was switched off on sleep.
-            AppLifeCycleService.OnResume += (sender, e) =>
-            {
-                MainThread.BeginInvokeOnMainThread(async () => await DoCheckPin());
-            };
+            AppLifeCycleService.OnResume += AppLifeCycleService_OnResume;
 
-            AppLifeCycleService.OnSleep += (sender, e) =>
-            {
-                _pollTimer.Enabled = false;
-            };
+            AppLifeCycleService.OnSleep += AppLifeCycleService_OnSleep;
+        }
+
+        private void AppLifeCycleService_OnResume(object sender, System.EventArgs e)
+        {
+            MainThread.BeginInvokeOnMainThread(async () => await DoCheckPin());
+        }
+
+        private void AppLifeCycleService_OnSleep(object sender, System.EventArgs e)
+        {
+            _pollTimer.Enabled = false;
         }
 
 
