@@ -449,18 +449,20 @@ namespace JalsaLio.Mvvm.TakeAway
             await TakeAwayService.AddItems(items);
 
             // Each old item is matched by ExternalId in every group. An article that appears in
-            // more than one group is added once per group it appears in. Items with no match were
+            // more than one group is added only for the first match. Items with no match were
             // still sent to the server but are not added locally.
             foreach (var item in TakeAwaySession.OldCart)
             {
+                var added = false;
                 foreach (var group in TakeAwaySession.Groups)
                 {
                     if (group.Articles != null)
                     {
                         foreach (var article in group.Articles)
                         {
-                            if (article.ExternalId == item.ExternalId)
+                            if (!added && article.ExternalId == item.ExternalId)
                             {
+                                added = true;
                                 // AddArticle adds one unit per call, so quantity 3 means three
                                 // calls.
                                 for (int i = 0; i < item.Quantity; i++)
