@@ -259,8 +259,12 @@ namespace JalsaLio.Mvvm.TakeAway
 
                 // The list is replaced rather than merged. Clear and each added card both raise
                 // CollectionChanged, so the card selection is re-run each time.
+                var previousCard = TakeAwaySession.CustomerCard;
                 Cards.Clear();
                 Cards.AddRange(customerCards.Data);
+                // Re-run the selection once over the full list, starting from the earlier choice.
+                TakeAwaySession.CustomerCard = previousCard;
+                OnCardsCollectionChanged(Cards, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 
                 IsLoading = false;
 
