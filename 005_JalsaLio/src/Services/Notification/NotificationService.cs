@@ -205,7 +205,7 @@ namespace JalsaLio.Services.Notification
         /// </summary>
         private async Task OnHubConnectionReconnected(string arg)
         {
-            foreach (var guid in _groups)
+            foreach (var guid in _groups.ToArray())
             {
                 try
                 {
