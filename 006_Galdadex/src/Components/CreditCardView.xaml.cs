@@ -29,7 +29,14 @@ namespace Galdadex.Components
             returnType: typeof(CustomerCard),
             declaringType: typeof(CreditCardView),
             defaultValue: null,
-            defaultBindingMode: BindingMode.TwoWay);
+            defaultBindingMode: BindingMode.TwoWay,
+            propertyChanged: OnCardPropertyChanged);
+
+        private static void OnCardPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            ((CreditCardView)bindable).OnPropertyChanged(nameof(CardBackground));
+        }
+
         public CustomerCard Card
         {
             get { return (CustomerCard)GetValue(CardProperty); }
