@@ -116,7 +116,7 @@ namespace Galdadex.Mvvm.Payments
 		/// </summary>
 		private async void DoPayAll()
 		{
-			var ownTotal = PaymentSession?.Transaction?.Items?.Where(IsOwnOrUnassigned).Sum(i => i.Price) ?? 0;
+			var ownTotal = PaymentSession?.Transaction?.Items?.Where(i => i.ItemStatus == Item.ItemStatusEnum.NotPayed && !i.Locked && IsOwnOrUnassigned(i)).Sum(i => i.Price) ?? 0;
 			var unpayedTotal = PaymentSession?.Transaction?.Items?.Where(i => i.ItemStatus == Item.ItemStatusEnum.NotPayed && !i.Locked).Sum(i => i.Price) ?? 0;
 			if (unpayedTotal == ownTotal)
 			{
