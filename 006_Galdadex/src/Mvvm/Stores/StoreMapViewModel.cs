@@ -70,8 +70,8 @@ namespace Galdadex.Mvvm.Stores
 
         private async Task DoNavigate()
         {
-            // Prevents opening the maps app twice; an exception from OpenAsync leaves the flag set
-            // and blocks later taps.
+            // Prevents opening the maps app twice; the flag is cleared once OpenAsync finishes or
+            // fails.
             if (ActionInProgress)
             {
                 return;
@@ -87,7 +87,14 @@ namespace Galdadex.Mvvm.Stores
                 Name = this.Item.Name
             };
 
-            await Xamarin.Essentials.Map.OpenAsync(location, options);
+            try
+            {
+                await Xamarin.Essentials.Map.OpenAsync(location, options);
+            }
+            catch (System.Exception e)
+            {
+                await OnShowError(e);
+            }
 
             ActionInProgress = false;
         }
