@@ -25,12 +25,15 @@ namespace Galdadex.Mvvm.TakeAway
         }
 
         /// <summary>
-        /// The Elapsed event fires on a thread-pool thread, so the property change is raised off
-        /// the UI thread.
+        /// The Elapsed event fires on a thread-pool thread, so the property change is raised on
+        /// the UI thread, unless the countdown was restarted meanwhile.
         /// </summary>
         private void _timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            HideToast();
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                if (!_timer.Enabled) HideToast();
+            });
         }
 
         public System.Windows.Input.ICommand OpenCart { get; }
