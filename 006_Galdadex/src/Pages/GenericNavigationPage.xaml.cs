@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Galdadex.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -70,16 +69,14 @@ namespace Galdadex.Pages
             // and the "Popped"  event will not be 
             // propagated to the Navigation Page, because of that
             // dispose all the ViewModels manually
-            if (e?.Page?.BindingContext is IDisposable viewModel)
+            if (e is PoppedToRootEventArgs args && args.PoppedPages != null)
             {
-                viewModel.Dispose();
-            }
-
-            while (Navigation.NavigationStack.Count > 1)
-            {
-                if (Navigation.NavigationStack.LastOrDefault()?.BindingContext is IDisposable bindableObject)
+                foreach (var page in args.PoppedPages)
                 {
-                    bindableObject.Dispose();
+                    if (page?.BindingContext is IDisposable bindableObject)
+                    {
+                        bindableObject.Dispose();
+                    }
                 }
             }
         }
