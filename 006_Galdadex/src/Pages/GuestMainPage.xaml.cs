@@ -78,9 +78,10 @@ namespace Galdadex.Pages
             {
                 Process.GetCurrentProcess().CloseMainWindow();
                 Process.GetCurrentProcess().Close();
+                return false;
             }
 
-            // Back is always consumed, so on iOS pressing it at the home tab does nothing.
+            // Elsewhere back is consumed, so on iOS pressing it at the home tab does nothing.
             return true;
         }
     }
