@@ -118,13 +118,9 @@ namespace Galdadex.Pages.TakeAway
         {
             if (((Button)sender).BindingContext is ArticleSearch item)
             {
-                // This test only passes when the same binding context is both an ArticleSearch and
-                // an ArticleTakeAwayPage.
-                if (((Button)sender).BindingContext is ArticleTakeAwayPage page)
-                {
-                    var vm = GetViewModel<ArticleTakeAwayViewModel>(page);
-                    item.Alergies.ForEach(e => vm?.RemoveIngredientFromAlergins(item, e));
-                }
+                // The view model is taken from this page, as the button is bound to the item.
+                var vm = GetViewModel<ArticleTakeAwayViewModel>(this);
+                item.Alergies.ForEach(e => vm?.RemoveIngredientFromAlergins(item, e));
             }
 
         }
