@@ -227,10 +227,11 @@ namespace Galdadex.Services
                     // Returns null when the selected tab is not wrapped in a navigation page.
                     return tabbedPage.CurrentPage as NavigationPage;
                 }
+
+                return navigationPage;
             }
 
-            // A root that is a navigation page but holds neither a modal navigation page nor a
-            // tabbed page also gives null, so callers do nothing.
+            // A root that is not a navigation page gives null, so callers do nothing.
             return null;
         }
 
