@@ -97,10 +97,9 @@ namespace Galdadex.Services
                         {
                             codice = codice2;
                         }
-                        // A failed response with no usable outcome code and no error code would
-                        // otherwise leave codice null, so 406 is forced to give the user the
-                        // generic failure message.
-                        if (!response.IsValid && (!codice.HasValue || codice == 0) && (response.Error?.Code == null || response.Error?.Code == 0))
+                        // A failed response with no outcome code, or with 0 and no error code,
+                        // gets 406, so the user is given the generic failure message.
+                        if (!response.IsValid && (!codice.HasValue || (codice == 0 && (response.Error?.Code == null || response.Error?.Code == 0))))
                         {
                             codice = 406;
                         }
@@ -253,7 +252,7 @@ namespace Galdadex.Services
                     {
                         codice = codice2;
                     }
-                    if (!response.IsValid && (!codice.HasValue || codice == 0) && (response.Error?.Code == null || response.Error?.Code == 0))
+                    if (!response.IsValid && (!codice.HasValue || (codice == 0 && (response.Error?.Code == null || response.Error?.Code == 0))))
                     {
                         codice = 406;
                     }
