@@ -32,7 +32,10 @@ namespace Galdadex.Mvvm.TakeAway
 
         private void _timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            Device.BeginInvokeOnMainThread(HideToast);
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                if (!_timer.Enabled) HideToast();
+            });
         }
 
         public System.Windows.Input.ICommand OpenCart { get; }
