@@ -66,7 +66,7 @@ namespace Galdadex.Tests.JobsC
         JsonArray Items() => (JsonArray)Order()["Items"];
 
         /// <summary>A diavola in the cart, then the cart, then its checkout.</summary>
-        void ToCheckout()
+        void ToCheckout(string card = "1111")
         {
             ToCatalog();
             _host.Tap("Add to cart");
@@ -79,7 +79,7 @@ namespace Galdadex.Tests.JobsC
             Shown("Checkout 8.50 €");
             _host.Tap("Checkout 8.50 €");
             Until<CheckoutTakeAwayPage>();
-            Shown("1111");
+            Shown(card);
         }
 
         [Fact]
@@ -183,6 +183,24 @@ namespace Galdadex.Tests.JobsC
                 _host.Tap("ok");
                 Until(() => _host.VisiblePage.Title == "Galdadex Duomo");
             });
+        }
+
+        [Fact]
+        public void Checkout_offers_the_default_card_though_another_sorts_first()
+        {
+            var cards = Servers.All("CustomerCards").Where(c => Store.Same(c["CustomerId"], Galdadex.Tests.JobsD.TablePhone.Demo)).ToList();
+            void Default(string four) { lock (Servers.Lock) foreach (var c in cards) c["IsDefault"] = Store.Str(c["LastFourDigits"]) == four; }
+            Default("4242");
+            try
+            {
+                _f.On(() =>
+                {
+                    _f.Home();
+                    ToCheckout("4242");
+                    Assert.DoesNotContain("1111", _host.Screen());
+                });
+            }
+            finally { Default("1111"); }
         }
 
         [Fact]

@@ -208,6 +208,24 @@ namespace Galdadex.Tests.JobsD
         }
 
         [Fact]
+        public void ThePayPageOffersTheDefaultCardThoughAnotherSortsFirst()
+        {
+            var phone = TablePhone.Home();
+            var cards = phone.Store.All("CustomerCards").Where(c => Store.Same(c["CustomerId"], TablePhone.Demo)).ToList();
+            void Default(string four) { lock (phone.Store.Lock) foreach (var c in cards) c["IsDefault"] = Store.Str(c["LastFourDigits"]) == four; }
+            Default("4242");
+            try
+            {
+                CheckoutDiavola(phone);
+                phone.Host.Tap("Pay");
+                phone.Settled();
+                Assert.Contains("label: VISA 4242", phone.Host.Screen());
+                Assert.DoesNotContain("VISA 1111", phone.Host.Screen());
+            }
+            finally { Default("1111"); }
+        }
+
+        [Fact]
         public void CancelledCardPaymentLeavesTheLinesUnpaid()
         {
             var phone = TablePhone.Home();
