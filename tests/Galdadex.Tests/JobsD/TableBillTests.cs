@@ -116,6 +116,22 @@ namespace Galdadex.Tests.JobsD
             Assert.All(((JsonArray)bill["Items"]).OfType<JsonObject>(), i => Assert.Equal(TablePhone.Demo, Store.Str(i["CustomerId"])));
         }
 
+        [Fact]
+        public void PayAllLeavesMyPaidLineOutOfMyTotal()
+        {
+            var phone = TablePhone.Home();
+            var (qr, bill) = phone.NewBill();
+            lock (phone.Store.Lock) { var paid = phone.Item(bill, "Diavola"); paid["CustomerId"] = TablePhone.Demo; paid["ItemStatus"] = 1; }
+            phone.Host.Tap("Pay the bill");
+            phone.Host.Scan(qr);
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("button: Join") && !phone.Busy);
+            phone.Host.Tap("Join");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("Pay all") && !phone.Busy);
+            phone.Host.Tap("Pay all");
+            phone.Host.RunUntil(() => phone.Host.Screen().Contains("item: Everything unpaid (18.00 €)"));
+            Assert.Contains("item: Everything not chosen by others (8.00 €)", phone.Host.Screen());
+        }
+
         /// <summary>The bill page with Diavola mine, then checkout.</summary>
         static JsonObject CheckoutDiavola(TablePhone phone)
         {
