@@ -13,6 +13,8 @@ using JalsaLio.NativeServices;
 using JalsaLio.Services.Authentication;
 using JalsaLio.Services.Authentication.Entities;
 using JalsaLio.Services.Content;
+using JalsaLio.Services.Reservation;
+using JalsaLio.Services.Reservation.Entities;
 using JalsaLio.Services.TakeAway;
 using JalsaLio.Services.TakeAway.Entities;
 using Xamarin.Forms.Internals;
@@ -87,6 +89,32 @@ namespace Galdadex.Tests
             Assert.Equal(HttpMethod.Post, request.Method);
             Assert.Equal("http://127.0.0.1:9/payment/api/v1/transaction/takeAway/addItem?quantity=3", request.RequestUri.ToString());
             Assert.Equal($"{{\"ItemId\":\"A1\",\"TransactionId\":\"{item.TransactionId}\",\"ItemDetails\":null,\"Description\":\"Pizza\"}}", _handler.Bodies.Single());
+        }
+
+        [Fact]
+        public async Task Dates_go_out_as_the_wall_clock_they_hold_on_a_phone_outside_utc()
+        {
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Europe/Rome");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                // a booking made on the phone, as the confirmation page makes it
+                _handler.Respond(HttpStatusCode.OK, "{}");
+                await new ReservationService().CreateForCustomer(new Reservation { ReservationDate = DateTime.Today + new TimeSpan(20, 30, 0) });
+                Assert.Contains($"\"ReservationDate\":\"{DateTime.Today:yyyy-MM-dd}T20:30:00Z\"", _handler.Bodies[0]);
+
+                // a booking read from the servers and put back
+                _handler.Respond(HttpStatusCode.OK, "{\"ReservationDate\":\"2026-12-14T20:30:00Z\"}");
+                var read = await new ReservationService().GetById(Guid.Empty);
+                await new ReservationService().Update(Guid.Empty, read);
+                Assert.Contains("\"ReservationDate\":\"2026-12-14T20:30:00Z\"", _handler.Bodies[1]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]
