@@ -112,7 +112,7 @@ namespace Galdadex.Components
         /// </summary>
         public int Radius
         {
-            get { return (int)(ButtonSize / 2);  }
+            get { return ButtonSize / 2;  }
         }
         /// <summary>
         /// This starts false, which matches the defaults Value 0 and MinValue 0. If neither

@@ -205,7 +205,7 @@ namespace Galdadex.Pages
             {
                 // Null is passed as the service provider, so this only works while Translate's
                 // ProvideValue does not use it.
-                return (string)((IMarkupExtension)new Translate { Value = key }).ProvideValue(null);
+                return (string)new Translate { Value = key }.ProvideValue(null);
             }
         }
 
@@ -305,7 +305,7 @@ namespace Galdadex.Pages
 			{
 				// Uses the Translate markup extension from code by calling ProvideValue directly
 				// with no service provider, so it returns the translated string for the key.
-				return (string)((IMarkupExtension)new Translate { Value = key }).ProvideValue(null);
+				return (string)new Translate { Value = key }.ProvideValue(null);
 			}
 		}
 
@@ -373,7 +373,7 @@ namespace Galdadex.Pages
         private static string GetText(string key)
         {
             // ProvideValue is called with a null service provider, so Translate must not need one.
-            return (string)((IMarkupExtension)new Translate { Value = key }).ProvideValue(null);
+            return (string)new Translate { Value = key }.ProvideValue(null);
         }
     }
 }

@@ -134,7 +134,7 @@ namespace Galdadex.Components.TakeAway
 
         public object ItemsSource
         {
-            get => (object)GetValue(ItemsSourceProperty);
+            get => GetValue(ItemsSourceProperty);
             set
             {
                 if (Equals(ItemsSource, value))

@@ -34,7 +34,7 @@ namespace Galdadex.Pages.Payments
 
         private static string Localize(string key)
         {
-            return (string)((IMarkupExtension)new Translate { Value = key }).ProvideValue(null);
+            return (string)new Translate { Value = key }.ProvideValue(null);
         }
 
         private void InitializeComponent()
@@ -390,7 +390,7 @@ namespace Galdadex.Pages.Payments
                 // The price format string comes from the translation resource key
                 // EDIT_TRANSACTION_PRICE, resolved once when the cell is built. A language change
                 // will not update rows that already exist.
-                stackPriceContainer.SetBinding(Label.TextProperty, new Binding("Price", converter: new Converters.LowerCaseStringConverter(), stringFormat: (string)((IMarkupExtension)new Translate { Value = "EDIT_TRANSACTION_PRICE" }).ProvideValue(null)));
+                stackPriceContainer.SetBinding(Label.TextProperty, new Binding("Price", converter: new Converters.LowerCaseStringConverter(), stringFormat: (string)new Translate { Value = "EDIT_TRANSACTION_PRICE" }.ProvideValue(null)));
                 var priceColorConverter = new Converters.PaymentItemNotAvailableColorConverter();
                 priceColorConverter.SetBinding(Converters.PaymentItemNotAvailableConverter.ItemProperty, CellGridContext());
                 stackPriceContainer.SetBinding(Label.TextColorProperty, new Binding("CustomerId", converter: priceColorConverter));
@@ -408,7 +408,7 @@ namespace Galdadex.Pages.Payments
 
                 // The "paid" label text is static; only its visibility follows ItemStatus.
                 stackPriceStatus.SetBinding(Label.IsVisibleProperty, new Binding("ItemStatus", converter: new Converters.PaymentItemPayedConverter()));
-                stackPriceStatus.Text = (string)((IMarkupExtension)new Translate { Value = "EDIT_TRANSACTION_PAYED" }).ProvideValue(null);
+                stackPriceStatus.Text = (string)new Translate { Value = "EDIT_TRANSACTION_PAYED" }.ProvideValue(null);
                 var statusColorConverter = new Converters.PaymentItemNotAvailableColorConverter();
                 statusColorConverter.SetBinding(Converters.PaymentItemNotAvailableConverter.ItemProperty, CellGridContext());
                 stackPriceStatus.SetBinding(Label.TextColorProperty, new Binding("CustomerId", converter: statusColorConverter));
@@ -424,7 +424,7 @@ namespace Galdadex.Pages.Payments
                     HorizontalTextAlignment = TextAlignment.End
                 };
 
-                stackPriceInPayment.Text = (string)((IMarkupExtension)new Translate { Value = "EDIT_TRANSACTION_IN_PAYMENT" }).ProvideValue(null);
+                stackPriceInPayment.Text = (string)new Translate { Value = "EDIT_TRANSACTION_IN_PAYMENT" }.ProvideValue(null);
                 var inPaymentConverter = new Converters.PaymentItemInPaymentConverter();
                 inPaymentConverter.SetBinding(Converters.PaymentItemInPaymentConverter.ItemProperty, CellGridContext());
                 // Triggered by Locked, with the full item available through ItemProperty, so the

@@ -158,7 +158,7 @@ namespace Galdadex.Pages.TakeAway
             this.SetBinding(IsLoadingVisibleProperty,
                 new Binding(nameof(ArticleTakeAwayViewModel.IsLoading)));
 
-            this.Title = (string)((IMarkupExtension)new Translate { Value = "TAKEAWAY_CATALOG_TITLE" }).ProvideValue(null);
+            this.Title = (string)new Translate { Value = "TAKEAWAY_CATALOG_TITLE" }.ProvideValue(null);
 
             Grid stackLayout = new Grid();
             stackLayout.RowSpacing = 0;
@@ -225,7 +225,7 @@ namespace Galdadex.Pages.TakeAway
 
             Label articleText = new Label();
             articleText.SetValue(Grid.RowProperty, 1);
-            articleText.SetValue(View.MarginProperty, new Thickness(20, (double)10));
+            articleText.SetValue(View.MarginProperty, new Thickness(20, 10));
             articleText.Style = (Style)Xamarin.Forms.Application.Current.Resources["LabelStyle"];
             articleText.SetBinding(Label.TextProperty, 
                 new Binding("TakeAwaySession.CurrentArticle.Description", 
@@ -236,7 +236,7 @@ namespace Galdadex.Pages.TakeAway
             StackLayout articleAttributesSession = new StackLayout();
 
             articleAttributesSession.SetValue(Grid.RowProperty, 2);
-            articleAttributesSession.SetValue(View.MarginProperty, new Thickness((double)20, (double)0));
+            articleAttributesSession.SetValue(View.MarginProperty, new Thickness(20, 0));
             articleAttributesSession.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
 
             ArticleAttributeConverter articleAttributeConverter = new ArticleAttributeConverter();
@@ -266,7 +266,7 @@ namespace Galdadex.Pages.TakeAway
             orderedLinesGrid.SetValue(
                 VisualElement.IsVisibleProperty,
                 new VisualElement.VisibilityConverter().ConvertFromInvariantString("False"));
-            orderedLinesGrid.SetValue(View.MarginProperty, new Thickness((double)0, (double)20));
+            orderedLinesGrid.SetValue(View.MarginProperty, new Thickness(0, 20));
 
             DataTrigger dt = new DataTrigger(typeof(Grid))
             {
@@ -302,7 +302,7 @@ namespace Galdadex.Pages.TakeAway
 
             NumericUpDownView numericUpDownComponent = new NumericUpDownView();
             numericUpDownComponent.SetValue(Grid.RowProperty, 4);
-            numericUpDownComponent.SetValue(View.MarginProperty, new Thickness((double)20, (double)0, (double)20, (double)20));
+            numericUpDownComponent.SetValue(View.MarginProperty, new Thickness(20, 0, 20, 20));
             numericUpDownComponent.SetValue(VisualElement.WidthRequestProperty, 120d);
 
             numericUpDownComponent.SetValue(NumericUpDownView.ValueFontSizeProperty, 22d);
@@ -339,7 +339,7 @@ namespace Galdadex.Pages.TakeAway
             // downwards butoon section
             Label priceLabel = new Label();
             priceLabel.SetValue(Grid.RowProperty, 4);
-            priceLabel.SetValue(View.MarginProperty, new Thickness((double)20, (double)0, (double)20, (double)20));
+            priceLabel.SetValue(View.MarginProperty, new Thickness(20, 0, 20, 20));
 
             priceLabel.Style = (Style)Xamarin.Forms.Application.Current.Resources["LabelBoldStyle"];
             priceLabel.SetValue(Label.LineBreakModeProperty, LineBreakMode.TailTruncation);
@@ -379,7 +379,7 @@ namespace Galdadex.Pages.TakeAway
             actionButtons.SetValue(View.VerticalOptionsProperty, LayoutOptions.End);
             actionButtons.SetValue(View.IsVisibleProperty,
                 new VisualElement.VisibilityConverter().ConvertFromInvariantString("False"));
-            actionButtons.SetValue(View.MarginProperty, new Thickness((double)0, (double)20));
+            actionButtons.SetValue(View.MarginProperty, new Thickness(0, 20));
 
             DataTrigger dtButton = new DataTrigger(typeof(Grid))
             {
@@ -413,7 +413,7 @@ namespace Galdadex.Pages.TakeAway
 
             sfButtonAdd.SetBinding(SfButton.CommandParameterProperty,
                 new Binding("TakeAwaySession.CurrentArticle"));
-            sfButtonAdd.Text = (string)((IMarkupExtension)new Translate { Value = "TAKEAWAY_ADD_TO_CART" }).ProvideValue(null);
+            sfButtonAdd.Text = (string)new Translate { Value = "TAKEAWAY_ADD_TO_CART" }.ProvideValue(null);
 
             actionButtons.Children.Add(sfButtonAdd);
 
@@ -425,7 +425,7 @@ namespace Galdadex.Pages.TakeAway
             actionButtons2.SetValue(View.VerticalOptionsProperty, LayoutOptions.End);
             actionButtons2.SetValue(View.IsVisibleProperty,
                 new VisualElement.VisibilityConverter().ConvertFromInvariantString("False"));
-            actionButtons2.SetValue(View.MarginProperty, new Thickness((double)0, (double)20));
+            actionButtons2.SetValue(View.MarginProperty, new Thickness(0, 20));
 
             DataTrigger dt2 = new DataTrigger(typeof(Grid))
             {
@@ -467,7 +467,7 @@ namespace Galdadex.Pages.TakeAway
 
             NumericUpDownView numericUpDown2 = new NumericUpDownView();
             numericUpDown2.SetValue(Grid.RowProperty, 4);
-            numericUpDown2.SetValue(View.MarginProperty, new Thickness((double)20, (double)0, (double)20, (double)20));
+            numericUpDown2.SetValue(View.MarginProperty, new Thickness(20, 0, 20, 20));
             numericUpDown2.SetValue(VisualElement.WidthRequestProperty, 120d);
             
             numericUpDown2.SetValue(NumericUpDownView.ValueFontSizeProperty, 22d);
@@ -507,13 +507,13 @@ namespace Galdadex.Pages.TakeAway
             // toast
             Syncfusion.XForms.Border.SfBorder toast = new Syncfusion.XForms.Border.SfBorder();
             toast.SetValue(Grid.RowProperty, 1);
-            toast.SetValue(View.MarginProperty, new Thickness(0, (double)20, (double)0, (double)0));
+            toast.SetValue(View.MarginProperty, new Thickness(0, 20, 0, 0));
             toast.SetValue(View.VerticalOptionsProperty, LayoutOptions.Start);
             toast.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Center);
             toast.SetValue(WidthRequestProperty, 120d);
             toast.SetValue(HeightRequestProperty, 30d);
-            toast.SetValue(Syncfusion.XForms.Border.SfBorder.CornerRadiusProperty, new Thickness((double)15));
-            toast.SetValue(Syncfusion.XForms.Border.SfBorder.BackgroundColorProperty, (Color)Color.White);
+            toast.SetValue(Syncfusion.XForms.Border.SfBorder.CornerRadiusProperty, new Thickness(15));
+            toast.SetValue(Syncfusion.XForms.Border.SfBorder.BackgroundColorProperty, Color.White);
             toast.SetBinding(IsVisibleProperty, new Binding(path: "CartToastIsVisible"));
 
             toast.SetValue(Syncfusion.XForms.Border.SfBorder.BorderWidthProperty, (double)0);
@@ -523,7 +523,7 @@ namespace Galdadex.Pages.TakeAway
             cartToastLabel.SetValue(Label.TextColorProperty, new Color(0.003921568859368563, 0.007843137718737125, 0.01568627543747425, 1));
             cartToastLabel.SetValue(Label.VerticalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
             cartToastLabel.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
-            cartToastLabel.Text = (string)((IMarkupExtension)new Translate { Value = "CART_TOAST_MESSAGE" }).ProvideValue(null);
+            cartToastLabel.Text = (string)new Translate { Value = "CART_TOAST_MESSAGE" }.ProvideValue(null);
 
             toast.SetValue(ContentView.ContentProperty, cartToastLabel);
 
@@ -567,7 +567,7 @@ namespace Galdadex.Pages.TakeAway
             Grid.SetColumn(requiredLabel, 1);
             // Translate is a XAML markup extension, so it is called directly here; ProvideValue
             // gets null because no XAML service provider exists in code.
-            requiredLabel.Text = (string)((IMarkupExtension)new Translate { Value = "TAKEAWAY_REQUIRED" }).ProvideValue(null);
+            requiredLabel.Text = (string)new Translate { Value = "TAKEAWAY_REQUIRED" }.ProvideValue(null);
             requiredLabel.Style = GetStyle("LabelStyle");
             requiredLabel.TextColor = Color.LightGray;
             // Hidden by default; only the trigger below shows it, so a group without IsRequired

@@ -230,7 +230,7 @@ namespace Galdadex.Pages.TakeAway
             BackgroundColor = (Color)Application.Current.Resources["PageBackgroundColor"];
             SetValue(AutoWireViewModelProperty, true);
             SetBinding(IsLoadingVisibleProperty, new Binding("IsLoading"));
-            Title = (string)((IMarkupExtension)new Translate { Value = "TAKEAWAY_TITLE" }).ProvideValue(null);
+            Title = (string)new Translate { Value = "TAKEAWAY_TITLE" }.ProvideValue(null);
 
             var grid = new Grid { RowSpacing = 0 };
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
@@ -239,9 +239,9 @@ namespace Galdadex.Pages.TakeAway
 
             var topBar = new TopBar
             {
-                Title = (string)((IMarkupExtension)new Translate { Value = "TAKEAWAY_CART_TITLE" }).ProvideValue(null)
+                Title = (string)new Translate { Value = "TAKEAWAY_CART_TITLE" }.ProvideValue(null)
             };
-            var badgeConverter = (IValueConverter)((IMarkupExtension)new CartBadgeConverter()).ProvideValue(null);
+            var badgeConverter = (IValueConverter)new CartBadgeConverter().ProvideValue(null);
             topBar.SetBinding(TopBar.BadgeProperty, new Binding("TakeAwaySession.CartCounter", converter: badgeConverter));
             grid.Children.Add(topBar);
 
@@ -249,7 +249,7 @@ namespace Galdadex.Pages.TakeAway
             {
                 Margin = new Thickness(0, 0, 0, 2),
                 AutoFitMode = AutoFitMode.DynamicHeight,
-                NoItemsText = (string)((IMarkupExtension)new Translate { Value = "TAKEAWAY_NO_ITEMS" }).ProvideValue(null),
+                NoItemsText = (string)new Translate { Value = "TAKEAWAY_NO_ITEMS" }.ProvideValue(null),
                 SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
                 ItemSpacing = new Thickness(0)
             };
@@ -304,9 +304,9 @@ namespace Galdadex.Pages.TakeAway
             };
             Grid.SetColumn(checkoutButton, 1);
             checkoutButton.SetBinding(SfButton.CommandProperty, new Binding("OpenCheckout"));
-            var inverseBoolConverter = (IValueConverter)((IMarkupExtension)new InverseBoolConverter()).ProvideValue(null);
+            var inverseBoolConverter = (IValueConverter)new InverseBoolConverter().ProvideValue(null);
             checkoutButton.SetBinding(IsEnabledProperty, new Binding("IsLoading", converter: inverseBoolConverter));
-            var totalFormat = (string)((IMarkupExtension)new Translate { Value = "TAKEAWAY_CART_BUTTON" }).ProvideValue(null);
+            var totalFormat = (string)new Translate { Value = "TAKEAWAY_CART_BUTTON" }.ProvideValue(null);
             checkoutButton.SetBinding(SfButton.TextProperty, new Binding("TakeAwaySession.Transaction.Total", stringFormat: totalFormat));
             footer.Children.Add(checkoutButton);
 

@@ -29,7 +29,7 @@ namespace JalsaLio.Services.Store.Entities
         public bool IsMain { get => isMain; set { if (isMain != value) { OnPropertyChanging(nameof(IsMain)); isMain = value; OnPropertyChanged(); } } }
 
         // if the file can be processed as image
-        public bool IsImage => DocumentType == (int)File.Png || DocumentType == (int)File.Jpeg;
-        public bool IsPdf => DocumentType == (int)File.Pdf;
+        public bool IsImage => DocumentType == File.Png || DocumentType == File.Jpeg;
+        public bool IsPdf => DocumentType == File.Pdf;
     }
 }
