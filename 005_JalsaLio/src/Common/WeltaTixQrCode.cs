@@ -66,8 +66,7 @@ namespace JalsaLio.Common
                 csEncrypt.Write(toEncryptedArray, 0, toEncryptedArray.Length);
                 csEncrypt.FlushFinalBlock();
                 csEncrypt.Close();
-                var result = Convert.ToBase64String(msEncrypt.ToArray());
-                return result;
+                return Convert.ToBase64String(msEncrypt.ToArray());
             }
             catch (Exception e)
             {

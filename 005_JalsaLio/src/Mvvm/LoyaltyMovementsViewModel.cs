@@ -40,7 +40,7 @@ namespace JalsaLio.Mvvm
 
 			// Converts the one-based page into an offset, e.g. page 3 with size 20 skips 40 items.
 			var list = await this.LoyaltyService.GetMovements((pageNumber - 1) * pageSize, pageSize);
-			var response = new PaginationResponse<List<LoyaltyMovement>>
+			return new PaginationResponse<List<LoyaltyMovement>>
 			{
 				Data = list,
 				Pagination = new Pagination()
@@ -48,8 +48,6 @@ namespace JalsaLio.Mvvm
 					HasNext = list?.Count >= pageSize
 				}
 			};
-
-			return response;
 		}
 
 		protected override Task OnItemSelected(LoyaltyMovement item)

@@ -131,8 +131,7 @@ namespace JalsaLio.Services.Geolocation
                     await alertService.Show(AlertType.Error, session.GetLabel("GEOLOCATION_NO_PLACEMARK"));
                     return null;
                 }
-                var placemark = placemarks?.FirstOrDefault();
-                return placemark;
+                return placemarks?.FirstOrDefault();
             }
             catch (FeatureNotSupportedException)
             {

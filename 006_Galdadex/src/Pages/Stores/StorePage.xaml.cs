@@ -59,7 +59,7 @@ namespace Galdadex.Pages.Stores
 			var descriptionLabel = new Label { Style = (Style)Resources["LabelStyle"], TextColor = Color.White, FontSize = 18 };
 			descriptionLabel.SetBinding(Label.TextProperty, nameof(StoreOpeningTime.Description));
 
-			var mainStack = new StackLayout
+			return new StackLayout
 								{
 									Children =
 									{
@@ -67,8 +67,6 @@ namespace Galdadex.Pages.Stores
 										descriptionLabel
 									}
 								};
-
-			return mainStack;
 		}
 
 		#endregion
