@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Galdadex.Tests.JobsA
 {
-    // Jobs 54-64 of issue 9: the signed-in diner's account pages.
+    // The signed-in diner's account pages.
     [Collection("JobsA")]
     public class AccountTests
     {

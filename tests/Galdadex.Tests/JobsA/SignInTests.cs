@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Galdadex.Tests.JobsA
 {
-    // Jobs 1-11 of issue 9: the tutorial, sign-in, sign-up, password recovery, log out, delete, forced update.
+    // The tutorial, sign-in, sign-up, password recovery, log out, delete, forced update.
     [Collection("JobsA")]
     public class SignInTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Galdadex.Tests.JobsC
 {
-    // Take-away orders (jobs 33-43, 52) through the pages, as the demo diner.
+    // Take-away orders through the pages, as the demo diner.
     [Collection("JobsC")]
     public class TakeAwayJobsTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Galdadex.Tests.JobsD
 {
-    // Paying the table's bill together (issue 12), through the phone stand-in, as the demo diner; Ali is the other diner.
+    // Paying the table's bill together, through the phone stand-in, as the demo diner; Ali is the other diner.
     public class TableBillTests
     {
         [Fact]
