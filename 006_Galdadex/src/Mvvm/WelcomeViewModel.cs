@@ -51,10 +51,10 @@ namespace Galdadex.Mvvm
 
             // A pending password reset is checked first and takes priority over a pending
             // registration.
-            var btmpPassEmail = await CustomerService.GetTemporaryResetPasswordEmail();
-            if (!string.IsNullOrEmpty(btmpPassEmail))
+            var resetPasswordEmail = await CustomerService.GetTemporaryResetPasswordEmail();
+            if (!string.IsNullOrEmpty(resetPasswordEmail))
             {
-                await NavigationService.NavigateToAsync<PasswordRecoveryPinViewModel>(btmpPassEmail);
+                await NavigationService.NavigateToAsync<PasswordRecoveryPinViewModel>(resetPasswordEmail);
             }
 
             else

@@ -354,7 +354,7 @@ namespace Galdadex.Pages.TakeAway
                                         path: "ConfigurablePrice",
                                         stringFormat: "{0:N}€"));
 
-            DataTrigger dtactorLabel = new DataTrigger(typeof(Label))
+            DataTrigger dtPriceLabel = new DataTrigger(typeof(Label))
             {
                 Binding = new Binding("TakeAwaySession.CurrentArticle.IsConfigurable"),
                 Value = "True",
@@ -368,7 +368,7 @@ namespace Galdadex.Pages.TakeAway
                                 }
                         }
             };
-            priceLabel.Triggers.Add(dtactorLabel);
+            priceLabel.Triggers.Add(dtPriceLabel);
 
             row2grid.Children.Add(priceLabel);
             
