@@ -215,8 +215,7 @@ namespace JalsaLio.Common
             });
 
             var buffer = Encoding.UTF8.GetBytes(serializeObject);
-            var byteContent = new ByteArrayContent(buffer) { Headers = { ContentType = new MediaTypeHeaderValue("application/json") } };
-            return byteContent;
+            return new ByteArrayContent(buffer) { Headers = { ContentType = new MediaTypeHeaderValue("application/json") } };
         }
 
         protected async Task<HttpClient> GetHttpClient()
@@ -284,7 +283,7 @@ namespace JalsaLio.Common
 
             foreach (var queryItem in sortItems)
             {
-                query += ((int)queryItem.Value == (int)RequestOptions.SortEnum.Ascending) ? "+" : "-";
+                query += (queryItem.Value == RequestOptions.SortEnum.Ascending) ? "+" : "-";
                      
                 var key = System.Web.HttpUtility.UrlEncode(queryItem.Key);
 
@@ -317,26 +316,22 @@ namespace JalsaLio.Common
                 options.FilterEqual("brandId", Options.BrandId.ToString());
             }
 
-            var result = await GetList<T>(Entity, options);
-            return result;
+            return await GetList<T>(Entity, options);
         }
 
         public virtual async Task<T> GetById(Guid guid)
         {
-            var result = await Get<T>(Entity, guid);
-            return result;
+            return await Get<T>(Entity, guid);
         }
 
         public virtual async Task<T> Create(T data)
         {
-            var result = await Post<T>(Entity, null, data);
-            return result;
+            return await Post<T>(Entity, null, data);
         }
 
         public virtual async Task<T> Update(Guid guid, T data)
         {
-            var result = await Put<T>(Entity, guid, data);
-            return result;
+            return await Put<T>(Entity, guid, data);
         }
 
         public virtual async Task Delete(Guid guid)

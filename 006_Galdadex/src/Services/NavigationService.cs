@@ -243,9 +243,7 @@ namespace Galdadex.Services
             // Replaces every "ViewModel" in the full name, including any in namespace segments.
             var viewModelName = viewName.Replace("ViewModel", "Page");
             var viewAssemblyName = viewModelType.GetTypeInfo().Assembly.FullName;
-            var viewType = Type.GetType(string.Format(CultureInfo.InvariantCulture, "{0}, {1}", viewModelName, viewAssemblyName));
-
-            return viewType;
+            return Type.GetType(string.Format(CultureInfo.InvariantCulture, "{0}, {1}", viewModelName, viewAssemblyName));
         }
 
         private Page CreatePage(Type viewModelType, object parameter)

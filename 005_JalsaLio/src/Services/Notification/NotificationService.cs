@@ -355,9 +355,7 @@ namespace JalsaLio.Services.Notification
         {
             try
             {
-                var notification =
-                    JsonConvert.DeserializeObject<JalsaLio.Services.Notification.Entities.Notification>(message);
-                return notification;
+                return JsonConvert.DeserializeObject<JalsaLio.Services.Notification.Entities.Notification>(message);
             }
             catch (Exception e)
             {
