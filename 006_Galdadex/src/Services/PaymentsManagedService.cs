@@ -118,7 +118,7 @@ namespace Galdadex.Services
 
                         // HolderName becomes " Smith" or "Anna " when one part is missing, and a
                         // lone space when both are.
-                        var dataPaccount = new CustomerCardCreation
+                        var cardCreation = new CustomerCardCreation
                         {
 
                             BrandId = options.BrandId,
@@ -139,7 +139,7 @@ namespace Galdadex.Services
                             HolderName = nome + " " + cognome
                         };
 
-                        var card = await paymentCardService.CreateForCustomer(dataPaccount);
+                        var card = await paymentCardService.CreateForCustomer(cardCreation);
                         // Runs on the callback's thread; the collection is expected to be bound to
                         // the UI.
                         cards.Add(card);
