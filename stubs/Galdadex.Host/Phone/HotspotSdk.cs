@@ -1,5 +1,5 @@
-// Stands in for the venue Wi-Fi hotspot SDK behind SelviRel.ISelviRel (on Android, 003_SelviRelAndroid over
-// the Pridelin SDK of 004): the phone is on the venue's Wi-Fi; Start logs the app's user into the hotspot,
+// Stands in for the venue Wi-Fi hotspot SDK behind SelviRel.ISelviRel (on Android, SelviRel.Android over
+// the Pridelin SDK of Com.Pridelin.Wifisdk): the phone is on the venue's Wi-Fi; Start logs the app's user into the hotspot,
 // Stop and Logout end that, and the status follows. Callbacks come back on the main thread. Members the
 // app never calls are not stood in for.
 using System;
