@@ -24,9 +24,10 @@ namespace Galdadex.Pages.TakeAway
             this.InitializeComponent();
         }
 
-        // Loaders the page's builder hands to its templates: ag builds an attribute image,
-        // ah an ordered article line; the objects they were created under are kept with them.
-        private sealed class ag
+        // Loaders the page's builder hands to its templates: AttributeImageTemplateLoader builds an
+        // attribute image, ArticleLineTemplateLoader an ordered article line; the objects they were
+        // created under are kept with them.
+        private sealed class AttributeImageTemplateLoader
         {
             internal object[] parentValues;
             internal ArticleTakeAwayPage root;
@@ -34,7 +35,7 @@ namespace Galdadex.Pages.TakeAway
             internal object LoadDataTemplate() => root.LoadDataTemplate();
         }
 
-        private sealed class ah
+        private sealed class ArticleLineTemplateLoader
         {
             internal object[] parentValues;
             internal ArticleTakeAwayPage root;
@@ -249,13 +250,13 @@ namespace Galdadex.Pages.TakeAway
                     path: "TakeAwaySession.CurrentArticle.ArticleArticleAttributes", 
                     converter: articleAttributeConverter));
 
-            DataTemplate dt10 = new DataTemplate();
-            ag articleAttributeTemplateLoader = new ag();
-            articleAttributeTemplateLoader.parentValues = new object[] { dt10, articleAttributesSession, row2grid, scrollView, stackLayout, this };
+            DataTemplate articleAttributeTemplate = new DataTemplate();
+            AttributeImageTemplateLoader articleAttributeTemplateLoader = new AttributeImageTemplateLoader();
+            articleAttributeTemplateLoader.parentValues = new object[] { articleAttributeTemplate, articleAttributesSession, row2grid, scrollView, stackLayout, this };
             articleAttributeTemplateLoader.root = this;
-            ((Xamarin.Forms.Internals.IDataTemplate)dt10).LoadTemplate = articleAttributeTemplateLoader.LoadDataTemplate;
+            ((Xamarin.Forms.Internals.IDataTemplate)articleAttributeTemplate).LoadTemplate = articleAttributeTemplateLoader.LoadDataTemplate;
 
-            articleAttributesSession.SetValue(BindableLayout.ItemTemplateProperty, dt10);
+            articleAttributesSession.SetValue(BindableLayout.ItemTemplateProperty, articleAttributeTemplate);
 
             row2grid.Children.Add(articleAttributesSession);
 
@@ -268,7 +269,7 @@ namespace Galdadex.Pages.TakeAway
                 new VisualElement.VisibilityConverter().ConvertFromInvariantString("False"));
             orderedLinesGrid.SetValue(View.MarginProperty, new Thickness(0, 20));
 
-            DataTrigger dt = new DataTrigger(typeof(Grid))
+            DataTrigger orderedLinesTrigger = new DataTrigger(typeof(Grid))
             {
                 Binding = new Binding("TakeAwaySession.CurrentArticle.IsConfigurable"),
                 Value = "True",
@@ -282,14 +283,14 @@ namespace Galdadex.Pages.TakeAway
                                 }
                         }
             };
-            orderedLinesGrid.Triggers.Add(dt);
+            orderedLinesGrid.Triggers.Add(orderedLinesTrigger);
 
             StackLayout orderedLines = new StackLayout();
             orderedLines.SetBinding(BindableLayout.ItemsSourceProperty,
                 new Binding("TakeAwaySession.CurrentArticle.OrderedArticleLine"));
 
             DataTemplate orderedLineTemplate = new DataTemplate();
-            ah orderedLineTemplateLoader = new ah();
+            ArticleLineTemplateLoader orderedLineTemplateLoader = new ArticleLineTemplateLoader();
             orderedLineTemplateLoader.parentValues = new object[] { orderedLineTemplate, orderedLines, orderedLinesGrid, row2grid, scrollView, stackLayout, this };
             orderedLineTemplateLoader.root = this;
             ((Xamarin.Forms.Internals.IDataTemplate)orderedLineTemplate).LoadTemplate = orderedLineTemplateLoader.LoadDataTemplate;
@@ -427,7 +428,7 @@ namespace Galdadex.Pages.TakeAway
                 new VisualElement.VisibilityConverter().ConvertFromInvariantString("False"));
             actionButtons2.SetValue(View.MarginProperty, new Thickness(0, 20));
 
-            DataTrigger dt2 = new DataTrigger(typeof(Grid))
+            DataTrigger actionButtons2Trigger = new DataTrigger(typeof(Grid))
             {
                 Binding = new Binding("TakeAwaySession.CurrentArticle.IsConfigurable"),
                 Value = "False",
@@ -441,7 +442,7 @@ namespace Galdadex.Pages.TakeAway
                                 }
                         }
             };
-            actionButtons2.Triggers.Add(dt2);
+            actionButtons2.Triggers.Add(actionButtons2Trigger);
 
             ColumnDefinition column12 = new ColumnDefinition();
             column12.SetValue(ColumnDefinition.WidthProperty, new GridLengthTypeConverter().ConvertFromInvariantString("7*"));
@@ -482,7 +483,7 @@ namespace Galdadex.Pages.TakeAway
             numericUpDown2.SetBinding(NumericUpDownView.RemoveCommandProperty, "ArticleRemove");
             numericUpDown2.SetBinding(NumericUpDownView.ValueProperty, "TakeAwaySession.CurrentArticle.Quantity");
 
-            DataTrigger dt2s = new DataTrigger(typeof(NumericUpDownView))
+            DataTrigger numericUpDown2Trigger = new DataTrigger(typeof(NumericUpDownView))
             {
                 Binding = new Binding("TakeAwaySession.CurrentArticle.IsConfigurable"),
                 Value = "False",
@@ -496,7 +497,7 @@ namespace Galdadex.Pages.TakeAway
                                 }
                         }
             };
-            numericUpDown2.Triggers.Add(dt2s);
+            numericUpDown2.Triggers.Add(numericUpDown2Trigger);
 
             row2grid.Children.Add(numericUpDown2);
 
