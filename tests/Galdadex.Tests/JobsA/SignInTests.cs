@@ -1,8 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using Galdadex.Backend;
+using JalsaLio.Services.Authentication;
+using JalsaLio.Services.Authentication.Entities;
 using Xunit;
 
 namespace Galdadex.Tests.JobsA
@@ -131,6 +135,36 @@ namespace Galdadex.Tests.JobsA
                 ali["_PasswordHash"] = Auth.Hash("Ali-1234", (string)ali["CustomerId"]);
 
                 ResumesAfterARestart("ali@galdadex.test", "label: Choose your new password.", "type 1 3", "tap Log in", "tap Forgot your password?", "type 3 ali@galdadex.test", "tap Send", "wait 1");
+            });
+        }
+
+        [Fact]
+        public void A_login_near_its_expiry_is_refreshed_once_and_a_refused_refresh_goes_on_as_the_guest()
+        {
+            _f.Run(() =>
+            {
+                _f.LogIn(AccountFixture.Demo, AccountFixture.DemoPassword);
+                var authentication = Xamarin.Forms.DependencyService.Resolve<AuthenticationService>();
+                Token CurrentToken() => (Token)typeof(AuthenticationService).GetProperty("Token", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(authentication);
+                // two requests at once meet the token near its expiry; the servers take its refresh token only once
+                CurrentToken().ExpiresDateTime = DateTime.UtcNow;
+                var both = Task.WhenAll(authentication.GetAccessToken(), authentication.GetAccessToken());
+                _host.RunUntil(() => both.IsCompleted);
+                Assert.All(both.Result, Assert.NotNull);
+                Assert.True(authentication.IsLoggedIn);
+
+                // a refresh token the servers no longer know (they were restarted)
+                CurrentToken().ExpiresDateTime = DateTime.UtcNow;
+                CurrentToken().RefreshToken = "unknown";
+                var access = authentication.GetAccessToken();
+                _host.RunUntil(() => access.IsCompleted);
+                Assert.NotNull(access.Result);
+                Assert.False(authentication.IsLoggedIn);
+                // the tabs stay the diner's until the log out
+                _host.Tab("Account");
+                _host.Tap("Log out");
+                _host.Tap("ok");
+                _f.Until("News | Loyalty");
             });
         }
 

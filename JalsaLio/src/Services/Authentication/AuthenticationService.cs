@@ -26,6 +26,7 @@ namespace JalsaLio.Services.Authentication
     private readonly Options _options;
     private DiscoveryDocumentResponse _discovery;
     private bool _saveAuthToken;
+    private Task _refreshing;
 
     public AuthenticationService(Endpoints endpoints, Options options)
     {
@@ -109,7 +110,10 @@ namespace JalsaLio.Services.Authentication
         }
         else
         {
-          await RefreshUserLogin();
+          // Callers that meet the expired token together share one refresh, as the servers take a
+          // refresh token only once.
+          if (_refreshing == null || _refreshing.IsCompleted) _refreshing = RefreshUserLogin();
+          await _refreshing;
         }
       }
       return Token.AccessToken;
@@ -211,8 +215,13 @@ namespace JalsaLio.Services.Authentication
 
       var response = await RequestRefreshToken();
 
-      // A failed refresh is only reported, not thrown, so its response is still applied to the
-      // token.
+      // A refused refresh leaves no valid token, so the session falls back to a guest login, as an
+      // expired token without a refresh token does; the failed response is never applied.
+      if (response.IsError)
+      {
+        await GuestLogin();
+        return;
+      }
       Token.SetTokenReponse(response);
 
       if (_saveAuthToken)
