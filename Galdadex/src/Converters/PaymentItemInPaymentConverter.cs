@@ -28,9 +28,8 @@ namespace Galdadex.Converters {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
             // A null or non-bool value gives false before Item is read.
             var inPayment = value as bool?; 
-            // Item is dereferenced without a null check once the flag is true, so it must be bound
-            // before then.
-            return inPayment.HasValue && inPayment.Value && Item.ItemStatus == Item.ItemStatusEnum.NotPayed;
+            // An Item not bound yet gives false too.
+            return inPayment.HasValue && inPayment.Value && Item?.ItemStatus == Item.ItemStatusEnum.NotPayed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
