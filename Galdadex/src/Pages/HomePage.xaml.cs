@@ -54,8 +54,12 @@ namespace Galdadex.Pages
 			titleLabel.SetBinding(Label.TextProperty, new Binding("Title", converter: new LowerCaseStringConverter()));
 			grid.Children.Add(titleLabel);
 
+			// The grid ignores the AbsoluteLayout bounds below, so its own options put the subtitle
+			// in the bottom-right corner.
 			var subtitleLabel = new Label
 			{
+				HorizontalOptions = LayoutOptions.End,
+				VerticalOptions = LayoutOptions.End,
 				VerticalTextAlignment = TextAlignment.Start,
 				Style = (Style)FindStaticResource("LabelStyle"),
 				MaxLines = 3,
