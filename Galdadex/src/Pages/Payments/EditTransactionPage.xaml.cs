@@ -362,8 +362,8 @@ namespace Galdadex.Pages.Payments
                 payedFromLabel.SetBinding(Label.IsVisibleProperty, new Binding("CustomerId", converter: selectedConverter));
                 var payedFromConverter = new Converters.PaymentItemPayedFromConverter();
                 // The transaction goes through LowerCaseStringConverter before it reaches
-                // TransactionProperty, so the paid-from converter receives the converter's output,
-                // not the transaction object.
+                // TransactionProperty; that converter passes a value that is not text through
+                // unchanged, so the paid-from converter receives the transaction object itself.
                 payedFromConverter.SetBinding(Converters.PaymentItemPayedFromConverter.TransactionProperty, new Binding("BindingContext.PaymentSession.Transaction", converter: new Converters.LowerCaseStringConverter(), source: this));
                 payedFromLabel.SetBinding(Label.TextProperty, new Binding("CustomerId", converter: payedFromConverter));
                 var payedFromColorConverter = new Converters.PaymentItemNotAvailableColorConverter();
